@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class Hangju : ThrowObject_Wash
+{
+    public override void OnHint()
+    {
+        base.OnHint();
+        if (isAttach)
+            DynamicEffect();
+    }
+
+    public override void AttachEffect()
+    {
+        DynamicEffect();
+    }
+    public override void DynamicEffect()
+    {
+        if(true == bActiveEvent)
+        {
+            HideEffect();
+            if (false == GetBubble())
+            {
+                GameMgr.GetInstance().nCurThema.GetHintObject(Washing_Info.DetPumpTrg).OnHint();
+            }
+            else
+            {
+                Thema thema = GameMgr.GetInstance().nCurThema;
+                ((Washing)thema).Show_RandomPick_Hint();
+            }
+        }
+    }
+
+    public override void DetachEffect()
+    {
+        DeDynamicEffect();
+    }
+    public override void DeDynamicEffect()
+    {
+        if(true == bActiveEvent)
+        {
+            ShowEffect();
+            if (true == GetBubble())
+            {
+                Thema thema = GameMgr.GetInstance().nCurThema;
+                ((Washing)thema).Hide_RandomPick_Hint();
+            }
+            else
+            {
+                GameMgr.GetInstance().nCurThema.GetHintObject(Washing_Info.DetPumpTrg).FinishEvent();
+            }
+        }
+    }
+}

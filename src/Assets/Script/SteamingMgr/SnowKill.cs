@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SnowKill : MonoBehaviour
+{
+    private void OnParticleCollision(GameObject other)
+    {
+        other.SetActive(false);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpillInfo : MonoBehaviour
+{
+    [HideInInspector]
+    public GameObject objParent;
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Temper_Renew : ThrowObject_Renew
+{
+    public override void AttachEffect()
+    {
+        if(VRConfig.gamemode != 2)
+        {
+            return;
+        }
+
+        GameMgr.GetInstance().AddState(PorterFilterState.PickTemper);
+
+        if (bActiveEvent)
+        {
+            HideEffect();
+            GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
+
+        }
+    }
+
+    public override void DetachEffect()
+    {
+        if (VRConfig.gamemode != 2)
+        {
+            return;
+        }
+        GameMgr.GetInstance().RemoveState(PorterFilterState.PickTemper);
+
+        if (bActiveEvent)
+        {
+            GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DeDynamicEffect();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class LaserPointer_Custom : MonoBehaviour {
+}

@@ -1,0 +1,13 @@
+using Oculus.Interaction;
+using UnityEngine;
+
+public class InMenuActiveState : MonoBehaviour, IActiveState
+{
+    public bool Active
+    {
+        get
+        {
+            return GameMgr.GetInstance().Active_MenuUI || Lorvetix.UISystemR.Instance.bActivePopup || VRConfig.gamemode == 5;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class KnockBox_Trigger : CustomTrigger_Event
+{
+    [SerializeField, CEnumFlags]
+    private ThemaInfo_Bit triggerState;
+
+    public bool CheckThema()
+    {
+        if (VRConfig.gamemode == 2)
+        {
+            ThemaInfo_Bit themaInfo = ((ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo));
+            return (triggerState & themaInfo) == themaInfo;
+        }
+        else
+        {
+            return true;
+        }
+    }
+
+    protected override void SendMessage(GameObject obj)
+    {
+        if (!CheckThema())
+        {
+            return;
+        }
+
+        obj.SendMessage("EmptyCoffee", SendMessageOptions.DontRequireReceiver);
+    }
+}

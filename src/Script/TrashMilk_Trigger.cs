@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TrashMilk_Trigger : CustomTrigger_Event
+{
+    protected override void SendMessage(GameObject obj)
+    {
+        Destroy(obj);
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIElement_Oculus_Toggle : UIElement_Oculus
+{
+    private Image[] imgState;
+    private Material[] matImg;
+
+    public void SetData(Image[] images, Material[] materials)
+    {
+        imgState = images;
+        matImg = materials;
+    }
+
+    public void DrawUI()
+    {
+    }
+
+    public void OnSelectPlayMode(UIElement_Oculus_Toggle other)
+    {
+        Debug.Log("CallPlayMode");
+        if (gameObject.name.Equals("BtnSingle"))
+        {
+            VRConfig.playmode = 0;
+        }
+        else if (gameObject.name.Equals("BtnOnline"))
+        {
+            VRConfig.playmode = 1;
+        }
+        else if (gameObject.name.Equals("BtnSix"))
+        {
+            VRConfig.gametype = 0;
+        }
+        else if (gameObject.name.Equals("BtnUnlimit"))
+        {
+            VRConfig.gametype = 1;
+        }
+
+        PlayerPrefs.SetInt("playmode", VRConfig.playmode);
+        PlayerPrefs.SetInt("gametype", VRConfig.gametype);
+        PlayerPrefs.Save();
+
+        DrawUI();
+        other.DrawUI();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThrowObject_Button : ThrowObject_Renew
+{
+ 
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Button_Refresh : MonoBehaviour, IPointerClickHandler
+{
+    // Button click시 호출한다.
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        EventSystem.current.SetSelectedGameObject(null);
+    }
+}

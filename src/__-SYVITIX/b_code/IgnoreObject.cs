@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class IgnoreObject : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class Interactive_Element : MonoBehaviour
+{
+    private void Awake()
+    {
+        gameObject.AddComponent<UIElement_Oculus>();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Interactive_Element_Object : MonoBehaviour
+{
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CEnumFlagsAttribute : PropertyAttribute {
+    public CEnumFlagsAttribute() { 
+		
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GuestDrink : MonoBehaviour
+{
+
+    public Transform[] tranCoffee;
+}
