@@ -19,6 +19,12 @@ public enum AmericanoIce_Info
     Fill_Handle_Right, // 에스프레소 손잡이 방향 잡기 (오른쪽)
     Fill_Left, // 에스프레소 손잡이를 기울여 원샷을 채운다. (왼쪽)
     Fill_Right, // 에스프레소 손잡이를 기울여 원샷을 채운다. (오른쪽)
+    Cup_Ice = 7,
+    IceMachine = 8,
+    IceSpoon = 9,
+    Fill_Ice_Cup = 10,
+    DispenserIceTrg = 11,
+    DispenserIce = 12,
 
 }
 

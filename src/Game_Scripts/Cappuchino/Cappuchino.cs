@@ -28,6 +28,8 @@ public enum Cappuchino_Info
     MilkFill_PullDown,
     MilkFill_Angle,
     Stop,
+    SteamPitcher = 11,
+    Cinnamon_Shaker = 12,
 }
 
 public class Cappuchino : Espreso  // 에스프세하와 다른거라면, 우유 Get후에는 무조건 멈처야한다.

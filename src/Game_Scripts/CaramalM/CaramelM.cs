@@ -1,5 +1,3 @@
-using ExitGames.Client.Photon.StructWrapping;
-using POpusCodec.Enums;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -22,6 +20,7 @@ public enum CaramelM_Info
     Fill_Handle_Right, // 에스프레소 손잡이 방향 잡기 (오른쪽)
     Fill_Left, // 에스프레소 손잡이를 기울여 원샷을 채운다. (왼쪽)
     Fill_Right, // 에스프레소 손잡이를 기울여 원샷을 채운다. (오른쪽)
+    Fill_MugCup = 8,
 
 }
 

@@ -8,7 +8,12 @@ public enum CleanUp_Object
 
 public enum CleanUp_Info
 {
-    Main
+    Main,
+    GroupHead_Left = 1,
+    KnockBox = 2,
+    Sponge_Porter = 3,
+    PorterFilter = 4,
+    CleanTable = 5,
 }
 
 public class CleanUp : ThemaMgr

@@ -8,7 +8,17 @@ public enum Learning_Object
 
 public enum Learning_Info
 {
-    Main
+    Main,
+    Warmer = 1,
+    SteamLever = 2,
+    AutoEspresso = 3,
+    ManualEspresso = 4,
+    Espresso_pipeL = 5,
+    PressureGauge = 6,
+    GroupHead = 7,
+    PorterFilter = 8,
+    HotWaterBtn = 9,
+    PowerSwitch = 10,
 }
 
 public class Learning : ThemaMgr

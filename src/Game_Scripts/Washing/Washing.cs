@@ -51,6 +51,11 @@ public enum Washing_Info
     ReCheckDish, // 재확인 체크용 상호작용 가능 Dirty Dish
 
     BarNoticeText, // 상단 바 공지 텍스트
+    Hangju = 20,
+    DetPumpTrg = 21,
+    DetPump = 22,
+    SinkHandleTrg = 23,
+    DrainingBoard = 24,
 }
 
 public class Washing : ThemaMgr

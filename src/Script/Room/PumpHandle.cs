@@ -61,7 +61,6 @@ public class PumpHandle_Renew : ThrowObject_Animation
     {
         inCup = obj;
 
-        ThemaInfo info = GameMgr.GetInstance().nCurThema;
         int nThemaNo = GameMgr.GetInstance().nCurThemaNo;
 
         switch (nThemaNo)

@@ -24,7 +24,7 @@ public class Hangju : ThrowObject_Wash
             }
             else
             {
-                Thema thema = GameMgr.GetInstance().nCurThema;
+                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
                 ((Washing)thema).Show_RandomPick_Hint();
             }
         }
@@ -41,7 +41,7 @@ public class Hangju : ThrowObject_Wash
             ShowEffect();
             if (true == GetBubble())
             {
-                Thema thema = GameMgr.GetInstance().nCurThema;
+                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
                 ((Washing)thema).Hide_RandomPick_Hint();
             }
             else

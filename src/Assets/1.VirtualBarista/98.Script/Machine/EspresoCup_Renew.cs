@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-using static EspressoMachine_Renew_Battle;
 
 public class EspresoCup_Renew : ThrowObject_Espreso
 {

@@ -1,0 +1,6 @@
+[System.Flags]
+public enum IceSpoonState
+{
+    Idle = 0,
+    GetIce = 1,
+}

@@ -1,0 +1,22 @@
+[System.Flags]
+public enum PitcherState
+{
+    Idle = 0,
+    PickPitcher = 1,
+    PickMilk = 2,
+    PickHangju = 4,
+    Nozzle_Up = 8,
+    CompleteFilledMilk = 16,
+    Test_CheckLever = 32,
+    Test_LevelClean = 64,
+    LessFOAM = 128,
+    TorrentState = 256,
+    Pitcher_in_Nozzle = 512,
+    Lever_On = 1024,
+    NozzleDensity = 2048,
+    Steaming = 4096,
+    CompleteSteaming = 8192,
+    Test_MilkSteaming = 16384,
+    Fill_Cup_Milk = 32768,
+    MADE = 65536,
+}

@@ -1,0 +1,5 @@
+[System.Flags]
+public enum PitcherStudyState
+{
+    Idle = 0,
+}

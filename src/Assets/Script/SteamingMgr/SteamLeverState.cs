@@ -1,0 +1,5 @@
+[System.Flags]
+public enum SteamLeverState
+{
+    Idle = 0,
+}

@@ -1,0 +1,4 @@
+public enum UiTalkType
+{
+    Step17 = 17,
+}

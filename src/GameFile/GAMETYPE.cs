@@ -1,0 +1,4 @@
+public enum GAMETYPE
+{
+    PRACTICE_FREE = 2,
+}

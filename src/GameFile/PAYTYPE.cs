@@ -1,0 +1,5 @@
+public enum PAYTYPE
+{
+    CASH = 0,
+    CARD = 1,
+}

@@ -1,0 +1,5 @@
+public enum Steaming_Info
+{
+    Main = 0,
+    MilkBox = 1,
+}

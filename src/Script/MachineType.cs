@@ -1,0 +1,5 @@
+public enum MachineType
+{
+    Left = 0,
+    Right = 1,
+}

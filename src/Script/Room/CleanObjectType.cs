@@ -1,0 +1,5 @@
+public enum CleanObjectType
+{
+    Cup = 0,
+    Dish = 1,
+}

@@ -1,0 +1,5 @@
+public enum ThemaNumber
+{
+    Latte_Macchiato = 6,
+    Mocha = 7,
+}

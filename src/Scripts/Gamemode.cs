@@ -1,0 +1,5 @@
+public enum Gamemode
+{
+    MachinePractice = 2,
+    OrderPractice = 4,
+}

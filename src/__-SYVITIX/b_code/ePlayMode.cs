@@ -1,0 +1,6 @@
+// VRConfig.gametype
+public enum ePlayMode
+{
+    Normal = 0,
+    Unlimit = 1,
+}

@@ -1,0 +1,8 @@
+public enum PlayerStatus
+{
+    Idle = 0,
+    Order,
+    Wait,
+    Eat,
+    Exit,
+}
