@@ -53,9 +53,9 @@ namespace UnityEngine
                 foreach (object x in (IList)v) nl.Add(Remap(x, map));
                 return nl;
             }
-            if (t.IsValueType || t.IsSerializable || t.IsDefined(typeof(CompilerGeneratedAttribute)) || t.Assembly == engine)
+            if (t.IsValueType || t.IsDefined(typeof(SerializableAttribute)) || t.IsDefined(typeof(CompilerGeneratedAttribute)) || t.Assembly == engine)
             {
-                if (t.IsValueType && t.Assembly != engine && !t.IsSerializable) return v;
+                if (t.IsValueType && t.Assembly != engine && !t.IsDefined(typeof(SerializableAttribute))) return v;
                 object copy = memberwise.Invoke(v, null);
                 if (!t.IsValueType) map[v] = copy;
                 for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

@@ -87,7 +87,9 @@ namespace UnityEngine
                     {
                         case null: return Time.frameCount > setFrame;
                         case WaitForSeconds _: return Time.time >= until;
-                        case CustomYieldInstruction c: return !c.keepWaiting;
+                        case CustomYieldInstruction c:
+                            try { return !c.keepWaiting; }
+                            catch (Exception e) { Host.LogException(e); Stop(); return false; }
                         case Coroutine co: return co.done;
                         case AsyncOperation op: return op.isDone;
                         default: return Time.frameCount > setFrame;

@@ -27,6 +27,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
         protected virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         protected virtual Vector3 LocalSize { get { return Vector3.one; } }
         public Bounds bounds
@@ -84,7 +85,7 @@ namespace UnityEngine
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float d;
-                if (c.bounds.IntersectRay(ray, out d) && d <= best)
+                if (c.bounds.IntersectRay(ray, out d) && d >= 0f && d <= best)
                 {
                     best = d; any = true;
                     hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };

@@ -1,0 +1,14 @@
+// Stand-in for TextMeshPro (TMPro): TMP_Text holds its string; TextMeshProUGUI is the UI text, TextMeshPro the 3D one.
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+
+    public class TextMeshPro : TMP_Text { }
+}

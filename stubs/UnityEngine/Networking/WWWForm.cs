@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.WWWForm: fields encoded as application/x-www-form-urlencoded.
+using System.Collections.Generic;
+using System.Net;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+
+        public byte[] data
+        {
+            get
+            {
+                var sb = new StringBuilder();
+                foreach (var f in fields)
+                {
+                    if (sb.Length > 0) sb.Append('&');
+                    sb.Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
+                }
+                return Encoding.UTF8.GetBytes(sb.ToString());
+            }
+        }
+    }
+}
