@@ -13,6 +13,7 @@ namespace Example
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
             Scenes.Register();
+            Host.EchoText = true;
             Host.SceneLoaded += (index, name) => Console.WriteLine("[host] scene " + index + " (" + name + ") loaded");
             new Thread(ReadKeys) { IsBackground = true }.Start();
             SceneManager.LoadScene(0);

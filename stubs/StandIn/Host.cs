@@ -23,6 +23,8 @@ namespace StandIn
         static bool inStep;
 
         public static bool Building { get { return building > 0; } }
+        // 화면 대신 콘솔: 켜면 TextMeshPro 글자가 바뀔 때마다 출력한다 (example)
+        public static bool EchoText;
         public static bool QuitRequested { get; internal set; }
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static int ActiveSceneIndex { get; private set; } = -1;

@@ -5,7 +5,12 @@ namespace TMPro
 {
     public class TMP_Text : Graphic
     {
-        public string text = "";
+        string _text = "";
+        public string text
+        {
+            get { return _text; }
+            set { _text = value ?? ""; if (StandIn.Host.EchoText && !StandIn.Host.Building) System.Console.WriteLine("[text] " + name + ": " + _text); }
+        }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
