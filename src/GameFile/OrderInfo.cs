@@ -108,7 +108,7 @@ public class OrderInfo : MonoBehaviour
         string[][] changedRecipe = new string[2][] { new string[] { "에스프레소", "아메리카노", "아이스아메리카노", "카푸치노", "카라멜마끼아또", "카페모카" }, new string[] { "Esspresso", "Americano", "Iced Americano", "Cappuccino", "Caramel Macchiato", "Cafe Mocha" } };
         txtRecipeName.text = changedRecipe[VRConfig.nLanguage][nCoffeeType];
         txtCount.text = $"{Count.ToString()}";
-        txtPrice.text = string.Format("{0:#,###}", nSumPrice);
+        txtPrice.text = string.Format("{0:#,##0.##}", nSumPrice);
 
         if (nOrder % 2 == 0)
         {

@@ -34,7 +34,7 @@ public class OVRGrabber_Custom : OVRGrabber
 
     public void GrabEnd_Public()
     {
-       GrabbableRelease(Vector3.zero, Vector3.zero);
+       if (m_grabbedObj != null) GrabbableRelease(Vector3.zero, Vector3.zero);
     }
 
     void GrabBegin()

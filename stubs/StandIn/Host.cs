@@ -187,10 +187,10 @@ namespace StandIn
         #endregion
 
         #region 리플렉션 호출
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static MethodInfo FindMethod(Type type, string name, bool oneArgOk)
         {
-            string key = type.FullName + ":" + name + ":" + oneArgOk;
+            var key = (type, name, oneArgOk);
             MethodInfo found;
             if (methodCache.TryGetValue(key, out found)) return found;
             const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

@@ -49,6 +49,9 @@ namespace VirtualBarista.Tests
             room.Set("objGirlHat", Obj("GirlHat", root, false));
 
             Espresso(); Tour(); Milk(); Mug(); Ice(); Clean(); Wash(); Pos(); Exam();
+            // 이 테스트가 다루지 않는 스테이션의 칸: 힌트만 보이는 자리
+            for (int i = 0; i < Slots; i++)
+                if (arrObj[i] == null && Enum.IsDefined(typeof(ObjectInfo), i)) arrObj[i] = Spot(((ObjectInfo)i).ToString(), null, new Vector3(0f, -50f, 0f)).gameObject;
             om.Set("arrObj", arrObj);
             return root.gameObject;
         }
@@ -100,7 +103,7 @@ namespace VirtualBarista.Tests
             g.AddComponent<Rigidbody>();
             g.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
             Obj("Effect", g.transform, false); Obj("Success", g.transform, false); Obj("Guide", g.transform, false);
-            Add<MeshRenderer>("Body", g.transform);
+            Add<MeshRenderer>("Body", g.transform).sharedMaterial = Mat(name);
             T item = g.AddComponent<T>();
             item.Set("pickState", pick);
             g.AddComponent<Interactive_Object>();

@@ -99,7 +99,7 @@ public class PosManager : MonoBehaviour
     void DrawUI()
     {
         txtSumCount.text = string.Format("{0}", nSumCount.ToString());
-        txtSumPrice.text = string.Format("{0:#,###}", nSumPrice);
+        txtSumPrice.text = string.Format("{0:#,##0.##}", nSumPrice);
     }
 
     void CalcSum()

@@ -1451,7 +1451,7 @@ public class GameMgr : MonoBehaviour
     #region Next Study , Prev Study , IsPrev , IsNext
     public void Next_Study()
     {
-        int len = Enum.GetNames(typeof(ThemaInfo)).Length;
+        int len = nThemaScoreCnt.Length;
 
         if (nCurThemaNo + 1 == len)
         {
@@ -1486,7 +1486,7 @@ public class GameMgr : MonoBehaviour
 
     public bool IsNext()
     {
-        if (nCurThemaNo < Enum.GetNames(typeof(ThemaInfo)).Length)
+        if (nCurThemaNo < nThemaScoreCnt.Length)
             return true;
         else
             return false;
@@ -1546,7 +1546,7 @@ public class GameMgr : MonoBehaviour
     #region [강제 오류 복구]
     public void NextThema()
     {
-        if (nCurThemaNo < Enum.GetNames(typeof(ThemaInfo)).Length - 1)
+        if (nCurThemaNo < nThemaScoreCnt.Length - 1)
         {
             ChangeVolume(0.25f);
             AllStopSound();

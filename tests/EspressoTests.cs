@@ -1,0 +1,82 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+using static VirtualBarista.Tests.Player;
+
+namespace VirtualBarista.Tests
+{
+    public class EspressoTests : GameTest
+    {
+        static string Stars() { return GameObject.Find("GameResult").GetComponent<Animation>().clip.name; }
+
+        [Fact]
+        public void EspressoShot()
+        {
+            GameMgr mgr = Barista.StartPractice(1);
+            Assert.Equal(2, VRConfig.gamemode);
+            Assert.IsType<Espreso>(mgr.nCurThema);
+            PorterFilter_Renew filter = Barista.Filter;
+            Assert.True(filter.GetEvent());
+            Assert.NotEqual("", mgr.txtTimer.text);
+
+            Barista.Grind();
+            Assert.True(filter.GetCheckState(PorterFilterState.InGrinder | PorterFilterState.GetCoffee));
+            Barista.Tamp();
+            Assert.True(filter.GetCheckState(PorterFilterState.CompleteTemping));
+            Assert.False(filter.GetCheckState(PorterFilterState.InGrinder));
+            Barista.LockAndPlaceCups("EspresoCup_Left", "EspresoCup_Right");
+            Assert.True(filter.GetCheckState(PorterFilterState.InMachine));
+            Barista.Extract(30);
+            Assert.True(filter.GetCheckState(PorterFilterState.FillEspreso | PorterFilterState.CompleteMachine));
+            foreach (string cup in new[] { "EspresoCup_Left", "EspresoCup_Right" })
+                Assert.True(Barista.Part(cup).GetComponent<EspresoCup_Renew>().GetCheckState(EspressoState.GetCoffee));
+
+            // 결과: 성공 3개(분쇄, 탬핑, 장착) / 5 = 60점 → 별 3개
+            Assert.Equal(60, mgr.nGameScore);
+            Assert.Equal("Star3", Stars());
+            Assert.True(GameObject.Find("GameResult/Star").activeSelf);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void PracticeScoreAndRestart()
+        {
+            GameMgr mgr = Barista.StartPractice(1);
+
+            // 떨어뜨린 탬퍼는 제자리로 돌아온다
+            GameObject temper = Barista.Part("Temper");
+            Vector3 home = temper.transform.position;
+            Player.MoveTo(temper, Barista.Part("Floor"));
+            Host.Run(1.5f);
+            Assert.Equal(home, temper.transform.position);
+
+            // 잘못된 순서: 그라인더를 거치지 않은 필터는 장착해도 추출 준비가 안 된다
+            GameObject filter = Barista.Part("PorterFilter");
+            Grab(filter);
+            MoveTo(filter, Barista.Part("EspressoMachine/GroupHeadTrigger"));
+            Release(filter);
+            Assert.False(Barista.Filter.GetCheckState(PorterFilterState.GetCoffee));
+            Assert.Equal(0, mgr.nResult_Success);
+
+            // 10분이 다 되면 실패로 세고 같은 테마를 다시 시작한다
+            int failed = mgr.nResult_Failed;
+            mgr.CurrentLimitTimer = 599.9f;
+            Host.Run(1f);
+            Assert.Equal(failed + 1, mgr.nResult_Failed);
+            Host.Run(16f);
+            Assert.False(filter);
+            Assert.Equal(2, VRConfig.gamemode);
+            Assert.True(Barista.Filter.GetEvent());
+            Assert.False(Barista.Filter.GetCheckState(PorterFilterState.InMachine));
+
+            // 점수 규칙: 성공 수 / 테마의 필요 수 → 별
+            foreach (var c in new[] { (5, "Star5"), (4, "Star4"), (3, "Star3"), (1, "Star2"), (0, "Star1") })
+            {
+                mgr.nResult_Success = c.Item1;
+                mgr.Result();
+                Assert.Equal(c.Item2, Stars());
+            }
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+}

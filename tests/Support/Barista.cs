@@ -1,0 +1,89 @@
+// Test helper: the player's own steps at the espresso station, as a barista trainee makes a shot.
+using StandIn;
+using UnityEngine;
+using static VirtualBarista.Tests.Player;
+
+namespace VirtualBarista.Tests
+{
+    public static class Barista
+    {
+        public static GameObject Part(string path) { return GameObject.Find("Room").transform.Find(path).gameObject; }
+        public static PorterFilter_Renew Filter { get { return Part("PorterFilter").GetComponent<PorterFilter_Renew>(); } }
+        static readonly Vector3 away = new Vector3(0f, 50f, 0f);
+
+        public static void PickAway(GameObject obj) { Grab(obj); obj.transform.position = away; Host.Step(); }
+
+        // 포터필터를 그라인더에 물리고 손잡이를 두 번 돌린다
+        public static void Grind()
+        {
+            GameObject filter = Part("PorterFilter");
+            Grab(filter);
+            MoveTo(filter, Part("Grinder/PorterTrigger"));
+            Release(filter);
+            for (int i = 0; i < 2; i++) { Touch(Part("Grinder/Grinder_Handle")); Host.Run(0.6f); }
+        }
+
+        // 포터필터를 꺼내 탬퍼로 두 번 누른다
+        public static void Tamp()
+        {
+            GameObject filter = Part("PorterFilter"), temper = Part("Temper");
+            PickAway(filter);
+            Grab(temper);
+            for (int i = 0; i < 2; i++)
+            {
+                MoveTo(temper, Part("PorterFilter/TemperTrigger"));
+                temper.transform.position = away + Vector3.right * 5f;
+                Host.Run(0.6f);
+            }
+            Release(temper);
+        }
+
+        // 그룹헤드에 끼우고, 두 컵을 추출구 아래에 놓는다
+        public static void LockAndPlaceCups(string cupLeft, string cupRight)
+        {
+            GameObject filter = Part("PorterFilter");
+            MoveTo(filter, Part("EspressoMachine/GroupHeadTrigger"));
+            Release(filter);
+            string[] cups = { cupLeft, cupRight };
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject cup = Part(cups[i]);
+                Grab(cup);
+                Release(cup);
+                MoveTo(cup, Part("EspressoMachine/CupTrigger" + i));
+            }
+            Host.Run(0.6f);
+        }
+
+        // 추출 버튼을 누르고 ml 만큼 나오면 다시 눌러 멈춘다
+        public static void Extract(int ml)
+        {
+            GameObject button = Part("EspressoMachine/ManualEspresso");
+            Touch(button);
+            Host.Run(0.3f);
+            UtilProgress gauge = Part("PorterFilter").GetComponent<UtilProgress>();
+            for (int i = 0; i < 500 && gauge.GetML() < ml; i++) Host.Step();
+            Touch(button);
+            Host.Step();
+        }
+
+        public static void MakeShots(string cupLeft = "EspresoCup_Left", string cupRight = "EspresoCup_Right", int ml = 30)
+        {
+            Grind();
+            Tamp();
+            LockAndPlaceCups(cupLeft, cupRight);
+            Extract(ml);
+        }
+
+        // 메뉴에서 실습(테마 n)을 고르고 힌트가 나올 때까지 기다린다
+        public static GameMgr StartPractice(int thema)
+        {
+            GameMgr mgr = MenuScene.Load();
+            RoomPrefab.Register();
+            Click("UI_TouchEvent/UI/Menu/BtnSolo");
+            Click("UI_TouchEvent/UI/Solo/BtnSilsip" + thema);
+            Host.Run(12f);
+            return mgr;
+        }
+    }
+}
