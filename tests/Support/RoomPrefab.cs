@@ -48,7 +48,7 @@ namespace VirtualBarista.Tests
             room.arrThemas = new List<ThemaMgr>(managers.Values).ToArray();
             room.Set("objGirlHat", Obj("GirlHat", root, false));
 
-            Espresso(); Tour(); Milk(); Mug(); Ice(); Clean(); Wash(); Pos(); Exam();
+            Espresso(); Milk(); Mug(); Ice(); Clean(); Wash(); Pos(); Tour(); Exam();
             // 이 테스트가 다루지 않는 스테이션의 칸: 힌트만 보이는 자리
             for (int i = 0; i < Slots; i++)
                 if (arrObj[i] == null && Enum.IsDefined(typeof(ObjectInfo), i)) arrObj[i] = Spot(((ObjectInfo)i).ToString(), null, new Vector3(0f, -50f, 0f)).gameObject;
