@@ -34,7 +34,7 @@ namespace VirtualBarista.Tests
         }
 
         // 막힘: GameMgr.StartFreeStudy:845-848은 SpawnCook(1초 뒤) 전에 RandomOrder를 부른다: 첫 실습이면 objManager가 null (NRE), 아니면 이전 방의 PosManager가 주문을 받는다
-        [Fact(Skip = "Blocked: GameMgr.StartFreeStudy calls RandomOrder before SpawnCook (objManager null or the previous room's); see the POS helper's report")]
+        [Fact]
         public void PosOrderAndPayment()
         {
             GameMgr mgr = MenuScene.Load();

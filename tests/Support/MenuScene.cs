@@ -245,7 +245,7 @@ namespace VirtualBarista.Tests
             g.AddComponent<BoxCollider>();
             g.AddComponent<Rigidbody>().isKinematic = true;
             T btn = g.AddComponent<T>();
-            btn.Set("showState", (ThemaInfo_Bit)(-1));
+            btn.Set("showState", (ThemaInfo_Bit)(-1)).Set("pickState", (ThemaInfo_Bit)(-1));
             btn.Set("HoverEffect", Obj("HoverEffect", g.transform, false));
             g.AddComponent<Interactive_Object>();
             return btn;

@@ -842,15 +842,15 @@ public class GameMgr : MonoBehaviour
             Destroy(curAttchObj);
         #endregion
 
-        if(nCurThemaNo == 10)
-        {
-            objManager.GetPosManager().RandomOrder(objManager);
-        }
-
         #region [renew]
         txtSilsp.gameObject.SetActive(false);
 
         yield return new WaitForSeconds(2f);
+
+        if(nCurThemaNo == 10)
+        {
+            objManager.GetPosManager().RandomOrder(objManager);
+        }
 
         OVRScreenFadeCustom.instance.FadeIn(() => {
 
