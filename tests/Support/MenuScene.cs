@@ -84,6 +84,9 @@ namespace VirtualBarista.Tests
                 hands[i] = Add<OVRGrabber_Custom>(i == 0 ? "LeftHand" : "RightHand", player.transform);
                 hands[i].handType = i == 0 ? OVRInput.Controller.LTouch : OVRInput.Controller.RTouch;
             }
+            ControlMgr control = player.AddComponent<ControlMgr>();
+            control.lstHand = new System.Collections.Generic.List<GameObject>();
+            control.lstController = new System.Collections.Generic.List<GameObject>();
             #endregion
 
             #region GameManager
@@ -108,11 +111,13 @@ namespace VirtualBarista.Tests
             mgr.txtTimer = Add<Text>("Timer", ui);
             mgr.txtSilsp = Add<Text>("Silsp", ui, false);
             mgr.Set("imgPot", Add<Image>("Pot", ui, false));
-            mgr.Set("objReplay", Obj("Replay", ui, false));
+            GameObject replay = Obj("Replay", ui, false);
+            mgr.Set("objReplay", replay);
             mgr.Set("objShowScreen", Obj("ShowScreen", ui, false));
             mgr.Set("txtScreen", Add<TextMeshProUGUI>("ScreenText", ui));
             mgr.Set("objGameTimer", Objs("GameTimer", ui, 2, false));
-            mgr.Set("txtStudyBtn", new[] { Add<TextMeshProUGUI>("ReplayBtn", ui), Add<TextMeshProUGUI>("DirectBtn", ui) });
+            // 다시보기 창: 시연 반복, 직접 실습
+            mgr.Set("txtStudyBtn", new[] { Btn("BtnReplay", replay.transform, mgr.RePlay).GetComponentInChildren<TextMeshProUGUI>(true), Btn("BtnDirect", replay.transform, mgr.NextDirectFreeStudy).GetComponentInChildren<TextMeshProUGUI>(true) });
             mgr.Set("objReady", Obj("Ready", ui, false));
             #endregion
 
