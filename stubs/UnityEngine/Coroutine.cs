@@ -114,6 +114,14 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                // Unity는 양보된 CustomYieldInstruction을 그 자리에서 한 번 묻는다: 기다릴 게 없으면 같은 프레임에 이어 가고, 실시간 대기는 지금부터 센다
+                if (y is CustomYieldInstruction cy)
+                {
+                    bool keep;
+                    try { keep = cy.keepWaiting; }
+                    catch (Exception e) { Host.LogException(e); Stop(); return; }
+                    if (!keep) continue;
+                }
                 wait = y;
                 setFrame = Time.frameCount;
                 if (y is WaitForSeconds ws) until = Time.time + ws.seconds;
