@@ -16,6 +16,7 @@ namespace VirtualBarista.Tests
         protected GameTest()
         {
             Host.Reset();
+            typeof(VRConfig).TypeInitializer.Invoke(null, null);   // 게임의 정적 설정을 처음 값으로
             Environment.SetEnvironmentVariable("VB_PLAYERPREFS", PrefsFile);
             PlayerPrefs.DeleteAll();
         }

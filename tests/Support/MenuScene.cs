@@ -97,6 +97,7 @@ namespace VirtualBarista.Tests
             guests.Set("matHpBar", Mat("HpBar"));
             Game_Player gp = gm.AddComponent<Game_Player>();
             gp.Set("txtScore", Add<TextMeshPro>("Score", gm.transform));
+            BuildGame(gp, gm.transform);
 
             foreach (string src in new[] { "audioSource", "audioEffect", "audioOneshotEffect", "audioEffect2", "audioEffect3", "audioSourceBGM" })
                 sound.Set(src, Add<AudioSource>(src, gm.transform));
@@ -118,7 +119,8 @@ namespace VirtualBarista.Tests
             mgr.Set("objGameTimer", Objs("GameTimer", ui, 2, false));
             // 다시보기 창: 시연 반복, 직접 실습
             mgr.Set("txtStudyBtn", new[] { Btn("BtnReplay", replay.transform, mgr.RePlay).GetComponentInChildren<TextMeshProUGUI>(true), Btn("BtnDirect", replay.transform, mgr.NextDirectFreeStudy).GetComponentInChildren<TextMeshProUGUI>(true) });
-            mgr.Set("objReady", Obj("Ready", ui, false));
+            Ready ready = Add<Ready>("Ready", ui, false);
+            mgr.Set("objReady", ready.gameObject).Set("aniReady", ready.gameObject.AddComponent<Animator>());
             #endregion
 
             #region 메뉴 UI
@@ -240,6 +242,56 @@ namespace VirtualBarista.Tests
             info.Set("txtRankInfo", texts).Set("imgRank", Add<Image>("Grade", row.transform, false));
             info.Set("matGrade", Mats("Grade", 4)).Set("matLayout", Mat("Layout"));
             return info;
+        }
+        #endregion
+
+        #region 게임 모드: Game_Player의 UI, 주문 아이콘, 목숨, 코인, 자리별 배달, 벨
+        static void BuildGame(Game_Player gp, Transform parent)
+        {
+            GameObject ui = Obj("GameUI", parent, false);
+            gp.objGameUI = ui;
+            gp.txtTimer = Add<TextMeshPro>("Timer", ui.transform);
+            gp.txtStaticTimer = Add<TextMeshPro>("StaticTimer", ui.transform);
+            var lifes = new Image[5];
+            for (int i = 0; i < 5; i++) lifes[i] = Add<Image>("Life" + i, ui.transform);
+            var tex = new Texture[6];
+            for (int i = 0; i < 6; i++) tex[i] = new Texture { name = "Order" + i };
+            gp.Set("objLife", lifes).Set("texArrOrder", tex).Set("tranParentOrder", Obj("Orders", ui.transform).transform);
+            gp.animCoin = Add<Animator>("Coin", ui.transform);
+            gp.animCoin.gameObject.AddComponent<CoinReceiver>().Set("parent", gp);
+            gp.Set("animHeart", Add<Animator>("Heart", ui.transform));
+
+            // 주문 아이콘 프리팹
+            OrderIcon icon = Add<OrderIcon>("OrderInfo");
+            Image img = Add<Image>("Image", icon.transform);
+            img.material = Mat("Order");
+            icon.Set("image", img).Set("text", Add<TextMeshPro>("Name", icon.transform)).Set("txtIndex", Add<TextMeshPro>("Index", icon.transform));
+            GuestTimer gst = Add<GuestTimer>("Timer", icon.transform, false);
+            Image fill = Add<Image>("Fill", gst.transform);
+            fill.material = Mat("Fill");
+            gst.Set("text", Add<TextMeshProUGUI>("Text", gst.transform)).Set("imgFill", fill);
+            icon.gst = gst;
+            Host.AddResource("Prefabs/OrderInfo", icon.gameObject);
+            gp.Set("pfbOrderInfo", icon.gameObject);
+
+            // 자리마다 음식을 놓을 곳과 배달 이펙트
+            gp.objDeliveryParent = new GameObject[3];
+            gp.objDeliveryEffect = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                Transform seat = Obj("Seat" + i, parent).transform;
+                gp.objDeliveryParent[i] = Obj("Delivery", seat);
+                gp.objDeliveryEffect[i] = Obj("Effect", seat, false);
+            }
+            gp.Set("objTrayEffect", Obj("TrayEffect", parent, false));
+
+            // 벨: 씬의 Game_Player를 가리키니 씬에 있다
+            GameObject bell = Obj("Bell", parent);
+            Obj("Base", bell.transform).AddComponent<MeshRenderer>();
+            GameObject particle = Obj("BellParticle");
+            Host.AddResource("Prefabs/BellParticle", particle);
+            bell.AddComponent<Bell>().Set("showState", (ThemaInfo_Bit)(-1)).Set("objParticle", particle).Set("tranChild", bell.transform).Set("gamePlayer", gp);
+            bell.AddComponent<Interactive_Object>();
         }
         #endregion
 

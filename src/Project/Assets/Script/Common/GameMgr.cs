@@ -621,7 +621,7 @@ public class GameMgr : MonoBehaviour
                     player.RemoveOrder(r);
                 }
 
-                player.lstRemoveOrder.Clear();
+                player.lstRemoveOrderIcon.Clear();
             }
             #endregion
 
