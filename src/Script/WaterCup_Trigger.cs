@@ -53,6 +53,12 @@ public class WaterCup_Trigger : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
+        if (isProcessing && trackedObjects.Contains(other.gameObject))    // 진입 판정 중에 나가면 판정을 멈추고 이탈로 처리
+        {
+            StopAllCoroutines();
+            isProcessing = false;
+            bEnter = true;
+        }
         if (!bEnter || !trackedObjects.Contains(other.gameObject)) return;
 
         // 최초 감지 오브젝트 확인

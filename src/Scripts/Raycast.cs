@@ -55,7 +55,7 @@ public class RayCast_Cup : MonoBehaviour
         Vector3 fwd = transform.TransformDirection(Vector3.forward) * 4;
         Debug.DrawRay(transform.position, fwd, Color.green);
 
-        if (milk != null && milk.isAttach || raycastType == 0)
+        if (milk != null && milk.isAttach && raycastType == 0)
         {
             int layerMask = 1 << 9; //( 충돌 무시), (물체 충돌) 즉, floor에만 충돌체크
             if (Physics.Raycast(transform.position, transform.forward, out hit,Mathf.Infinity,layerMask))

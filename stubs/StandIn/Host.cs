@@ -391,7 +391,7 @@ namespace StandIn
         {
             foreach (GameObject g in roots.ToArray()) { try { DestroyNow(g); } catch (Exception) { } }
             roots.Clear(); behaviours.Clear(); colliders.Clear(); resources.Clear(); scenes.Clear();
-            pendingDestroy.Clear(); touching.Clear(); Exceptions.Clear();
+            pendingDestroy.Clear(); touching.Clear(); Exceptions.Clear(); OneShots.Clear();
             pendingScene = -1; building = 0; inStep = false;
             ActiveSceneIndex = -1; ActiveSceneName = "";
             QuitRequested = false;

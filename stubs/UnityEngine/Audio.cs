@@ -1,5 +1,7 @@
-// Stand-in for Unity's audio: AudioSource keeps its playing state (nothing is heard), AudioClip is a named placeholder with a length.
+// Stand-in for Unity's audio: AudioSource keeps its playing state (nothing is heard; one-shots are noted in Host.OneShots), AudioClip is a named placeholder with a length.
 using System;
+using System.Collections.Generic;
+using StandIn;
 
 namespace UnityEngine
 {
@@ -31,6 +33,15 @@ namespace UnityEngine
             startedAt = Time.unscaledTime;
         }
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip) { if (clip != null) Host.OneShots.Add(clip); }
+    }
+}
+
+namespace StandIn
+{
+    public static partial class Host
+    {
+        // 들리지 않는 원샷 소리의 기록 (테스트가 듣는다)
+        public static readonly List<UnityEngine.AudioClip> OneShots = new List<UnityEngine.AudioClip>();
     }
 }

@@ -1,0 +1,60 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+using static VirtualBarista.Tests.Player;
+
+namespace VirtualBarista.Tests
+{
+    public class CappuccinoTests : GameTest
+    {
+        static GameObject Part(string path) { return Barista.Part(path); }
+
+        // 잡고 있는 물건을 기울여 컵에 seconds 동안 붓는다
+        static void PourInto(GameObject obj, GameObject cup, float seconds)
+        {
+            SteamingTests.Tilt(obj, cup.transform.Find("body/Liquid_Coffee/CappuCup_Renew_Trigger").gameObject);
+            Host.Run(seconds);
+        }
+
+        [Fact]
+        public void Cappuccino()
+        {
+            GameMgr mgr = Barista.StartPractice(5);
+            Assert.IsType<Cappuchino>(mgr.nCurThema);
+            GameObject left = Part("CappuchinoCup_Left"), right = Part("CappuchinoCup_Right");
+            var cups = new[] { left.GetComponent<CappuchinoCup_Renew>(), right.GetComponent<CappuchinoCup_Renew>() };
+
+            Barista.MakeShots(left.name, right.name);
+            Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee)));
+
+            // 우유를 스팀하고 컵을 머신에서 꺼내 우유 스테이션에 놓는다
+            SteamingTests.FillPitcher();
+            SteamingTests.StartSteaming();
+            Host.Run(10f);
+            SteamingTests.Lever();
+            for (int i = 0; i < 2; i++)
+            {
+                Grab(cups[i].gameObject);
+                cups[i].transform.position = new Vector3(27f + i, 1f, 0f);
+                Host.Step();
+                Release(cups[i].gameObject);
+            }
+
+            GameObject pitcher = Part("SteamPitcher");
+            PourInto(pitcher, left, 3f);
+            PourInto(pitcher, right, 3f);
+            SteamingTests.Upright(pitcher);
+            Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetMilk)));
+
+            // 시나몬을 두 컵에 번갈아 뿌린다
+            GameObject shaker = Part("Cinnamon_Shaker");
+            Grab(shaker);
+            PourInto(shaker, right, 0.8f);
+            PourInto(shaker, left, 1f);
+            PourInto(shaker, right, 0.4f);
+            Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee | Cappuchino_State.GetMilk | Cappuchino_State.GetCinamon)));
+            Assert.True(GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity());
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+}
