@@ -336,6 +336,7 @@ namespace StandIn
         {
             var live = colliders.Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
             var bounds = live.ToDictionary(c => c, c => c.bounds);
+            var bodies = live.ToDictionary(c => c, c => c.attachedRigidbody);
             var now = new Dictionary<long, KeyValuePair<Collider, Collider>>();
             foreach (Collider t in live)
             {
@@ -344,7 +345,7 @@ namespace StandIn
                 {
                     if (o == t || (o.isTrigger && o.GetInstanceID() < t.GetInstanceID())) continue;
                     if (o.gameObject == t.gameObject) continue;
-                    Rigidbody ra = t.attachedRigidbody, rb = o.attachedRigidbody;
+                    Rigidbody ra = bodies[t], rb = bodies[o];
                     if (ra != null && ra == rb) continue;
                     if (!bounds[t].Intersects(bounds[o])) continue;
                     now[Key(t, o)] = new KeyValuePair<Collider, Collider>(t, o);

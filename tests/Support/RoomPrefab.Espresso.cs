@@ -10,20 +10,6 @@ namespace VirtualBarista.Tests
     public static partial class RoomPrefab
     {
         public static readonly ThemaInfo_Bit EspressoThemes = Themes(ThemaInfo.Espresso, ThemaInfo.Americano_Hot, ThemaInfo.Americano_Ice, ThemaInfo.Cappuccino, ThemaInfo.CaramelMacchiato, ThemaInfo.CafeMocha, ThemaInfo.CleanUp);
-        static GameObject spill;
-
-        // 흘린 액체 방울 (프리팹 에셋)
-        static GameObject Spill()
-        {
-            if (spill != null) return spill;
-            spill = Obj("Spill");
-            spill.AddComponent<MeshRenderer>().sharedMaterial = Mat("Spill");
-            spill.AddComponent<Rigidbody>();
-            spill.AddComponent<SpillInfo>();
-            Host.AddResource("Liquid/Spill", spill);
-            return spill;
-        }
-
         // 힌트만 보여주는 자리 (Effect 자식)
         static ThrowObject_Renew Spot(string name, Transform parent, Vector3 pos)
         {
@@ -33,18 +19,19 @@ namespace VirtualBarista.Tests
             return g.AddComponent<ThrowObject_Renew>();
         }
 
-        static T Liquid<T>(T cup) where T : ThrowObject_Liquid
+        // 기울이면 따르는 컵: 방울, 따르는 입구, 바닥을 찾는 레이캐스터
+        static T Liquid<T>(T cup, GameObject drop) where T : ThrowObject_Liquid
         {
-            cup.Set("spill", Spill()).Set("transSpillPos", Obj("SpillPos", cup.transform).transform);
+            cup.Set("spill", drop).Set("transSpillPos", Obj("SpillPos", cup.transform).transform);
             cup.DROP_TEMPLATES_COUNT = 2;
             cup.tag = "Cup";
+            Obj("Raycast", cup.transform).AddComponent<RayCast_Cup>();
             return cup;
         }
 
         static partial void Espresso()
         {
-            spill = null;
-            Spill();
+            GameObject drop = Drop("EspresoSpill");
             Obj("Espreso_Trash", root);
             Trigger<RespawnZone>("Floor", root, new Vector3(4f, -5f, 0f), 1f);
             ObjectManager om = root.GetComponent<ObjectManager>();
@@ -124,7 +111,7 @@ namespace VirtualBarista.Tests
             var cups = new EspresoCup_Renew[2];
             for (int i = 0; i < 2; i++)
             {
-                EspresoCup_Renew cup = Liquid(Item<EspresoCup_Renew>(i == 0 ? "EspresoCup_Left" : "EspresoCup_Right", root, EspressoThemes, new Vector3(6f + i, 2f, 0f)));
+                EspresoCup_Renew cup = Liquid(Item<EspresoCup_Renew>(i == 0 ? "EspresoCup_Left" : "EspresoCup_Right", root, EspressoThemes, new Vector3(6f + i, 2f, 0f)), drop);
                 cup.Set("objCoffee", Obj("Coffee", cup.transform, false)).Set("machine", machine);
                 Slot(i == 0 ? ObjectInfo.EspresoCup_Left : ObjectInfo.EspresoCup_Right, cup);
                 cups[i] = cup;

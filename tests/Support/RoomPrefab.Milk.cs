@@ -36,10 +36,6 @@ namespace VirtualBarista.Tests
         static partial void Milk()
         {
             GameObject milkDrop = Drop("Spill_Milk"), powder = Drop("Spill_Powder");
-            GameObject floor = Obj("FloorBase", root);
-            floor.layer = 9;
-            floor.transform.localPosition = new Vector3(25f, -5f, 0f);
-            floor.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
             Trigger<TrashMilk_Trigger>("Milk_Trash", root, new Vector3(21f, -3f, 0f), 1f).Set("objGoal", milkDrop);
 
             #region 우유팩, 스팀 피처
@@ -92,7 +88,7 @@ namespace VirtualBarista.Tests
                 cup.tag = "Cup";
                 Transform body = Add<MeshRenderer>("body", cup.transform).transform, drink = Obj("Liquid_Coffee", body).transform;
                 Obj("coffee", drink, false);
-                Trigger<CappuCup_Renew_Trigger>("CappuCup_Renew_Trigger", drink, Vector3.zero).Set("objGoal", spill);
+                Trigger<CappuCup_Renew_Trigger>("CappuCup_Renew_Trigger", drink, Vector3.zero).Set("objGoal", Obj("Spill", cup.transform, false));
                 GameObject milkTop = Obj("Milk", cup.transform, false), cinamon = Obj("Cinamon", cup.transform, false);
                 milkTop.transform.localScale = cinamon.transform.localScale = Vector3.zero;
                 MeshRenderer espreso = Add<MeshRenderer>("Espreso", body);

@@ -84,32 +84,6 @@ namespace VirtualBarista.Tests
             Hint<CaramelM>(CaramelM_Info.Fill_MugCup, fillEffect);
             Hint<CafeMocha>(CafeMocha_Info.MugCupFillEffect, fillEffect);
             Hint<CafeMocha>(CafeMocha_Info.Fill_MugCup, fillEffect);
-
-            #region 붓기: 이 자리의 바닥(레이어 9), 에스프레소 컵의 레이캐스트와 방울
-            GameObject floor = Obj("FloorBase", root);
-            floor.layer = 9;
-            floor.transform.localPosition = new Vector3(35f, -5f, 0f);
-            floor.AddComponent<BoxCollider>().size = new Vector3(12f, 1f, 12f);
-            GameObject drop = null;
-            foreach (ObjectInfo c in new[] { ObjectInfo.EspresoCup_Left, ObjectInfo.EspresoCup_Right })
-            {
-                EspresoCup_Renew cup = arrObj[(int)c].GetComponent<EspresoCup_Renew>();
-                if (!((GameObject)cup.Get("spill")).name.Contains("EspresoSpill"))
-                {
-                    if (drop == null)
-                    {
-                        drop = Obj("EspresoSpill");
-                        drop.AddComponent<MeshRenderer>().sharedMaterial = Mat("EspresoSpill");
-                        drop.AddComponent<Rigidbody>();
-                        drop.AddComponent<SphereCollider>().radius = 0.005f;
-                        drop.AddComponent<SpillInfo>();
-                        Host.AddResource("Liquid/EspresoSpill", drop);
-                    }
-                    cup.Set("spill", drop);
-                }
-                if (cup.GetComponentInChildren<RayCast_Cup>(true) == null) Obj("Raycast", cup.transform).AddComponent<RayCast_Cup>();
-            }
-            #endregion
         }
     }
 }

@@ -38,6 +38,12 @@ namespace VirtualBarista.Tests
             om.Set("pos_MachineCup", new Transform[4]).Set("pos_DispenserCup", new Transform[2]);
             om.tranGuest = Obj("Guest", root).transform;
 
+            // 붓는 레이가 찾는 바닥 (레이어 9), 방 전체 아래
+            GameObject floor = Obj("FloorBase", root);
+            floor.layer = 9;
+            floor.transform.localPosition = new Vector3(45f, -5f, 0f);
+            floor.AddComponent<BoxCollider>().size = new Vector3(110f, 1f, 20f);
+
             study = Obj("Study", root).transform;
             managers.Clear();
             Manager<Espreso>("Espreso"); Manager<Steaming>("Steaming"); Manager<Americano_Hot>("Americano_Hot");
