@@ -33,15 +33,16 @@ namespace VirtualBarista.Tests
             return rows;
         }
 
-        // 막힘: GameMgr.StartFreeStudy:845-848은 SpawnCook(1초 뒤) 전에 RandomOrder를 부른다: 첫 실습이면 objManager가 null (NRE), 아니면 이전 방의 PosManager가 주문을 받는다
         [Fact]
         public void PosOrderAndPayment()
         {
             GameMgr mgr = MenuScene.Load();
             RoomPrefab.Register();
-            UnityEngine.Random.InitState(1);
             Click("UI_TouchEvent/UI/Menu/BtnSolo");
             Click("UI_TouchEvent/UI/Solo/BtnSilsip10");
+            RunUntil(() => GameObject.Find("Room") != null, 10f);
+            Host.Frames(5);
+            UnityEngine.Random.InitState(1);   // 방이 뜬 뒤, 손님을 고르기 전
 
             // 손님이 와서 주문한다 (여자 손님: 카푸치노와 카라멜 마끼아또, 카드)
             RunUntil(() => GameObject.Find("Room/Pos/Girl") && GameObject.Find("Room/Pos/Girl").GetComponent<Animator>().GetBool("bOrder"), 15f);
