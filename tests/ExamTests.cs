@@ -21,6 +21,76 @@ namespace VirtualBarista.Tests
             Host.Run(4f);
         }
 
+        [Fact]
+        public void Exam()
+        {
+            GameMgr mgr = MenuScene.Load();
+            RoomPrefab.RegisterExam();
+            ExamTray tray = ExamSteps.StartExam();
+            Assert.Equal(3, VRConfig.gamemode);
+            Host.Run(5f);
+
+            // 1단계: 필터 둘로 에스프레소 두 잔과 샷 두 잔, 쟁반에 올리고 벨
+            string[] esp = { "EspresoCup_Left", "EspresoShotCup_Left", "EspresoCup_Right", "EspresoShotCup_Right" };
+            GameObject[] espCups = esp.Select(Part).ToArray();
+            ExamSteps.Shots(0, esp[0], esp[2]);
+            ExamSteps.Shots(1, esp[1], esp[3]);
+            ExamSteps.ToTray(esp);
+            Assert.Equal(2, tray.lstEspCup.Count);
+            Assert.Equal(2, tray.lstEspShotCup.Count);
+            ExamSteps.RingBell();
+            Assert.True(Part("Guests/Delivery0").activeSelf);
+            Assert.Equal(new[] { "Man1", "Man0", "Woman1", "Woman0" }, espCups.Select(c => c.transform.parent.name));
+            Assert.True(Part("Tray/Tray_Drink").activeSelf);
+            PorterFilter_Renew[] filters = { Part("PorterFilter").GetComponent<PorterFilter_Renew>(), Part("PorterFilter2").GetComponent<PorterFilter_Renew>() };
+            Assert.All(filters, f => Assert.Equal(PorterFilterState.Idle, f.porterState));
+            Assert.All(filters, f => Assert.Equal(1, f.nExamStep));
+            Assert.False(mgr.isQuitExam);
+
+            // 2단계: 카푸치노 네 잔 (샷, 한 피처의 스팀 우유로 두 잔, 시나몬 네 잔), 쟁반에 올리고 벨
+            string[] caps = { "CappuchinoCup_Left", "CappuchinoCup_Right", "CappuchinoCup_Left2", "CappuchinoCup_Right2" };
+            ExamSteps.Shots(0, caps[0], caps[1]);
+            ExamSteps.Shots(1, caps[2], caps[3]);
+            Assert.All(filters, f => Assert.Equal(1, f.nPerfectGetCoffee[1]));
+            SteamingTests.FillPitcher();
+            SteamingTests.StartSteaming();
+            Host.Run(10f);
+            SteamingTests.Lever();
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject cup = Part(caps[i]);
+                Grab(cup);
+                cup.transform.position = new Vector3(84f + i, 3f, 0f);
+                Host.Step();
+                Release(cup);
+            }
+            GameObject pitcher = Part("SteamPitcher"), shaker = Part("Cinnamon_Shaker");
+            ExamSteps.PourInto(pitcher, caps[0], 3f);
+            ExamSteps.PourInto(pitcher, caps[1], 3f);
+            SteamingTests.Upright(pitcher);
+            Grab(shaker);
+            foreach (string c in caps) ExamSteps.PourInto(shaker, c, 1f);
+            SteamingTests.Upright(shaker);
+            Release(shaker);
+            ExamSteps.ToTray(caps);
+            Assert.Equal(4, tray.lstCup.Count);
+            ExamSteps.RingBell();
+
+            // 마지막 배달이 시험을 끝낸다: 분쇄·탬핑 8, 배달 6, 완벽한 샷의 카푸치노 4, 우유 2잔 8, 시나몬 4 = 26점 → 81 합격
+            Assert.True(mgr.isQuitExam);
+            Assert.True(Part("Guests/Delivery1").activeSelf);
+            Assert.True(Shown("Pass"));
+            Assert.False(Shown("Fail"));
+            Assert.Equal(new[] { "26", "81" }, Sums(tray));
+            Assert.Equal("", mgr.txtTimer.text);
+
+            ClosePopup();
+            Assert.Null(GameObject.Find("Room"));
+            Assert.NotNull(GameObject.Find("UI_TouchEvent/UI/Menu"));
+            Assert.Equal(0, VRConfig.gamemode);
+            Assert.Empty(Host.Exceptions);
+        }
+
         // 플레이어의 단계가 남기는 상태: 두 필터의 분쇄·탬핑 8점, 완벽한 샷, 에스프레소 두 잔 4점, 카푸치노 네 잔 8점, 시나몬 n잔 = 20 + n점
         static void Mark(int cinnamon)
         {

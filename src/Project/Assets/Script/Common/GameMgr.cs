@@ -715,6 +715,7 @@ public class GameMgr : MonoBehaviour
     #region PlayExam, PlayGame
     public void PlayExam()
     {
+        Init_Food_ingredients();
         LoadExamSound();
 
         corPlay = Exam();
