@@ -78,5 +78,56 @@ namespace VirtualBarista.Tests
             }
             Assert.Empty(Host.Exceptions);
         }
+
+        [Fact]
+        public void PorterFilterRules()
+        {
+            Barista.StartPractice(1);
+            PorterFilter_Renew filter = Barista.Filter;
+            GameObject handle = Barista.Part("Grinder/Grinder_Handle"), button = Barista.Part("EspressoMachine/ManualEspresso");
+
+            // 그라인더가 비어 있으면 갈아도 커피가 없다; 한 번 갈면 아직 모자란다
+            Touch(handle);
+            Host.Run(0.6f);
+            Assert.Equal(0, filter.GetCoffee());
+            Grab(filter.gameObject);
+            MoveTo(filter.gameObject, Barista.Part("Grinder/PorterTrigger"));
+            Release(filter.gameObject);
+            Touch(handle);
+            Host.Run(0.6f);
+            Assert.False(filter.GetCheckState(PorterFilterState.GetCoffee));
+            Touch(handle);
+            Assert.True(filter.GetCheckState(PorterFilterState.GetCoffee));
+
+            // 탬핑은 0.5초 안에 다시 눌러도 한 번으로 센다
+            Barista.PickAway(filter.gameObject);
+            GameObject temper = Barista.Part("Temper");
+            Grab(temper);
+            MoveTo(temper, Barista.Part("PorterFilter/TemperTrigger"));
+            temper.transform.position = new Vector3(0f, 60f, 0f);
+            Host.Step();
+            MoveTo(temper, Barista.Part("PorterFilter/TemperTrigger"));
+            Assert.Equal(1, filter.GetTempingCount());
+            Assert.False(filter.GetCheckState(PorterFilterState.CompleteTemping));
+
+            // 탬핑이 덜 된 필터는 컵이 있어도 추출되지 않는다
+            Barista.LockAndPlaceCups("EspresoCup_Left", "EspresoCup_Right");
+            Touch(button);
+            Host.Run(1f);
+            Assert.False(filter.isFillCup);
+
+            // 탬핑을 마치고 추출: 25ml 전에는 멈추지 않는다
+            temper.transform.position = new Vector3(0f, 60f, 0f);
+            Host.Run(0.6f);
+            MoveTo(temper, Barista.Part("PorterFilter/TemperTrigger"));
+            Assert.True(filter.GetCheckState(PorterFilterState.CompleteTemping));
+            Touch(button);
+            Host.Run(1f);
+            Assert.True(filter.isFillCup);
+            Touch(button);
+            Assert.True(filter.isFillCup);
+            Assert.False(filter.GetCheckState(PorterFilterState.FillEspreso));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
