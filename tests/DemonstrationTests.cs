@@ -95,11 +95,10 @@ namespace VirtualBarista.Tests
             Assert.Equal("실습 중", Screen);
             Assert.Same(Resources.Load<AudioClip>("Sound/Korean/Free/Thema/Cappuccino/Free00"), Narration(0));
             Assert.Empty(Host.Exceptions);
-        }
 
-        [Fact]
-        public void DemoOffGoesStraightToPractice()
-        {
+            // 시연을 끄고 (playmode 0) 같은 레시피를 고르면 곧바로 실습
+            SaveData.SaveOption(Setting.Demo, false);
+            Host.Reset();
             PickCappuccino();
             Assert.Equal(0, VRConfig.playmode);
             Assert.Equal(1, VRConfig.gamemode);
