@@ -13,10 +13,14 @@ namespace VirtualBarista.Tests
 
         public static void PickAway(GameObject obj) { Grab(obj); obj.transform.position = away; Host.Step(); }
 
+        // 그룹헤드 0(왼쪽)은 PorterFilter, 1(오른쪽)은 시험장의 PorterFilter2
+        static string FilterName(int head) { return head == 0 ? "PorterFilter" : "PorterFilter2"; }
+        static string Suffix(int head) { return head == 0 ? "" : "2"; }
+
         // 포터필터를 그라인더에 물리고 손잡이를 두 번 돌린다
-        public static void Grind()
+        public static void Grind(int head = 0)
         {
-            GameObject filter = Part("PorterFilter");
+            GameObject filter = Part(FilterName(head));
             Grab(filter);
             MoveTo(filter, Part("Grinder/PorterTrigger"));
             Release(filter);
@@ -24,14 +28,14 @@ namespace VirtualBarista.Tests
         }
 
         // 포터필터를 꺼내 탬퍼로 두 번 누른다
-        public static void Tamp()
+        public static void Tamp(int head = 0)
         {
-            GameObject filter = Part("PorterFilter"), temper = Part("Temper");
+            GameObject filter = Part(FilterName(head)), temper = Part("Temper");
             PickAway(filter);
             Grab(temper);
             for (int i = 0; i < 2; i++)
             {
-                MoveTo(temper, Part("PorterFilter/TemperTrigger"));
+                MoveTo(temper, Part(FilterName(head) + "/TemperTrigger"));
                 temper.transform.position = away + Vector3.right * 5f;
                 Host.Run(0.6f);
             }
@@ -39,10 +43,10 @@ namespace VirtualBarista.Tests
         }
 
         // 그룹헤드에 끼우고, 두 컵을 추출구 아래에 놓는다
-        public static void LockAndPlaceCups(string cupLeft, string cupRight)
+        public static void LockAndPlaceCups(string cupLeft, string cupRight, int head = 0)
         {
-            GameObject filter = Part("PorterFilter");
-            MoveTo(filter, Part("EspressoMachine/GroupHeadTrigger"));
+            GameObject filter = Part(FilterName(head));
+            MoveTo(filter, Part("EspressoMachine/GroupHeadTrigger" + Suffix(head)));
             Release(filter);
             string[] cups = { cupLeft, cupRight };
             for (int i = 0; i < 2; i++)
@@ -50,29 +54,29 @@ namespace VirtualBarista.Tests
                 GameObject cup = Part(cups[i]);
                 Grab(cup);
                 Release(cup);
-                MoveTo(cup, Part("EspressoMachine/CupTrigger" + i));
+                MoveTo(cup, Part("EspressoMachine/CupTrigger" + (head * 2 + i)));
             }
             Host.Run(0.6f);
         }
 
         // 추출 버튼을 누르고 ml 만큼 나오면 다시 눌러 멈춘다
-        public static void Extract(int ml)
+        public static void Extract(int ml, int head = 0)
         {
-            GameObject button = Part("EspressoMachine/ManualEspresso");
+            GameObject button = Part("EspressoMachine/ManualEspresso" + Suffix(head));
             Touch(button);
             Host.Run(0.3f);
-            UtilProgress gauge = Part("PorterFilter").GetComponent<UtilProgress>();
+            UtilProgress gauge = Part(FilterName(head)).GetComponent<UtilProgress>();
             for (int i = 0; i < 500 && gauge.GetML() < ml; i++) Host.Step();
             Touch(button);
             Host.Step();
         }
 
-        public static void MakeShots(string cupLeft = "EspresoCup_Left", string cupRight = "EspresoCup_Right", int ml = 30)
+        public static void MakeShots(string cupLeft = "EspresoCup_Left", string cupRight = "EspresoCup_Right", int ml = 30, int head = 0)
         {
-            Grind();
-            Tamp();
-            LockAndPlaceCups(cupLeft, cupRight);
-            Extract(ml);
+            Grind(head);
+            Tamp(head);
+            LockAndPlaceCups(cupLeft, cupRight, head);
+            Extract(ml, head);
         }
 
         // 메뉴에서 실습(테마 n)을 고르고 힌트가 나올 때까지 기다린다

@@ -19,45 +19,7 @@ namespace VirtualBarista.Tests
         }
 
         // 포터필터 하나(0 왼쪽, 1 오른쪽 그룹헤드)로 두 잔: 분쇄, 탬핑, 장착, 컵 둘, 30ml 추출
-        public static void Shots(int head, string cupLeft, string cupRight)
-        {
-            string name = head == 0 ? "PorterFilter" : "PorterFilter2", suffix = head == 0 ? "" : "2";
-            GameObject filter = Part(name), temper = Part("Temper");
-            PickAway(filter);
-            MoveTo(filter, Part("Grinder/PorterTrigger"));
-            Release(filter);
-            for (int i = 0; i < 2; i++) { Touch(Part("Grinder/Grinder_Handle")); Host.Run(0.6f); }
-
-            PickAway(filter);
-            Grab(temper);
-            for (int i = 0; i < 2; i++)
-            {
-                MoveTo(temper, Part(name + "/TemperTrigger"));
-                temper.transform.position = new Vector3(5f, 50f, 5f);
-                Host.Run(0.6f);
-            }
-            Release(temper);
-
-            MoveTo(filter, Part("EspressoMachine/GroupHeadTrigger" + suffix));
-            Release(filter);
-            string[] cups = { cupLeft, cupRight };
-            for (int i = 0; i < 2; i++)
-            {
-                GameObject cup = Part(cups[i]);
-                Grab(cup);
-                Release(cup);
-                MoveTo(cup, Part("EspressoMachine/CupTrigger" + (head * 2 + i)));
-            }
-            Host.Run(0.6f);
-
-            GameObject button = Part("EspressoMachine/ManualEspresso" + suffix);
-            Touch(button);
-            Host.Run(0.3f);
-            UtilProgress gauge = filter.GetComponent<UtilProgress>();
-            for (int i = 0; i < 500 && gauge.GetML() < 30; i++) Host.Step();
-            Touch(button);
-            Host.Step();
-        }
+        public static void Shots(int head, string cupLeft, string cupRight) { MakeShots(cupLeft, cupRight, 30, head); }
 
         // 잔을 쟁반에 올린다
         public static void ToTray(params string[] cups)
