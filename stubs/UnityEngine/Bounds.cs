@@ -21,12 +21,6 @@ namespace UnityEngine
             m_center = min + m_extents;
         }
 
-        // Grows the box to take in the point / the other box.
-        public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-        public void Encapsulate(Bounds other) { SetMinMax(Vector3.Min(min, other.min), Vector3.Max(max, other.max)); }
-        // Grows the size by `amount` on each axis.
-        public void Expand(float amount) { m_extents += new Vector3(amount, amount, amount) * 0.5f; }
-
         // Faces count as inside.
         public bool Contains(Vector3 point)
         {
@@ -47,8 +41,6 @@ namespace UnityEngine
             Vector3 lo = min, hi = max;
             return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
         }
-
-        public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
 
         public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
 

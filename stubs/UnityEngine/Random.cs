@@ -36,19 +36,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        // Uniform point on the surface of the sphere of radius 1.
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var p = insideUnitSphere;
-                    float m = p.magnitude;
-                    if (m > 1e-4f) return p / m;
-                }
-            }
-        }
     }
 }
