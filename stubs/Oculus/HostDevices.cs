@@ -27,10 +27,5 @@ namespace StandIn
             TrackedController s = ControllerState(c);
             s.position = position; s.rotation = rotation;
         }
-        public static void SetControllerVelocity(OVRInput.Controller c, Vector3 velocity, Vector3 angularVelocity)
-        {
-            TrackedController s = ControllerState(c);
-            s.velocity = velocity; s.angularVelocity = angularVelocity;
-        }
     }
 }

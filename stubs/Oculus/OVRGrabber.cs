@@ -17,7 +17,6 @@ public class OVRGrabber : MonoBehaviour
     protected Quaternion m_grabbedObjectRotOff = Quaternion.identity;
     protected Dictionary<OVRGrabbable, int> m_grabCandidates = new Dictionary<OVRGrabbable, int>();
 
-    public OVRGrabbable grabbedObject { get { return m_grabbedObj; } }
 
     protected virtual void Awake()
     {

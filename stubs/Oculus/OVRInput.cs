@@ -6,7 +6,7 @@ public static class OVRInput
 {
     public enum Controller { None = 0, LTouch = 1, RTouch = 2 }
 
-    // 값은 호스트가 Host.SetController / Host.SetControllerVelocity로 정한다 (트래킹 공간 기준)
+    // 값은 호스트가 Host.SetController로 정한다 (트래킹 공간 기준)
     public static Vector3 GetLocalControllerPosition(Controller controller) { return Host.ControllerState(controller).position; }
     public static Quaternion GetLocalControllerRotation(Controller controller) { return Host.ControllerState(controller).rotation; }
     public static Vector3 GetLocalControllerVelocity(Controller controller) { return Host.ControllerState(controller).velocity; }

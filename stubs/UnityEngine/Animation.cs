@@ -72,18 +72,3 @@ namespace UnityEngine.Animations
     // src imports this namespace but uses nothing from it
     internal static class NamespaceMarker { }
 }
-
-namespace StandIn
-{
-    using UnityEngine;
-
-    public static partial class Host
-    {
-        // 클립이 재생되지 않으니 테스트가 애니메이터의 현재 클립과 진행도를 정한다
-        public static void SetAnimatorState(Animator animator, AnimationClip clip, float normalizedTime)
-        {
-            animator.currentClip = clip;
-            animator.normalizedTime = normalizedTime;
-        }
-    }
-}

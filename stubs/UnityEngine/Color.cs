@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         // Per-channel blend, t clamped to 0..1.
         public static Color Lerp(Color a, Color b, float t)

@@ -33,7 +33,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
@@ -51,7 +50,6 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) { return Host.held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return Host.downNow.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return Host.upNow.Contains(key); }
     }
@@ -130,7 +128,7 @@ namespace StandIn
 
     public static partial class Host
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), downNow = new HashSet<KeyCode>(), upNow = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> downNow = new HashSet<KeyCode>(), upNow = new HashSet<KeyCode>();
         static readonly List<KeyValuePair<KeyCode, bool>> keyEvents = new List<KeyValuePair<KeyCode, bool>>();
         static readonly object keyLock = new object();
 
@@ -145,8 +143,8 @@ namespace StandIn
             {
                 foreach (var e in keyEvents)
                 {
-                    if (e.Value) { held.Add(e.Key); downNow.Add(e.Key); }
-                    else { held.Remove(e.Key); upNow.Add(e.Key); }
+                    if (e.Value) downNow.Add(e.Key);
+                    else upNow.Add(e.Key);
                 }
                 keyEvents.Clear();
             }
@@ -156,7 +154,7 @@ namespace StandIn
 
         static void ResetInput()
         {
-            held.Clear(); downNow.Clear(); upNow.Clear();
+            downNow.Clear(); upNow.Clear();
             lock (keyLock) keyEvents.Clear();
             InputResetHooks?.Invoke();
         }

@@ -149,15 +149,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject root in Host.Roots())
-                foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                    if (t.go.tag == tag) return t.go;
-            return null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
         #region 복제 (Instantiate)
         internal static GameObject CloneHierarchy(GameObject src, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
         {
