@@ -148,9 +148,7 @@ namespace StandIn
                 }
                 keyEvents.Clear();
             }
-            InputStepHooks?.Invoke();
         }
-        internal static event Action InputStepHooks;
 
         static void ResetInput()
         {
