@@ -13,13 +13,13 @@ namespace VirtualBarista.Tests
     public class LaunchGateTests : GameTest
     {
         // 빌드된 example을 자식 프로세스로 띄워 출력에서 기다리는 줄을 찾는다
-        static string RunExample(string args, string waitFor, int afterMs)
+        string RunExample(string args, string waitFor, int afterMs)
         {
             var psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" " + args)
             {
                 RedirectStandardOutput = true, RedirectStandardInput = true, UseShellExecute = false,
             };
-            psi.Environment["VB_PLAYERPREFS"] = Path.Combine(Path.GetTempPath(), "vb-prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            psi.Environment["VB_PLAYERPREFS"] = PrefsFile;
             using (Process p = Process.Start(psi))
             {
                 var output = new System.Text.StringBuilder();
