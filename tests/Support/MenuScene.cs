@@ -102,7 +102,7 @@ namespace VirtualBarista.Tests
             foreach (string src in new[] { "audioSource", "audioEffect", "audioOneshotEffect", "audioEffect2", "audioEffect3", "audioSourceBGM" })
                 sound.Set(src, Add<AudioSource>(src, gm.transform));
             sound.Set("lstBgmClip", Clips("Bgm", 4, 60f));
-            sound.Set("lstAlbaOrderClip", Clips("Alba", 4, ClipLength));
+            sound.Set("lstAlbaOrderClip", Clips("Alba", 6, ClipLength));
 
             mgr.hands = hands;
             mgr.objPostProcess = Objs("PostProcess", gm.transform, 3);
