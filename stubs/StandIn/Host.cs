@@ -76,13 +76,9 @@ namespace StandIn
         internal static Object LoadResource(string path, Type type)
         {
             Object o;
-            if (resources.TryGetValue(Norm(path), out o) && Fits(o, type)) return o is GameObject || type == null || type.IsInstanceOfType(o) ? o : ((GameObject)o).GetComponent(type);
-            return null;
-        }
-        static bool Fits(Object o, Type type)
-        {
-            if (type == null || type.IsInstanceOfType(o)) return true;
-            return o is GameObject g && typeof(Component).IsAssignableFrom(type) && g.GetComponent(type) != null;
+            if (!resources.TryGetValue(Norm(path), out o)) return null;
+            if (type == null || type.IsInstanceOfType(o)) return o;
+            return o is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : null;
         }
         internal static Object[] LoadAllResources(string folder, Type type)
         {
