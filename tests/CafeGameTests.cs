@@ -12,12 +12,6 @@ namespace VirtualBarista.Tests
 {
     public class CafeGameTests : GameTest
     {
-        static void Until(Func<bool> done, float seconds)
-        {
-            for (float t = 0f; t < seconds && !done(); t += Host.FrameTime) Host.Step();
-            Assert.True(done());
-        }
-
         // 주문한 음료로 완성된 잔 (게임 모드의 에스프레소 잔은 다 채워지면 nOrderNum = 0이 된다)
         static GameObject Drink(int orderNum)
         {

@@ -1,18 +1,18 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static VirtualBarista.Tests.Barista;
 using static VirtualBarista.Tests.Player;
 
 namespace VirtualBarista.Tests
 {
     public class CappuccinoTests : GameTest
     {
-        static GameObject Part(string path) { return Barista.Part(path); }
 
         // 잡고 있는 물건을 기울여 컵에 seconds 동안 붓는다
         static void PourInto(GameObject obj, GameObject cup, float seconds)
         {
-            SteamingTests.Tilt(obj, cup.transform.Find("body/Liquid_Coffee/CappuCup_Renew_Trigger").gameObject);
+            Tilt(obj, cup.transform.Find("body/Liquid_Coffee/CappuCup_Renew_Trigger").gameObject);
             Host.Run(seconds);
         }
 
@@ -43,7 +43,7 @@ namespace VirtualBarista.Tests
             GameObject pitcher = Part("SteamPitcher");
             PourInto(pitcher, left, 3f);
             PourInto(pitcher, right, 3f);
-            SteamingTests.Upright(pitcher);
+            Upright(pitcher);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetMilk)));
 
             // 시나몬을 두 컵에 번갈아 뿌린다
@@ -53,7 +53,7 @@ namespace VirtualBarista.Tests
             PourInto(shaker, left, 1f);
             PourInto(shaker, right, 0.4f);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee | Cappuchino_State.GetMilk | Cappuchino_State.GetCinamon)));
-            Assert.True(GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity());
+            Assert.True(ResultShown);
             Assert.Empty(Host.Exceptions);
         }
     }

@@ -1,6 +1,7 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static VirtualBarista.Tests.Barista;
 using static VirtualBarista.Tests.Player;
 using PorterCleanState = PorterFilter_Renew.PorterCleanState;
 
@@ -8,9 +9,7 @@ namespace VirtualBarista.Tests
 {
     public class CleanUpTests : GameTest
     {
-        static GameObject Part(string path) { return Barista.Part(path); }
         static bool Hinted(string path) { return Part(path + "/Effect").activeSelf; }
-        static bool Finished() { return GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity(); }
 
         // 물건을 트리거에 넣었다 빼기를 n번
         static void Rub(GameObject obj, GameObject target, int n)
@@ -57,9 +56,9 @@ namespace VirtualBarista.Tests
             Grab(sponge);
             Assert.True(Hinted("CleanTable"));
             Rub(sponge, table, 8);
-            Assert.False(Finished());
+            Assert.False(ResultShown);
             Rub(sponge, table, 1);
-            Assert.True(Finished());
+            Assert.True(ResultShown);
             Assert.False(Hinted("CleanTable"));
             Assert.Equal(100, mgr.nGameScore);
             Assert.Empty(Host.Exceptions);

@@ -3,14 +3,13 @@ using StandIn;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static VirtualBarista.Tests.Barista;
 using static VirtualBarista.Tests.Player;
 
 namespace VirtualBarista.Tests
 {
     public class ExamTests : GameTest
     {
-        static GameObject Part(string path) { return Barista.Part(path); }
-        static string Spoken() { return Host.OneShots.Last().name; }
         static string[] Sums(ExamTray tray) { return ((TextMeshPro[])tray.Get("scoreUI").Get("texSum")).Select(t => t.text).ToArray(); }
         static bool Shown(string name) { return Part("Tray/Score/ScoreTable/" + name).activeSelf; }
 
@@ -67,10 +66,10 @@ namespace VirtualBarista.Tests
             GameObject pitcher = Part("SteamPitcher"), shaker = Part("Cinnamon_Shaker");
             ExamSteps.PourInto(pitcher, caps[0], 3f);
             ExamSteps.PourInto(pitcher, caps[1], 3f);
-            SteamingTests.Upright(pitcher);
+            Upright(pitcher);
             Grab(shaker);
             foreach (string c in caps) ExamSteps.PourInto(shaker, c, 1f);
-            SteamingTests.Upright(shaker);
+            Upright(shaker);
             Release(shaker);
             ExamSteps.ToTray(caps);
             Assert.Equal(4, tray.lstCup.Count);
@@ -116,9 +115,9 @@ namespace VirtualBarista.Tests
             Assert.Equal((int)Verify.ExamSilsip, mgr.nCurThemaNo);
             Assert.False(Part("Woman_Set").activeSelf);
             Assert.Equal("10:00", mgr.txtTimer.text);
-            Assert.Equal("Exam00", Spoken());
+            Assert.Equal("Exam00", LastHeard);
             Host.Run(5f);
-            Assert.Equal("Exam01", Spoken());
+            Assert.Equal("Exam01", LastHeard);
             Assert.NotEqual("10:00", mgr.txtTimer.text);
 
             // 경고: 5, 3, 2, 1분, 30초. 카운트다운은 한 프레임에 0.01씩 줄어 10분은 6만 프레임이니, 각 경고 바로 앞으로 옮겨 둔다
@@ -126,9 +125,9 @@ namespace VirtualBarista.Tests
             {
                 mgr.CurrentLimitTimer = w.Item1 + 0.05f;
                 Host.Step();
-                Assert.NotEqual(w.Item2, Spoken());
+                Assert.NotEqual(w.Item2, LastHeard);
                 Host.Frames(10);
-                Assert.Equal(w.Item2, Spoken());
+                Assert.Equal(w.Item2, LastHeard);
             }
 
             // 시간이 다 되면 시험은 스스로 끝난다: 0점 불합격

@@ -1,13 +1,13 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static VirtualBarista.Tests.Barista;
 using static VirtualBarista.Tests.Player;
 
 namespace VirtualBarista.Tests
 {
     public class IcedAmericanoTests : GameTest
     {
-        static GameObject Part(string path) { return Barista.Part(path); }
 
         static bool Hinted(AmericanoIce_Info info)
         {
@@ -36,7 +36,6 @@ namespace VirtualBarista.Tests
             tap.GetComponent<WaterHandle_Renew>().WaterOff();
         }
 
-        static bool Finished { get { return GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity(); } }
 
         static GameMgr Start()
         {
@@ -79,7 +78,7 @@ namespace VirtualBarista.Tests
             Assert.True(Hinted(AmericanoIce_Info.Fill_Ice_Cup));
             Tip(shot, cup);
             Assert.True(ice.GetCheckState(IceCupState.FillEspreso));
-            Assert.True(Finished);
+            Assert.True(ResultShown);
             Assert.Empty(Host.Exceptions);
         }
 
@@ -103,11 +102,11 @@ namespace VirtualBarista.Tests
         {
             Start();
             IceCup ice = EspressoFirst(true);
-            Assert.False(Finished);
+            Assert.False(ResultShown);
             Grab(ice.gameObject);
             UnderTap(ice.gameObject);
             Assert.True(ice.GetCheckState(IceCupState.FillEspreso | IceCupState.FillWater));
-            Assert.True(Finished);
+            Assert.True(ResultShown);
 
             Host.Run(3f);                                   // 결과 뒤 메뉴에서 다시 고른다
             MenuScene.Ui.OnSelectSilsipRecipe(3);

@@ -5,10 +5,10 @@ using Lorvetix;
 using StandIn;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static VirtualBarista.Tests.Player;
 
 namespace VirtualBarista.Tests
 {
@@ -24,7 +24,6 @@ namespace VirtualBarista.Tests
             return GameObject.Find("Canvas").GetComponent<LicenseMgr>();
         }
 
-        static void Click(Button b) { b.OnPointerClick(new PointerEventData(null)); }
         static void Key(string label) { Click(GameObject.Find("Canvas/KeyPad/Key" + label).GetComponent<Button>()); }
         static string Serial(LicenseMgr m) { return m.GetSerialNumber(); }
 

@@ -12,14 +12,13 @@ namespace VirtualBarista.Tests
             "EspressoMachine/PressureGauge", "EspressoMachine/GroupHead", "PorterFilter", "EspressoMachine/HotWaterBtn", "EspressoMachine/PowerSwitch" };
 
         static bool Guide(string part) { return Barista.Part(part + "/Guide").activeSelf; }
-        static string Spoken() { return Host.OneShots[Host.OneShots.Count - 1].name; }
 
         [Fact]
         public void MachinePartsTour()
         {
             GameMgr mgr = Barista.StartPractice(0);
             Assert.IsType<Learning>(mgr.nCurThema);
-            Assert.Equal("SF09", Spoken());
+            Assert.Equal("SF09", LastHeard);
 
             for (int i = 0; i < parts.Length; i++)
             {
@@ -29,7 +28,7 @@ namespace VirtualBarista.Tests
                 Assert.False(Guide(parts[i]));
                 Host.Run(1.1f);
                 if (i == parts.Length - 1) break;
-                Assert.Equal("SF" + (10 + i), Spoken());
+                Assert.Equal("SF" + (10 + i), LastHeard);
                 Assert.True(Guide(parts[i + 1]));
             }
 
@@ -62,7 +61,7 @@ namespace VirtualBarista.Tests
             // 이미 지난 부품을 다시 만져도 실패
             Touch(Barista.Part(parts[0]));
             Host.Run(1.1f);
-            Assert.Equal("SF10", Spoken());
+            Assert.Equal("SF10", LastHeard);
             Touch(Barista.Part(parts[0]));
             Assert.Equal(wrong.Length + 1, mgr.nResult_Failed);
             Assert.True(Guide(parts[1]));

@@ -9,7 +9,6 @@ namespace VirtualBarista.Tests
     public class MugDrinkTests : GameTest
     {
         static MugCup_Renew Mug { get { return Part("MugCup").GetComponent<MugCup_Renew>(); } }
-        static bool ResultShown { get { return GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity(); } }
 
         static AudioClip SoundEffectClip(SoundEffect e) { return ((AudioClip[])MenuScene.Sound.Get("lstAudioSF"))[(int)e]; }
 
@@ -35,9 +34,8 @@ namespace VirtualBarista.Tests
         {
             GameObject cup = Part(cupName);
             Grab(cup);
-            cup.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            cup.transform.position += Part("MugCup").transform.position - cup.transform.Find("SpillPos").position;
-            Host.Run(seconds);
+            Tilt(cup, Part("MugCup"));
+            Host.Run(seconds - Host.FrameTime);
             if (ResultShown) return;   // 결과가 나오면 방이 치워진다
             cup.transform.rotation = Quaternion.identity;
             PickAway(cup);

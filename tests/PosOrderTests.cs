@@ -14,12 +14,6 @@ namespace VirtualBarista.Tests
         static string Text(string path) { return GameObject.Find(path).GetComponent<TextMeshPro>().text; }
         static bool Highlighted(string btn) { return GameObject.Find("Room/Pos/" + btn).transform.Find("Effect").gameObject.activeSelf; }
 
-        static void RunUntil(Func<bool> done, float max)
-        {
-            for (float t = 0f; t < max && !done(); t += Host.FrameTime) Host.Step();
-            Assert.True(done());
-        }
-
         // 주문 줄들: 순번, 메뉴, 수량, 가격
         static string[] Lines()
         {
@@ -40,15 +34,15 @@ namespace VirtualBarista.Tests
             RoomPrefab.Register();
             Click("UI_TouchEvent/UI/Menu/BtnSolo");
             Click("UI_TouchEvent/UI/Solo/BtnSilsip10");
-            RunUntil(() => GameObject.Find("Room") != null, 10f);
+            Until(() => GameObject.Find("Room") != null, 10f);
             Host.Frames(5);
             UnityEngine.Random.InitState(1);   // 방이 뜬 뒤, 손님을 고르기 전
 
             // 손님이 와서 주문한다 (여자 손님: 카푸치노와 카라멜 마끼아또, 카드)
-            RunUntil(() => GameObject.Find("Room/Pos/Girl") && GameObject.Find("Room/Pos/Girl").GetComponent<Animator>().GetBool("bOrder"), 15f);
+            Until(() => GameObject.Find("Room/Pos/Girl") && GameObject.Find("Room/Pos/Girl").GetComponent<Animator>().GetBool("bOrder"), 15f);
             Assert.Null(GameObject.Find("Room/Pos/Man"));
             Assert.False(Highlighted("Menu/BtnCap"));
-            RunUntil(() => Highlighted("Menu/BtnCap"), 5f);
+            Until(() => Highlighted("Menu/BtnCap"), 5f);
             Assert.True(Highlighted("Menu/BtnCar"));
             Assert.False(Highlighted("Menu/BtnAmeIce"));
             Assert.False(GameObject.Find("Room/Pos/Girl").GetComponent<Animator>().GetBool("bOrder"));

@@ -1,23 +1,15 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static VirtualBarista.Tests.Barista;
 using static VirtualBarista.Tests.Player;
 
 namespace VirtualBarista.Tests
 {
     public class SteamingTests : GameTest
     {
-        static GameObject Part(string path) { return Barista.Part(path); }
         static Pitcher Pitcher { get { return Part("SteamPitcher").GetComponent<Pitcher>(); } }
 
-        // 기울여서 입구(SpillPos)를 target 위에 댄다; Upright는 다시 세운다
-        internal static void Tilt(GameObject obj, GameObject target)
-        {
-            obj.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            obj.transform.position += target.transform.position - obj.transform.Find("SpillPos").position;
-            Host.Step();
-        }
-        internal static void Upright(GameObject obj) { obj.transform.rotation = Quaternion.identity; Host.Step(); }
 
         internal static void FillPitcher()
         {
@@ -79,7 +71,7 @@ namespace VirtualBarista.Tests
 
             Lever();
             Assert.True(pitcher.GetCheckState(PitcherState.CompleteSteaming));
-            Assert.True(GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity());
+            Assert.True(ResultShown);
             Assert.Equal(100, mgr.nGameScore);
             Assert.DoesNotContain(FailToSteam, Host.OneShots);
             Assert.Empty(Host.Exceptions);
@@ -127,7 +119,7 @@ namespace VirtualBarista.Tests
             Lever();
             Assert.False(pitcher.GetCheckState(PitcherState.NozzleDensity));
             Assert.False(pitcher.GetCheckState(PitcherState.CompleteSteaming));
-            Assert.False(GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity());
+            Assert.False(ResultShown);
             Assert.Empty(Host.Exceptions);
         }
     }

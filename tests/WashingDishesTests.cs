@@ -65,7 +65,7 @@ namespace VirtualBarista.Tests
             // 세 컵, 세 접시: 결과 (성공 14번 = 100점), 물소리 끔
             Assert.Equal(100, mgr.nGameScore);
             Assert.False(((AudioSource)MenuScene.Sound.Get("audioEffect3")).isPlaying);
-            Assert.True(GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity());
+            Assert.True(ResultShown);
             Assert.Empty(Host.Exceptions);
         }
     }

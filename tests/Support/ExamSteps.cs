@@ -36,7 +36,7 @@ namespace VirtualBarista.Tests
         // 잡고 있는 물건을 기울여 컵에 seconds 동안 붓는다
         public static void PourInto(GameObject obj, string cup, float seconds)
         {
-            SteamingTests.Tilt(obj, Part(cup + "/body/Liquid_Coffee/CappuCup_Renew_Trigger"));
+            Tilt(obj, Part(cup + "/body/Liquid_Coffee/CappuCup_Renew_Trigger"));
             Host.Run(seconds);
         }
 
