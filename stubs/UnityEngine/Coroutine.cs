@@ -74,6 +74,13 @@ namespace UnityEngine
 
         internal void Stop() { done = true; owner.coroutines.Remove(this); }
 
+        // 조건이 예외를 던지면 기록하고 이 코루틴을 멈춘다
+        bool KeepWaiting(CustomYieldInstruction c)
+        {
+            try { return c.keepWaiting; }
+            catch (Exception e) { Host.LogException(e); Stop(); return true; }
+        }
+
         internal bool Ready(Phase phase)
         {
             if (done) return false;
@@ -87,9 +94,7 @@ namespace UnityEngine
                     {
                         case null: return Time.frameCount > setFrame;
                         case WaitForSeconds _: return Time.time >= until;
-                        case CustomYieldInstruction c:
-                            try { return !c.keepWaiting; }
-                            catch (Exception e) { Host.LogException(e); Stop(); return false; }
+                        case CustomYieldInstruction c: return !KeepWaiting(c) && !done;
                         case Coroutine co: return co.done;
                         case AsyncOperation op: return op.isDone;
                         default: return Time.frameCount > setFrame;
@@ -117,9 +122,8 @@ namespace UnityEngine
                 // Unity는 양보된 CustomYieldInstruction을 그 자리에서 한 번 묻는다: 기다릴 게 없으면 같은 프레임에 이어 가고, 실시간 대기는 지금부터 센다
                 if (y is CustomYieldInstruction cy)
                 {
-                    bool keep;
-                    try { keep = cy.keepWaiting; }
-                    catch (Exception e) { Host.LogException(e); Stop(); return; }
+                    bool keep = KeepWaiting(cy);
+                    if (done) return;
                     if (!keep) continue;
                 }
                 wait = y;
