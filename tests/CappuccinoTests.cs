@@ -9,13 +9,6 @@ namespace VirtualBarista.Tests
     public class CappuccinoTests : GameTest
     {
 
-        // 잡고 있는 물건을 기울여 컵에 seconds 동안 붓는다
-        static void PourInto(GameObject obj, GameObject cup, float seconds)
-        {
-            Tilt(obj, cup.transform.Find("body/Liquid_Coffee/CappuCup_Renew_Trigger").gameObject);
-            Host.Run(seconds);
-        }
-
         [Fact]
         public void Cappuccino()
         {
@@ -41,17 +34,17 @@ namespace VirtualBarista.Tests
             }
 
             GameObject pitcher = Part("SteamPitcher");
-            PourInto(pitcher, left, 3f);
-            PourInto(pitcher, right, 3f);
+            PourInto(pitcher, left.name, 3f);
+            PourInto(pitcher, right.name, 3f);
             Upright(pitcher);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetMilk)));
 
             // 시나몬을 두 컵에 번갈아 뿌린다
             GameObject shaker = Part("Cinnamon_Shaker");
             Grab(shaker);
-            PourInto(shaker, right, 0.8f);
-            PourInto(shaker, left, 1f);
-            PourInto(shaker, right, 0.4f);
+            PourInto(shaker, right.name, 0.8f);
+            PourInto(shaker, left.name, 1f);
+            PourInto(shaker, right.name, 0.4f);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee | Cappuchino_State.GetMilk | Cappuchino_State.GetCinamon)));
             Assert.True(ResultShown);
             Assert.Empty(Host.Exceptions);

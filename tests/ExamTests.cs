@@ -64,11 +64,11 @@ namespace VirtualBarista.Tests
                 Release(cup);
             }
             GameObject pitcher = Part("SteamPitcher"), shaker = Part("Cinnamon_Shaker");
-            ExamSteps.PourInto(pitcher, caps[0], 3f);
-            ExamSteps.PourInto(pitcher, caps[1], 3f);
+            PourInto(pitcher, caps[0], 3f);
+            PourInto(pitcher, caps[1], 3f);
             Upright(pitcher);
             Grab(shaker);
-            foreach (string c in caps) ExamSteps.PourInto(shaker, c, 1f);
+            foreach (string c in caps) PourInto(shaker, c, 1f);
             Upright(shaker);
             Release(shaker);
             ExamSteps.ToTray(caps);

@@ -79,6 +79,13 @@ namespace VirtualBarista.Tests
             Extract(ml, head);
         }
 
+        // 잡고 있는 물건(피처, 시나몬 통)을 기울여 카푸치노 컵에 seconds 동안 붓는다
+        public static void PourInto(GameObject obj, string cappuccinoCup, float seconds)
+        {
+            Tilt(obj, Part(cappuccinoCup + "/body/Liquid_Coffee/CappuCup_Renew_Trigger"));
+            Host.Run(seconds);
+        }
+
         // 메뉴에서 실습(테마 n)을 고르고 힌트가 나올 때까지 기다린다
         public static GameMgr StartPractice(int thema)
         {

@@ -33,13 +33,6 @@ namespace VirtualBarista.Tests
             }
         }
 
-        // 잡고 있는 물건을 기울여 컵에 seconds 동안 붓는다
-        public static void PourInto(GameObject obj, string cup, float seconds)
-        {
-            Tilt(obj, Part(cup + "/body/Liquid_Coffee/CappuCup_Renew_Trigger"));
-            Host.Run(seconds);
-        }
-
         // 벨을 누르고 배달이 끝날 때까지 기다린다
         public static void RingBell()
         {
