@@ -45,6 +45,13 @@ namespace Example
             mgr.uiPopup = Panel("UIPopup", canvas, false);
             mgr.textPopupMsg = Text("TextPopupMsg", mgr.uiPopup.transform);
 
+            // 라이선스 창 열기/닫기, 등록, 안내창 닫기, 종료 버튼
+            Button("BtnShowLicense", canvas, "License").onClick.AddListener(mgr.ShowLicense);
+            Button("BtnCloseLicense", mgr.uiLicense.transform, "Close").onClick.AddListener(mgr.CloseLicense);
+            Button("BtnConfirm", mgr.objNoLicense.transform, "Confirm").onClick.AddListener(mgr.ConfirmLicense);
+            Button("BtnClosePopup", mgr.uiPopup.transform, "OK").onClick.AddListener(mgr.ClosePopup);
+            Button("BtnQuit", canvas, "Quit").onClick.AddListener(mgr.Quit);
+
             GameObject pad = Panel("KeyPad", canvas, true);
             mgr.keypad = pad.AddComponent<KeyPad>();
             foreach (string key in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "0", "DEL" }) Button("Key" + key, pad.transform, key);

@@ -1,4 +1,3 @@
-using Lorvetix;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -17,6 +16,10 @@ namespace VirtualBarista.Tests
         {
             GameMgr mgr = MenuScene.Load();
             AniRoomPrefab.Register();
+            // 설정의 실습 방식 토글로 시연을 켜거나 끄고 저장하면 메뉴로 돌아온다
+            Click("UI_TouchEvent/UI/Menu/BtnSetting");
+            Click("UI_TouchEvent/UI/Setting/BtnSilsipMode/Press");
+            Click("UI_TouchEvent/UI/Setting/BtnSave");
             Click("UI_TouchEvent/UI/Menu/BtnSolo");
             Click("UI_TouchEvent/UI/Solo/BtnRecipe5");
             return mgr;
@@ -25,7 +28,6 @@ namespace VirtualBarista.Tests
         [Fact]
         public void Demonstration()
         {
-            SaveData.SaveOption(Setting.Demo, true);
             GameMgr mgr = PickCappuccino();
             Assert.Equal(0, VRConfig.gamemode);
             Host.Run(2.5f);
@@ -97,7 +99,6 @@ namespace VirtualBarista.Tests
             Assert.Empty(Host.Exceptions);
 
             // 시연을 끄고 (playmode 0) 같은 레시피를 고르면 곧바로 실습
-            SaveData.SaveOption(Setting.Demo, false);
             Host.Reset();
             PickCappuccino();
             Assert.Equal(0, VRConfig.playmode);

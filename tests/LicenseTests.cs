@@ -41,6 +41,8 @@ namespace VirtualBarista.Tests
             Assert.Equal(Trial7, mgr.textLicense.text);
             Assert.True(mgr.btnStart.interactable);
 
+            Click("Canvas/BtnShowLicense");
+            Assert.True(mgr.objNoLicense.activeSelf);
             Key("DEL");                                     // 아무것도 없을 때 DEL은 무시
             foreach (char c in "12345678901234569") Key(c.ToString());   // 17번째 숫자는 무시
             Assert.Equal("1234-5678-9012-3456", Serial(mgr));
@@ -52,7 +54,7 @@ namespace VirtualBarista.Tests
             using (LicenseServer server = new LicenseServer().Start())
             {
                 Environment.SetEnvironmentVariable("VB_HOST_MAP", server.HostMapEntry("license.example"));
-                mgr.ConfirmLicense();
+                Click("Canvas/UILicense/NoLicense/BtnConfirm");
                 Assert.True(mgr.uiLoading.activeSelf);
                 Assert.True(Host.WaitWebRequests());
                 Host.Step();
@@ -62,6 +64,11 @@ namespace VirtualBarista.Tests
             Assert.True(mgr.uiPopup.activeSelf);
             Assert.Equal("유효하지 않은 라이선스 키입니다.", mgr.textPopupMsg.text);
             Assert.False(SaveData.GetOption(Setting.License));
+            Click("Canvas/UIPopup/BtnClosePopup");
+            Click("Canvas/UILicense/BtnCloseLicense");
+            Assert.False(mgr.uiPopup.activeSelf);
+            Assert.False(mgr.uiLicense.activeSelf);
+            Assert.False(mgr.keypad.gameObject.activeSelf);
 
             Click(mgr.btnStart);
             Host.Run(1.5f);
@@ -82,13 +89,14 @@ namespace VirtualBarista.Tests
 
             // 서버가 없으면 연결 실패 안내
             Environment.SetEnvironmentVariable("VB_HOST_MAP", "license.example=127.0.0.1:1");
-            mgr.ConfirmLicense();
+            Click("Canvas/BtnShowLicense");
+            Click("Canvas/UILicense/NoLicense/BtnConfirm");
             Host.WaitWebRequests();
             Host.Step();
             Assert.StartsWith("서버에 연결할 수 없습니다.", mgr.textPopupMsg.text);
 
-            // 시스템 버튼은 종료
-            mgr.inputActionAsset.FindActionMap("System Popup").FindAction("SystemButton").Perform();
+            // 종료 버튼
+            Click("Canvas/BtnQuit");
             Assert.True(Host.QuitRequested);
 
             // 정식 라이선스(테스트가 직접 저장): 1초 뒤 스스로 메뉴로
@@ -96,6 +104,13 @@ namespace VirtualBarista.Tests
             SaveData.SaveOption(Setting.License, true);
             mgr = LoadLicenseScene();
             Assert.Equal(Paid, mgr.textLicense.text);
+            Click("Canvas/BtnShowLicense");
+            Assert.True(mgr.objLicensed.activeSelf);
+            Assert.False(mgr.objNoLicense.activeSelf);
+
+            // 시스템 버튼도 종료
+            mgr.inputActionAsset.FindActionMap("System Popup").FindAction("SystemButton").Perform();
+            Assert.True(Host.QuitRequested);
             Host.Run(2.5f);
             Assert.Equal(Scenes.Menu, Host.ActiveSceneName);
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -91,27 +92,42 @@ namespace VirtualBarista.Tests
         public void Options()
         {
             MenuScene.Load();
+            Assert.False(VRConfig.silsipmode);                                      // 첫 실행은 시연 OFF
             Click("UI_TouchEvent/UI/Menu/BtnSetting");
+            Assert.Equal("시연 OFF", Label());
+            Assert.Equal(new[] { 1, 0, 1, 0, 0 }, Drawn());
             Assert.True(GameObject.Find("UI_TouchEvent/UI/Setting/GroupSFX/Off/Selected") != null);
             Click("UI_TouchEvent/UI/Setting/GroupSFX/On/Btn");
             Click("UI_TouchEvent/UI/Setting/BtnOnline/BtnOnlinePress");
             Click("UI_TouchEvent/UI/Setting/BtnUnlimit/BtnUnlimitPress");
             Click("UI_TouchEvent/UI/Setting/BtnSilsipMode/Press");
-            Assert.Equal("시연 OFF", GameObject.Find("UI_TouchEvent/UI/Setting/BtnSilsipMode/Text").GetComponent<TMPro.TextMeshPro>().text);
+            Assert.Equal("시연 ON", Label());
+            Assert.Equal(new[] { 0, 1, 0, 1, 1 }, Drawn());
             Click("UI_TouchEvent/UI/Setting/BtnSave");
             Assert.False(Active("UI_TouchEvent/UI/Setting"));
+            Assert.True(Active("UI_TouchEvent/UI/Menu"));
 
-            // 다시 시작: 같은 PlayerPrefs 파일로 씬을 새로 불러온다
+            // 다시 시작: 처음 값의 VRConfig, 같은 PlayerPrefs 파일로 씬을 새로 불러온다
             Host.Reset();
-            VRConfig.playmode = VRConfig.gametype = 0;
+            typeof(VRConfig).TypeInitializer.Invoke(null, null);
             MenuScene.Load();
             Assert.Equal(1, VRConfig.playmode);
             Assert.Equal(1, VRConfig.gametype);
-            Assert.Equal(0, PlayerPrefs.GetInt("silsiptype", -1));
+            Assert.True(VRConfig.silsipmode);
             Click("UI_TouchEvent/UI/Menu/BtnSetting");
+            Assert.Equal("시연 ON", Label());
+            Assert.Equal(new[] { 0, 1, 0, 1, 1 }, Drawn());
             Assert.True(Active("UI_TouchEvent/UI/Setting/GroupSFX/On/Selected"));
             Assert.True(Active("UI_TouchEvent/UI/Setting/GroupBGM/Off/Selected"));
             Assert.Empty(Host.Exceptions);
         }
+
+        // 설정 창의 토글이 그린 재질 번호 (BtnSingle, BtnOnline, BtnSix, BtnUnlimit, BtnSilsipMode), 시연 토글의 글
+        static int[] Drawn()
+        {
+            return new[] { "BtnSingle", "BtnOnline", "BtnSix", "BtnUnlimit", "BtnSilsipMode" }
+                .Select(b => GameObject.Find("UI_TouchEvent/UI/Setting/" + b + "/State").GetComponent<UnityEngine.UI.Image>().material.name == "Toggle1" ? 1 : 0).ToArray();
+        }
+        static string Label() { return GameObject.Find("UI_TouchEvent/UI/Setting/BtnSilsipMode/Text").GetComponent<TMPro.TextMeshPro>().text; }
     }
 }

@@ -145,8 +145,13 @@ namespace VirtualBarista.Tests
             te.Set("textScore", Add<TextMeshProUGUI>("TextScore", objUI.transform)).Set("textGrade", Add<TextMeshProUGUI>("TextGrade", objUI.transform));
             te.Set("imgGrade", Add<Image>("ImgGrade", objUI.transform));
 
-            foreach (UI_TouchEvent.ButtonInfo b in new[] { UI_TouchEvent.ButtonInfo.Solo, UI_TouchEvent.ButtonInfo.Thema, UI_TouchEvent.ButtonInfo.Setting, UI_TouchEvent.ButtonInfo.Exam, UI_TouchEvent.ButtonInfo.Exit })
+            foreach (UI_TouchEvent.ButtonInfo b in new[] { UI_TouchEvent.ButtonInfo.Solo, UI_TouchEvent.ButtonInfo.Thema, UI_TouchEvent.ButtonInfo.Exam, UI_TouchEvent.ButtonInfo.Exit })
                 Btn("Btn" + b, menu.transform, () => te.BtnEvent((int)b));
+            // 설정 버튼: 토글들을 그린 뒤 설정 창을 연다
+            Interactive_Element_Toggle[] toggles = BuildSetting(setting.transform, te);
+            Button btnSetting = Btn("BtnSetting", menu.transform, toggles[0].DrawUI);
+            for (int i = 1; i < toggles.Length; i++) btnSetting.onClick.AddListener(toggles[i].DrawUI);
+            btnSetting.onClick.AddListener(() => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Setting));
             Btn("BtnBack", solo.transform, () => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Back));
             Btn("BtnBack", thema.transform, () => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Back));
             for (int i = 0; i <= 10; i++) { int n = i; Btn("BtnSilsip" + i, solo.transform, () => te.OnSelectSilsipRecipe(n)); Btn("BtnRecipe" + i, solo.transform, () => te.OnSelectRecipe(n)); }
@@ -154,7 +159,6 @@ namespace VirtualBarista.Tests
             Btn("BtnHealingMode", thema.transform, te.OnHealingMode);
             Btn("BtnNextTrack", world, sound.NextHealingBGM);
 
-            BuildSetting(setting.transform, te);
             BuildRanking(touch.transform, te);
             #endregion
 
@@ -169,7 +173,7 @@ namespace VirtualBarista.Tests
         }
 
         #region 설정 (SFX/BGM, 플레이 모드, 게임 방식, 시연)
-        static void BuildSetting(Transform setting, UI_TouchEvent te)
+        static Interactive_Element_Toggle[] BuildSetting(Transform setting, UI_TouchEvent te)
         {
             UI_Setting us = setting.gameObject.AddComponent<UI_Setting>();
             var groups = new BtnGroupToggle[2];
@@ -189,26 +193,33 @@ namespace VirtualBarista.Tests
                 groups[(int)s] = g;
             }
             us.Set("arrOption", groups);
-            Btn("BtnSave", setting, us.Save);
+            Btn("BtnSave", setting, us.Save).onClick.AddListener(() => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Back));
 
+            Material[] mats = Mats("Toggle", 2);
+            var toggles = new System.Collections.Generic.List<Interactive_Element_Toggle>();
             foreach (string[] pair in new[] { new[] { "BtnSingle", "BtnOnline" }, new[] { "BtnSix", "BtnUnlimit" } })
             {
-                Interactive_Element_Toggle a = Toggle(pair[0], setting), b = Toggle(pair[1], setting);
+                Interactive_Element_Toggle a = Toggle(pair[0], setting, mats), b = Toggle(pair[1], setting, mats);
                 Add<Button>(pair[0] + "Press", a.transform).onClick.AddListener(() => a.OnSelectPlayMode(b));
                 Add<Button>(pair[1] + "Press", b.transform).onClick.AddListener(() => b.OnSelectPlayMode(a));
+                toggles.Add(a);
+                toggles.Add(b);
             }
-            Interactive_Element_Toggle silsip = Toggle("BtnSilsipMode", setting);
+            Interactive_Element_Toggle silsip = Toggle("BtnSilsipMode", setting, mats);
             silsip.Set("text", Add<TextMeshPro>("Text", silsip.transform));
             Add<Button>("Press", silsip.transform).onClick.AddListener(silsip.OnSilsip);
             te.Set("btnSilsip", silsip);
+            toggles.Add(silsip);
+            return toggles.ToArray();
         }
         #endregion
 
-        static Interactive_Element_Toggle Toggle(string name, Transform parent)
+        // 토글: 선택 표시 이미지와 두 재질 (Toggle0: 꺼짐, Toggle1: 선택)
+        static Interactive_Element_Toggle Toggle(string name, Transform parent, Material[] mats)
         {
             GameObject g = Obj(name, parent);
             Obj("HoverEffect", g.transform, false);
-            return g.AddComponent<Interactive_Element_Toggle>();
+            return g.AddComponent<Interactive_Element_Toggle>().Set("imgState", new[] { Add<Image>("State", g.transform) }).Set("matImg", mats);
         }
 
         #region 랭킹

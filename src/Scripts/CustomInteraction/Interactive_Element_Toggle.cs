@@ -62,6 +62,7 @@ public class Interactive_Element_Toggle : MonoBehaviour
     {
         VRConfig.silsipmode = !VRConfig.silsipmode;
         PlayerPrefs.SetInt("silsiptype", VRConfig.silsipmode ? 1 : 0);
+        Lorvetix.SaveData.SaveOption(Lorvetix.Setting.Demo, VRConfig.silsipmode);
         PlayerPrefs.Save();
         if (text != null)
         {

@@ -105,6 +105,9 @@ public class UI_TouchEvent : MonoBehaviour
             PlayerPrefs.Save();
         }
 
+        // 시연 ON/OFF (설정의 실습 방식 토글이 저장)
+        VRConfig.silsipmode = Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo);
+
         if (PlayerPrefs.HasKey(VRConfig.nickname + "_score"))
         {
             VRConfig.longScore = PlayerPrefs.GetInt(VRConfig.nickname + "_score");

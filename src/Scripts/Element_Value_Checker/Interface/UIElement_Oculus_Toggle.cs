@@ -14,6 +14,29 @@ public class UIElement_Oculus_Toggle : UIElement_Oculus
 
     public void DrawUI()
     {
+        // 이 버튼이 고른 값이 현재 값이면 선택 이미지
+        bool isSelect = VRConfig.silsipmode;
+        if (gameObject.name.Equals("BtnSingle"))
+        {
+            isSelect = (VRConfig.playmode == 0);
+        }
+        else if (gameObject.name.Equals("BtnOnline"))
+        {
+            isSelect = (VRConfig.playmode == 1);
+        }
+        else if (gameObject.name.Equals("BtnSix"))
+        {
+            isSelect = (VRConfig.gametype == 0);
+        }
+        else if (gameObject.name.Equals("BtnUnlimit"))
+        {
+            isSelect = (VRConfig.gametype == 1);
+        }
+
+        for (int i = 0; i < imgState.Length; i++)
+        {
+            imgState[i].material = matImg[isSelect ? 1 : 0];
+        }
     }
 
     public void OnSelectPlayMode(UIElement_Oculus_Toggle other)
