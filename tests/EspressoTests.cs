@@ -76,6 +76,19 @@ namespace VirtualBarista.Tests
                 mgr.Result();
                 Assert.Equal(c.Item2, Stars());
             }
+
+            // 결과 뒤 메뉴로: 같은 세션에서 실습 목록의 다음 실습도 초시계가 돌고 자기 결과를 보인다
+            Host.Run(4f);
+            Click("UI_TouchEvent/UI/Solo/BtnSilsip1");
+            Host.Run(12f);
+            Assert.False(ResultShown);
+            float timer = mgr.CurrentLimitTimer;
+            Host.Run(1f);
+            Assert.True(mgr.CurrentLimitTimer > timer);
+            Assert.NotEqual("", mgr.txtTimer.text);
+            Barista.MakeShots();
+            Assert.True(ResultShown);
+            Assert.Equal("Star3", Stars());
             Assert.Empty(Host.Exceptions);
         }
 

@@ -33,12 +33,15 @@ namespace VirtualBarista.Tests
             Assert.True(Active("UI_TouchEvent/UI/Setting"));
             Assert.False(Active("UI_TouchEvent/UI/Menu"));
 
-            // 일시정지: 닫기, 종료 확인에서 아니오, 메뉴로
-            mgr.TogglePause();
-            Host.Step();
+            Click("UI_TouchEvent/UI/Setting/BtnSave");
+
+            // 일시정지: 실습(테마 1) 중 전원 스위치로 열고 닫기, 종료 확인에서 아니오, 메뉴로
+            RoomPrefab.Register();
+            PracticeAndPause(1);
             Touch("PausePanel/PopPause/i_CloseBtn");
             Assert.False(mgr.pause.activeSelf);
-            mgr.TogglePause();
+            Touch(Barista.Part("EspressoMachine/PowerSwitch"));
+            Assert.True(mgr.pause.activeSelf);
             Touch("PausePanel/PopPause/i_ExitBtn");
             Assert.Equal(1f, GameObject.Find("PausePanel/PopClose").GetComponent<CanvasGroup>().alpha);
             Touch("PausePanel/PopClose/i_no");
@@ -47,19 +50,31 @@ namespace VirtualBarista.Tests
             Assert.True(GameObject.Find("PausePanel/PopPause/i_ExitBtn").GetComponent<Collider>().enabled);
             Assert.False(Host.QuitRequested);
 
-            var room = new GameObject("Room");
+            GameObject room = GameObject.Find("Room");
             Touch("PausePanel/PopPause/i_returnMenu");
             Assert.False(mgr.pause.activeSelf);
             Host.Run(4f);
             Assert.False(room);
             Assert.True(Active("UI_TouchEvent/UI/Menu"));
-            Assert.Equal(-1, VRConfig.gamemode);
+            Assert.Equal("", mgr.txtTimer.text);
             Assert.Empty(Host.Exceptions);
 
-            mgr.TogglePause();
+            // 다른 실습(테마 2)에서 종료 확인에 예: 게임을 끝낸다
+            PracticeAndPause(2);
             Touch("PausePanel/PopPause/i_ExitBtn");
             Touch("PausePanel/PopClose/i_yes");
             Assert.True(Host.QuitRequested);
+        }
+
+        // 실습 목록에서 테마를 고르고, 시작되면 전원 스위치를 잡아 일시정지를 연다
+        static void PracticeAndPause(int thema)
+        {
+            Click("UI_TouchEvent/UI/Menu/BtnSolo");
+            Click("UI_TouchEvent/UI/Solo/BtnSilsip" + thema);
+            Host.Run(12f);
+            Touch(Barista.Part("EspressoMachine/PowerSwitch"));
+            Assert.True(GameMgr.GetInstance().pause.activeSelf);
+            Host.Step();
         }
 
         [Fact]

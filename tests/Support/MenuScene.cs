@@ -1,4 +1,4 @@
-// The menu scene as its scene file would hold it: GameManager (GameMgr, SoundMgr, Guest_Manager, Game_Player), the menu UI, the pause panel, GameResult, the player.
+// The menu scene as its scene file would hold it: GameManager (GameMgr, SoundMgr, Guest_Manager, Game_Player), the menu UI, the pause panel, the player.
 using Example;
 using Lorvetix;
 using StandIn;
@@ -162,13 +162,8 @@ namespace VirtualBarista.Tests
             BuildRanking(touch.transform, te);
             #endregion
 
-            #region 일시정지, 결과
+            #region 일시정지
             BuildPause(mgr);
-            GameResult result = Add<GameResult>("GameResult");
-            result.Set("objEffect", Obj("Effect", result.transform, false)).Set("objStar", Obj("Star", result.transform, false));
-            var clips = new AnimationClip[5];
-            for (int i = 0; i < 5; i++) clips[i] = new AnimationClip("Star" + (i + 1), 1f);
-            result.Set("arrAniClip", clips).Set("anim", result.gameObject.AddComponent<Animation>());
             #endregion
         }
 

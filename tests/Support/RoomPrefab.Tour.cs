@@ -30,7 +30,8 @@ namespace VirtualBarista.Tests
             Part<GroupHead>(Learning_Info.GroupHead, "GroupHead", "Sub");
             Reuse(Learning_Info.PorterFilter, "PorterFilter");
             Part<HotWaterBtn>(Learning_Info.HotWaterBtn, "HotWaterBtn");
-            Part<PowerSwitch>(Learning_Info.PowerSwitch, "PowerSwitch", "Base", "Sub");
+            // 전원 스위치는 어느 테마에서나 잡힌다: 투어 밖에서는 일시정지를 연다
+            Part<PowerSwitch>(Learning_Info.PowerSwitch, "PowerSwitch", "Base", "Sub").Set("pickState", (ThemaInfo_Bit)(-1));
         }
     }
 }

@@ -1,4 +1,4 @@
-// The practice room prefab "Thema/Room" as its asset would hold it: ObjectManager with arrObj in ObjectInfo's order, "Study" with the theme managers, and the stations (one file each: RoomPrefab.<Station>.cs).
+// The practice room prefab "Thema/Room" as its asset would hold it: ObjectManager with arrObj in ObjectInfo's order, "Study" with the theme managers, the result board, and the stations (one file each: RoomPrefab.<Station>.cs).
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -53,6 +53,13 @@ namespace VirtualBarista.Tests
             Room room = root.gameObject.AddComponent<Room>();
             room.arrThemas = new List<ThemaMgr>(managers.Values).ToArray();
             room.Set("objGirlHat", Obj("GirlHat", root, false));
+
+            // 결과 보드: 실습마다 방과 함께 새로 생긴다
+            GameResult result = Add<GameResult>("GameResult", root);
+            result.Set("objEffect", Obj("Effect", result.transform, false)).Set("objStar", Obj("Star", result.transform, false));
+            var clips = new AnimationClip[5];
+            for (int i = 0; i < 5; i++) clips[i] = new AnimationClip("Star" + (i + 1), 1f);
+            result.Set("arrAniClip", clips).Set("anim", result.gameObject.AddComponent<Animation>());
 
             Espresso(); Milk(); Mug(); Ice(); Clean(); Wash(); Pos(); Tour(); Exam();
             // 이 테스트가 다루지 않는 스테이션의 칸: 힌트만 보이는 자리
