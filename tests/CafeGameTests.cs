@@ -12,7 +12,7 @@ namespace VirtualBarista.Tests
 {
     public class CafeGameTests : GameTest
     {
-        // 주문한 음료로 완성된 잔 (게임 모드의 에스프레소 잔은 다 채워지면 nOrderNum = 0이 된다)
+        // 뒤의 손님에게 내는 잔: 방에 아직 없는 스테이션의 음료 대신, 주문 번호만 가진 잔
         static GameObject Drink(int orderNum)
         {
             GameObject cup = Obj("Cup");
@@ -60,7 +60,13 @@ namespace VirtualBarista.Tests
             Assert.Equal(0.25f, bgm.volume);
             Assert.Equal("05:00", player.txtTimer.text);
 
-            // 첫 손님이 들어와 주문하고 의자 0에 앉는다
+            // 방의 에스프레소 스테이션에서 바리스타의 순서대로 두 잔을 뽑는다: 게임의 잔은 다 차면 주문 번호 0(에스프레소)
+            Barista.MakeShots();
+            GameObject cup = Barista.Part("EspresoCup_Left");
+            Assert.True(cup.GetComponent<EspresoCupFree_Renew>().GetCheckState(EspressoState.GetCoffee));
+            Assert.Equal(0, cup.GetComponent<EspresoCupFree_Renew>().nOrderNum);
+
+            // 첫 손님이 들어와 에스프레소를 주문하고 (처음 1분의 주문표는 에스프레소뿐) 의자 0에 앉는다
             Until(() => player.lstOrder.Count == 1, 20f);
             Guest first = mgr.nChairGuestIdx[0];
             OrderIcon order = player.lstOrder[0];
@@ -68,13 +74,15 @@ namespace VirtualBarista.Tests
             Assert.Equal(FreeRoomPrefab.Chairs[0], first.transform.position);
             Assert.Equal(room.transform.Find("Guest"), first.transform.parent);
             Assert.Equal(0, order.ChairNum);
+            Assert.Equal(0, first.FoodNum);
             Assert.Equal(first.FoodNum, order.OrderNum);
             Assert.True(first.gst.gameObject.activeSelf);
 
-            // 음료를 쟁반에 올리고 벨: 손님이 먹고, 주문은 한 번만 지워진다
-            Serve(player);
+            // 잔을 쟁반에 올리고 벨: 손님이 그 에스프레소를 먹고, 주문은 한 번만 지워진다
+            ExamSteps.ToTray("EspresoCup_Left");
+            Touch("GameManager/Bell");
             Until(() => first.State == PlayerStatus.Eat, 3f);
-            Assert.Equal(1, first.transform.Find("Drink/Coffee" + first.FoodNum).childCount);
+            Assert.Equal(first.transform.Find("Drink/Coffee0"), cup.transform.parent);
             Assert.Empty(player.lstOrder);
             Assert.Empty(player.lstRemoveOrderIcon);
             Assert.Empty(mgr.in_tray_object);

@@ -1,4 +1,4 @@
-// The café-game room "Thema/Free_Room" and the guest prefab "Guest/<Thema>/Cat" as their assets would hold them: ObjectManager, the guest parent, the alba, the tray, the triggers the guests walk through.
+// The café-game room "Thema/Free_Room" and the guest prefab "Guest/<Thema>/Cat" as their assets would hold them: ObjectManager, the espresso station (the practice room's, with the game's espresso cups), the guest parent, the alba, the tray, the triggers the guests walk through.
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -32,6 +32,7 @@ namespace VirtualBarista.Tests
             om.tranGuest = Obj("Guest", root.transform).transform;
             om.Set("anim", Add<Animator>("Alba", root.transform));
             Obj("Woman_Set", root.transform);
+            RoomPrefab.EspressoStation(root.transform);
             Trigger("Tray", root, Tray, new Vector3(0.6f, 0.2f, 0.4f)).AddComponent<Tray_Free>();
 
             float z = -7.5f;

@@ -1,4 +1,4 @@
-// The room's espresso station: porter filter, grinder with its handle, tamper, espresso machine (group heads, cup places, extraction buttons), espresso cups.
+// The room's espresso station: porter filter, grinder with its handle, tamper, espresso machine (group heads, cup places, extraction buttons), espresso cups; the café room (FreeRoomPrefab) holds the same station with the game's espresso cups.
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -30,6 +30,23 @@ namespace VirtualBarista.Tests
         }
 
         static partial void Espresso()
+        {
+            EspresoCup_Renew[] cups = EspressoStation<EspresoCup_Renew>();
+            Transform machine = root.Find("EspressoMachine");
+            foreach (Espreso m in new Espreso[] { Mgr<Espreso>(), Mgr<Americano_Hot>(), Mgr<Americano_Ice>(), Mgr<CaramelM>(), Mgr<CafeMocha>() })
+                m.Set("objArrCups", cups).Set("objArrPos", new[] { Spot("CupPlaceL", machine, new Vector3(-1.5f, -1f, 0.5f)), Spot("CupPlaceR", machine, new Vector3(-0.5f, -1f, 0.5f)) });
+        }
+
+        // 카페 게임 방(Free_Room)의 같은 스테이션: 잔은 게임 모드의 에스프레소 잔(EspresoCupFree_Renew, 음료 태그)
+        public static void EspressoStation(Transform room)
+        {
+            root = room;
+            arrObj = new GameObject[Slots];
+            EspressoStation<EspresoCupFree_Renew>();
+            room.GetComponent<ObjectManager>().Set("arrObj", arrObj);
+        }
+
+        static T[] EspressoStation<T>() where T : EspresoCup_Renew
         {
             GameObject drop = Drop("EspresoSpill");
             Obj("Espreso_Trash", root);
@@ -107,18 +124,22 @@ namespace VirtualBarista.Tests
             #endregion
 
             #region 에스프레소 컵
-            Espreso esp = Mgr<Espreso>();
-            var cups = new EspresoCup_Renew[2];
+            var cups = new T[2];
             for (int i = 0; i < 2; i++)
             {
-                EspresoCup_Renew cup = Liquid(Item<EspresoCup_Renew>(i == 0 ? "EspresoCup_Left" : "EspresoCup_Right", root, EspressoThemes, new Vector3(6f + i, 2f, 0f)), drop);
+                T cup = Liquid(Item<T>(i == 0 ? "EspresoCup_Left" : "EspresoCup_Right", root, EspressoThemes, new Vector3(6f + i, 2f, 0f)), drop);
                 cup.Set("objCoffee", Obj("Coffee", cup.transform, false)).Set("machine", machine);
                 Slot(i == 0 ? ObjectInfo.EspresoCup_Left : ObjectInfo.EspresoCup_Right, cup);
+                if (cup is EspresoCupFree_Renew free)
+                {
+                    cup.tag = "Drink";
+                    Add<MeshRenderer>("body", cup.transform);
+                    Trigger<EspCupColl_Trigger>("EspCupColl_Trigger", cup.transform, Vector3.zero).Set("objGoal", drop).Set("cup", free);
+                }
                 cups[i] = cup;
             }
-            foreach (Espreso m in new Espreso[] { esp, Mgr<Americano_Hot>(), Mgr<Americano_Ice>(), Mgr<CaramelM>(), Mgr<CafeMocha>() })
-                m.Set("objArrCups", cups).Set("objArrPos", new[] { Spot("CupPlaceL", machine.transform, new Vector3(-1.5f, -1f, 0.5f)), Spot("CupPlaceR", machine.transform, new Vector3(-0.5f, -1f, 0.5f)) });
             #endregion
+            return cups;
         }
     }
 }
