@@ -78,7 +78,17 @@ namespace VirtualBarista.Tests
             Assert.Equal(first.FoodNum, order.OrderNum);
             Assert.True(first.gst.gameObject.activeSelf);
 
-            // 잔을 쟁반에 올리고 벨: 손님이 그 에스프레소를 먹고, 주문은 한 번만 지워진다
+            // 쟁반에 올렸다가 벨 전에 들어 올린 잔은 쟁반에 없다: 벨을 울려도 아무것도 나가지 않고 목숨 하나를 잃는다
+            ExamSteps.ToTray("EspresoCup_Left");
+            Assert.Single(mgr.in_tray_object);
+            Barista.PickAway(cup);
+            Assert.Empty(mgr.in_tray_object);
+            Touch("GameManager/Bell");
+            Host.Run(1.5f);
+            Assert.Equal(PlayerStatus.Order, first.State);
+            Assert.Equal(4, player.CurrentLife);
+
+            // 다시 올리고 벨: 손님이 그 에스프레소를 먹고, 주문은 한 번만 지워진다
             ExamSteps.ToTray("EspresoCup_Left");
             Touch("GameManager/Bell");
             Until(() => first.State == PlayerStatus.Eat, 3f);
@@ -105,8 +115,8 @@ namespace VirtualBarista.Tests
             Assert.Equal(new[] { 1, 2, 0 }, player.lstOrder.Select(o => o.ChairNum));
             Assert.All(mgr.nChairGuestIdx, g => Assert.Equal(PlayerStatus.Order, g.State));
             Until(() => angry.State != PlayerStatus.Order, 100f);
-            Assert.Equal(4, player.CurrentLife);
-            Assert.False(((UnityEngine.UI.Image[])player.Get("objLife"))[4].gameObject.activeSelf);
+            Assert.Equal(3, player.CurrentLife);
+            Assert.False(((UnityEngine.UI.Image[])player.Get("objLife"))[3].gameObject.activeSelf);
             Assert.Equal(6, angry.GetComponent<Animator>().GetInteger("State"));
             Host.Step();
             Assert.DoesNotContain(player.lstOrder, o => o.ChairNum == 1);
@@ -123,8 +133,8 @@ namespace VirtualBarista.Tests
             }
             Assert.True(screen.activeSelf);
             Assert.True(coins > 25);
-            Assert.Equal(4, player.CurrentLife);
-            Assert.Equal(coins + 4 * 20, mgr.nEarnCoin);
+            Assert.Equal(3, player.CurrentLife);
+            Assert.Equal(coins + 3 * 20, mgr.nEarnCoin);
             Assert.Equal(mgr.nEarnCoin.ToString(), MenuScene.Ui.transform.Find("Ranking/Screen/MyRank/Text2").GetComponent<TextMeshPro>().text);
             Assert.Empty(player.lstOrder);
             Assert.False(VRConfig.isPlay);

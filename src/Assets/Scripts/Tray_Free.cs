@@ -44,6 +44,19 @@ public class Tray_Free : MonoBehaviour
     private void OnTriggerExit(Collider other)
     {
         string strTag = other.gameObject.tag;
+
+        if (strTag.Equals("Drink"))
+        {
+            int instanceID = other.gameObject.GetInstanceID();
+
+            if (nCurrentID == instanceID)
+            {
+                nCurrentID = -1;
+            }
+
+            Debug.Log("Tray Remove instanceID : " + instanceID);
+            GameMgr.GetInstance().in_tray_object.Remove(instanceID);
+        }
     }
 
 }
