@@ -40,8 +40,7 @@ namespace VirtualBarista.Tests
             PracticeAndPause(1);
             Touch("PausePanel/PopPause/i_CloseBtn");
             Assert.False(mgr.pause.activeSelf);
-            Touch(Barista.Part("EspressoMachine/PowerSwitch"));
-            Assert.True(mgr.pause.activeSelf);
+            PowerSwitchPause();
             Touch("PausePanel/PopPause/i_ExitBtn");
             Assert.Equal(1f, GameObject.Find("PausePanel/PopClose").GetComponent<CanvasGroup>().alpha);
             Touch("PausePanel/PopClose/i_no");
@@ -72,6 +71,11 @@ namespace VirtualBarista.Tests
             Click("UI_TouchEvent/UI/Menu/BtnSolo");
             Click("UI_TouchEvent/UI/Solo/BtnSilsip" + thema);
             Host.Run(12f);
+            PowerSwitchPause();
+        }
+
+        static void PowerSwitchPause()
+        {
             Touch(Barista.Part("EspressoMachine/PowerSwitch"));
             Assert.True(GameMgr.GetInstance().pause.activeSelf);
             Host.Step();

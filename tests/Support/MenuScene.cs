@@ -149,9 +149,7 @@ namespace VirtualBarista.Tests
                 Btn("Btn" + b, menu.transform, () => te.BtnEvent((int)b));
             // 설정 버튼: 토글들을 그린 뒤 설정 창을 연다
             Interactive_Element_Toggle[] toggles = BuildSetting(setting.transform, te);
-            Button btnSetting = Btn("BtnSetting", menu.transform, toggles[0].DrawUI);
-            for (int i = 1; i < toggles.Length; i++) btnSetting.onClick.AddListener(toggles[i].DrawUI);
-            btnSetting.onClick.AddListener(() => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Setting));
+            Btn("BtnSetting", menu.transform, () => { foreach (Interactive_Element_Toggle t in toggles) t.DrawUI(); te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Setting); });
             Btn("BtnBack", solo.transform, () => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Back));
             Btn("BtnBack", thema.transform, () => te.BtnEvent((int)UI_TouchEvent.ButtonInfo.Back));
             for (int i = 0; i <= 10; i++) { int n = i; Btn("BtnSilsip" + i, solo.transform, () => te.OnSelectSilsipRecipe(n)); Btn("BtnRecipe" + i, solo.transform, () => te.OnSelectRecipe(n)); }
