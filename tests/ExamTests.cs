@@ -119,8 +119,11 @@ namespace VirtualBarista.Tests
             Host.Run(5f);
             Assert.Equal("Exam01", LastHeard);
             Assert.NotEqual("10:00", mgr.txtTimer.text);
+            float timer = mgr.CurrentLimitTimer;
+            Host.Run(2f);
+            Assert.InRange(timer - mgr.CurrentLimitTimer, 1.95f, 2.05f);
 
-            // 경고: 5, 3, 2, 1분, 30초. 카운트다운은 한 프레임에 0.01씩 줄어 10분은 6만 프레임이니, 각 경고 바로 앞으로 옮겨 둔다
+            // 경고: 5, 3, 2, 1분, 30초. 카운트다운은 실제 시간으로 줄어 10분은 3만 프레임이니, 각 경고 바로 앞으로 옮겨 둔다
             foreach (var w in new[] { (301f, "Exam02"), (181f, "Exam03"), (121f, "Exam04"), (61f, "Exam05"), (31f, "Exam06") })
             {
                 mgr.CurrentLimitTimer = w.Item1 + 0.05f;

@@ -85,7 +85,7 @@ public class SoundMgr : MonoBehaviour
     {
         PlayOneshotSound(first);
         StartCoroutine(PlayOneshotSound_Interval(two, delayTime));
-        StartCoroutine(PlayOneshotSound_Interval(three, 0.25f));
+        StartCoroutine(PlayOneshotSound_Interval(three, delayTime * 2));
     }
     public void PlayOneshotSound(SoundEffect effect)
     {
@@ -360,8 +360,9 @@ public class SoundMgr : MonoBehaviour
         }
     }
 
+    Coroutine coSteaming;
     public void StartSteaming(Pitcher pitcher, Steam_Lever_Button button) {
-        StartCoroutine(Steaming(pitcher, button));
+        coSteaming = StartCoroutine(Steaming(pitcher, button));
     }
 
     IEnumerator Steaming(Pitcher pitcher, Steam_Lever_Button button) {
@@ -380,7 +381,7 @@ public class SoundMgr : MonoBehaviour
     }
 
     public void StopSteaming(GameObject obj) {
-        CancelInvoke("Steaming");
+        if (coSteaming != null) StopCoroutine(coSteaming);
         RepeatEffectOff3();
 
         PlayEffect2(SoundEffect.Steaming_End);
@@ -772,6 +773,7 @@ public class SoundMgr : MonoBehaviour
 
         Debug.Log("PlaySound: step="+step);
         audioSource.PlayOneShot(lstAudioClip[step]);
+        CancelInvoke("StopTalking");
         Invoke("StopTalking", lstAudioClip[step].length);
     }
 
@@ -886,7 +888,7 @@ public class SoundMgr : MonoBehaviour
             yield return new WaitForSeconds(1f);
             
             //한곡 끝났을때
-            if (!audioSourceBGM.isPlaying && isHealingMode) {
+            if (!audioSourceBGM.isPlaying && isHealingMode && !isNextHealingBGM) {
                 audioSourceBGM.clip = lstHealingClip[++i % lstHealingClip.Length];
                 audioSourceBGM.Play();
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class Button_Refresh : MonoBehaviour, IPointerClickHandler
+public class EventSystem_Script : MonoBehaviour, IPointerClickHandler
 {
     // Button click시 호출한다.
     public void OnPointerClick(PointerEventData eventData)

@@ -17,9 +17,14 @@ public class Danger : MonoBehaviour
     void Awake()
     {
         renderer = text.GetComponent<Renderer>();
-        material = Instantiate(renderer.material);
+        material = renderer.material;
         renderer.material = material;
         StartCoroutine(AniMove());
+    }
+
+    void OnDestroy()
+    {
+        Destroy(material);
     }
 
     IEnumerator AniMove()

@@ -17,6 +17,8 @@ public class ExamTrayTrigger : CustomTrigger_Event
 
     protected override void SendMessage(GameObject obj)
     {
+        if (nTrayInCup >= MAX_TRAY_CUPS)
+            return;
         ThrowObject_Renew throwObject = obj.GetComponent<ThrowObject_Renew>();
         if (throwObject != null)
         {

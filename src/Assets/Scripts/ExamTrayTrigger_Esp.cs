@@ -21,6 +21,8 @@ public class ExamTrayTrigger_Esp : CustomTrigger_Event
 
     protected override void SendMessage(GameObject obj)
     {
+        if ((obj.name.Contains("EspresoShotCup") ? tray.lstEspShotCup : tray.lstEspCup).Count >= MAX_TRAY_CUPS)
+            return;
         ThrowObject_Renew throwObject = obj.GetComponent<ThrowObject_Renew>();
         if (throwObject != null)
         {
@@ -32,7 +34,7 @@ public class ExamTrayTrigger_Esp : CustomTrigger_Event
             if (throwObject.grabbable)
             {
                 throwObject.grabbable.enabled = false;
-                RigidbodyKinematicLocker locker = GetComponent<RigidbodyKinematicLocker>();
+                RigidbodyKinematicLocker locker = obj.GetComponent<RigidbodyKinematicLocker>();
                 if(locker != null)
                 {
                     Destroy(locker);

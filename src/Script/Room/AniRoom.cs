@@ -139,6 +139,7 @@ public class AniRoom : MonoBehaviour
                 else
                 {
                     isFillCup = false;
+                    fCurTimer = 0f;
                     utilProgress.InitData();
                 }
 

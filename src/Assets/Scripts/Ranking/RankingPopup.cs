@@ -51,12 +51,12 @@ public class RankingPopup : MonoBehaviour
         }
         else
         {
-            strTarget = strGrade;
+            strTarget = strGrade2;
             objGrade[after].SetActive(true);
             objGrpImg.transform.localPosition = Vector3.zero;
         }
 
-        txtText.text = string.Format(strTarget, sGradeName[after]);
+        txtText.text = string.Format(strTarget, sGradeName[after], after);
 
         gameObject.SetActive(true);
     }

@@ -39,8 +39,8 @@ public class UIMiniPopup : MonoBehaviour
         if (actButtonTwo != null)
         {
             this.actButtonTwo += actButtonTwo;
-            this.actButtonTwo += HideUI;
         }
+        this.actButtonTwo += HideUI;
 
         arrButton[0].onClick.AddListener(() => this.actButtonOne());        
         if (arrButton.Length == 2) {

@@ -282,8 +282,8 @@ public class GameMgr : MonoBehaviour
 
         do
         {
-            CurrentLimitTimer += 0.01f;
-            yield return new WaitForSeconds(0.01f);
+            CurrentLimitTimer += Time.deltaTime;
+            yield return null;
 
         } while (!result.GetActivity() && CurrentLimitTimer < 600f && !isRestartSilsip);
 
@@ -325,8 +325,8 @@ public class GameMgr : MonoBehaviour
 
         do
         {
-            CurrentLimitTimer -= 0.01f;
-            yield return new WaitForSeconds(0.01f);
+            CurrentLimitTimer -= Time.deltaTime;
+            yield return null;
 
             if (CurrentLimitTimer <= 301f && !five_minute)
             {
@@ -1456,7 +1456,7 @@ public class GameMgr : MonoBehaviour
 
         if (nCurThemaNo + 1 == len)
         {
-            nCurThemaNo = len;
+            nCurThemaNo = len - 1;
         }
         else
         {
@@ -1487,7 +1487,7 @@ public class GameMgr : MonoBehaviour
 
     public bool IsNext()
     {
-        if (nCurThemaNo < nThemaScoreCnt.Length)
+        if (nCurThemaNo < nThemaScoreCnt.Length - 1)
             return true;
         else
             return false;
