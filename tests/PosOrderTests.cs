@@ -96,6 +96,8 @@ namespace VirtualBarista.Tests
                 pos.Payment();
                 Host.Run(2f);
                 Assert.Empty(Lines());
+                Assert.Equal("0", Text("Room/Pos/SumCount"));
+                Assert.Equal("0", Text("Room/Pos/SumPrice"));
                 Assert.False(GameObject.Find("Room/Pos/Popup"));
                 UnityEngine.Object.Destroy(GameObject.Find("Room"));
                 Host.Step();

@@ -135,6 +135,7 @@ public class Button_Pos : ThrowObject_Button
                     isTouch = true;
                     onClick.Invoke();
                     Invoke("InitTouch", fTouchDelay);
+                    DynamicEffect(); //버튼당 카운트
                 }
             }
             else
@@ -150,10 +151,9 @@ public class Button_Pos : ThrowObject_Button
                 isTouch = true;
                 onClick.Invoke();
                 Invoke("InitTouch", fTouchDelay);
+                DynamicEffect(); //버튼당 카운트
             }
         }
-
-        DynamicEffect(); //버튼당 카운트
     }
 
     public override void DynamicEffect()

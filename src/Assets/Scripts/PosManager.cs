@@ -145,6 +145,7 @@ public class PosManager : MonoBehaviour
             Destroy(lstOrder[i].gameObject);
             lstOrder.RemoveAt(i);
         }
+        CalcSum();
         contentParent.gameObject.SetActive(true);
 
         objPopup.SetActive(false);
@@ -206,7 +207,7 @@ public class PosManager : MonoBehaviour
 
     public void RandomOrder(ObjectManager objManager)
     {
-        ServerTo_RandomOrder(Random.Range(0, 2));
+        ServerTo_RandomOrder(Random.Range(0, 3));
     }
 
     public void ServerTo_RandomOrder(int ordernum)

@@ -464,7 +464,7 @@ public class Guest : MonoBehaviour
             {
                 break;
             }
-            if (iRandom <= (table[i] + iMaxWeigh))
+            if (iRandom < (table[i] + iMaxWeigh))
             {
                 break;
             }

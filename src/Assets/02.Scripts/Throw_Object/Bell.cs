@@ -19,6 +19,7 @@ public class Bell : ThrowObject_Renew
     private void OnDisable()
     {
         isTouch = false;
+        isProcessing = false;
     }
 
     private IEnumerator DelayEnterProcess()

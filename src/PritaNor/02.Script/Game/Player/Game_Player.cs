@@ -91,7 +91,7 @@ public class Game_Player : MonoBehaviour
 		}
 		if (lstRemoveOrder.Count > 0)
 		{
-			for (int order = 0; order < lstRemoveOrder.Count; order++)
+			for (int order = lstRemoveOrder.Count - 1; order >= 0; order--)
 			{
 				string str = lstRemoveOrder[order];
 				RemoveOrder(str);
@@ -440,7 +440,7 @@ public class Game_Player : MonoBehaviour
 
 	public void ClearFood_Interval(float time)
 	{
-		Invoke("ClearFood", time);
+		Invoke("ClearAllFood", time);
 	}
 
 	public void ClearFood(int num)
