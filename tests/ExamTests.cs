@@ -29,6 +29,14 @@ namespace VirtualBarista.Tests
             Assert.Equal(3, VRConfig.gamemode);
             Host.Run(5f);
 
+            // 그라인더에 물린 필터가 있을 때 다른 필터를 댔다 떼도, 그라인더는 물린 필터를 놓지 않는다
+            GameObject filter2 = Part("PorterFilter2");
+            Barista.Grind();
+            Grab(filter2);
+            MoveTo(filter2, Part("Grinder/PorterTrigger"));
+            Barista.PickAway(filter2);
+            Assert.Same(Barista.Filter, Part("Grinder").GetComponent<Grinder>().porterFilter);
+
             // 1단계: 필터 둘로 에스프레소 두 잔과 샷 두 잔, 쟁반에 올리고 벨
             string[] esp = { "EspresoCup_Left", "EspresoShotCup_Left", "EspresoCup_Right", "EspresoShotCup_Right" };
             GameObject[] espCups = esp.Select(Part).ToArray();

@@ -56,6 +56,11 @@ public class GrinderPorter_Trigger : CustomTrigger_Event
         {
             return;
         }
+        if (grinder.porterFilter != null && grinder.porterFilter.gameObject != obj)
+        {
+            nTmpId = grinder.porterFilter.gameObject.GetInstanceID();
+            return;
+        }
         obj.SendMessage("OutGrinder", SendMessageOptions.DontRequireReceiver);
         grinder.porterFilter = null;
     }

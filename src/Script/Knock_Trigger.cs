@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class KnockBox_Trigger : CustomTrigger_Event
+public class Knock_Trigger : CustomTrigger_Event
 {
     [SerializeField, CEnumFlags]
     private ThemaInfo_Bit triggerState;

@@ -47,9 +47,9 @@ public class Pitcher_Coll_Trigger : CustomTrigger_Event
         SetBubble(false);
         pitcher.OutInNozzle();
 
+        GameMgr.GetInstance().RemoveState(PitcherState.Pitcher_in_Nozzle);
         if (VRConfig.gamemode >= 2)
         {
-            GameMgr.GetInstance().RemoveState(PitcherState.Pitcher_in_Nozzle);
             if (VRConfig.gamemode == 2)
             {
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();

@@ -239,7 +239,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         else
                         {
                             thema.Hide_FillHint();
-                            thema.GetHintObject((object)CaramelM_Info.Fill_MugCup).FinishEvent();
+                            thema.GetHintObject((object)CafeMocha_Info.Fill_MugCup).FinishEvent();
                         }
                     }
                     break;

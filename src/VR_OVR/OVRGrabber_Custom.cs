@@ -35,6 +35,7 @@ public class OVRGrabber_Custom : OVRGrabber
     public void GrabEnd_Public()
     {
        if (m_grabbedObj != null) GrabbableRelease(Vector3.zero, Vector3.zero);
+       GrabVolumeEnable(true);
     }
 
     void GrabBegin()

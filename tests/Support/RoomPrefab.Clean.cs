@@ -11,7 +11,7 @@ namespace VirtualBarista.Tests
             PorterFilter_Renew filter = arrObj[(int)ObjectInfo.PorterFilter].GetComponent<PorterFilter_Renew>();
 
             // 넉박스: 필터를 두드려 찌꺼기를 턴다
-            KnockBox_Trigger knock = Trigger<KnockBox_Trigger>("KnockBox", root, new Vector3(50f, 0f, 0f), 0.3f);
+            Knock_Trigger knock = Trigger<Knock_Trigger>("KnockBox", root, new Vector3(50f, 0f, 0f), 0.3f);
             knock.Set("objGoal", filter.gameObject).Set("triggerState", Themes(ThemaInfo.CleanUp));
             Obj("Effect", knock.transform, false);
 

@@ -67,6 +67,7 @@ public class CafeMocha : Espreso
     {
         if (nCurrentEventObj != null)
             nCurrentEventObj.FinishEvent();
+        GetHintObject(CafeMocha_Info.MugCupFillEffect).FinishEvent();
     }
 
     public override void Show_ArrayHint3()

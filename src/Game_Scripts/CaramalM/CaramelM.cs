@@ -67,6 +67,7 @@ public class CaramelM : Espreso
     {
         if (nCurrentEventObj != null)
             nCurrentEventObj.FinishEvent();
+        GetHintObject(CaramelM_Info.MugCupFillEffect).FinishEvent();
     }
 
     public override void Show_ArrayHint3()

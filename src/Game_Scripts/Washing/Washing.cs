@@ -110,6 +110,7 @@ public class Washing : ThemaMgr
         if (isFirstStudy)
         {
             nPickIndex = 0;
+            nPickType = 0;
             nCurrentEventObj = objArrCups[nPickIndex];
             nCurrentEventObj.OnHint();
 

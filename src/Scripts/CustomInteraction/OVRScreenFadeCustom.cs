@@ -110,7 +110,7 @@ public class OVRScreenFadeCustom : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this) instance = null;
         if (fadeRenderer != null)
         {
             Destroy(fadeRenderer);
@@ -189,7 +189,7 @@ public class OVRScreenFadeCustom : MonoBehaviour
     private void SetMaterialAlpha()
     {
         var material = fadeColor;
-        material.a = animatedFadeAlpha;
+        material.a = currentAlpha;
         isFading = material.a > 0;
         if (fadeMaterial != null)
         {

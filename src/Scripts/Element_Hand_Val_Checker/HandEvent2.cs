@@ -38,7 +38,7 @@ public class HandEvent2 : MonoBehaviour
 
     public float GetAngle(Vector3 start, Vector3 end)
     {
-        return GetRotFromVectors(start, end).y;
+        return GetRotFromVectors(start, end).eulerAngles.z;
     }
 
     // Get the signed angle between two Vectors of any magnitude along a given axis
@@ -92,7 +92,7 @@ public class HandEvent2 : MonoBehaviour
         float radian2Angle = 57.29578f;
 
         //Use law of acos() to obtain the final angle
-        float angle = Mathf.Acos(dotProduct) * radian2Angle;
+        float angle = Mathf.Acos(Mathf.Clamp(dotProduct, -1f, 1f)) * radian2Angle;
 
         if (crossProduct.z < 0)//If the third dimension of the cross
                                //product is negative, the demension of

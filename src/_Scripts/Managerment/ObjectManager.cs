@@ -23,7 +23,7 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
     private Transform[] pos_MachineCup;
     [SerializeField]
     private Transform[] pos_DispenserCup;
-    private int nLiquidCount;
+    private int[] nLiquidCount = new int[65];
     private const int MAX_COLL_COUNT = 100;
     [SerializeField]
     private Renderer[] renderDeco;
@@ -352,21 +352,21 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
             case 61:
             case 62:
             case 63:
-                if (nLiquidCount >= MAX_COLL_COUNT)
+                if (nLiquidCount[index] >= MAX_COLL_COUNT)
                     break;
 
-                nLiquidCount++;
-                float amount = nLiquidCount / 100.0f;
+                nLiquidCount[index]++;
+                float amount = nLiquidCount[index] / 100.0f;
                 arrObj[index-57].GetComponent<CappuchinoCup_Renew>().FillMilk(amount);
                 break;
 
             // ETC
             case 64:
-                if (nLiquidCount >= 50)
+                if (nLiquidCount[index] >= 50)
                     break;
 
-                nLiquidCount++;
-                float amount2 = nLiquidCount / 50.0f;
+                nLiquidCount[index]++;
+                float amount2 = nLiquidCount[index] / 50.0f;
                 arrObj[8].GetComponent<MugCup_Renew>().FillMilk(amount2);
                 break;
         }

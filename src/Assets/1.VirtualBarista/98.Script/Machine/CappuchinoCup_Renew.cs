@@ -288,9 +288,10 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
     public void FillMilk(float value)
     {
+        if (GetCheckState(Cappuchino_State.GetMilk)) return;
         Vector3 posEspreso = objLiquid_Drink.transform.localPosition;
         Vector3 ret = objMilk.transform.localScale;
-        Color32 retColor = renderEspreso.material.GetColor("_Color");
+        Color retColor = renderEspreso.material.GetColor("_Color");
 
         if (!objMilk.activeSelf)
         {
@@ -313,7 +314,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
                 posEspreso.z = count;
             }
 
-            retColor = Color32.Lerp(retColor, Color.white, 0.01f);
+            retColor = Color.Lerp(retColor, Color.white, 0.01f);
             renderEspreso.material.SetColor("_Color", retColor);
 
             objLiquid_Drink.transform.localPosition = posEspreso;

@@ -160,8 +160,15 @@ public class PorterFilter_Renew : ThrowObject_Animation
         if(isFillCup)
         {
             isFillCup = false;
+            fCurTimer = 0.0f;
+            utilProgress.InitData();
             objWater.SetActive(false);
             objSteam.SetActive(false);
+            if (-1 < (int)currentPos && (int)currentPos < 3)
+                GameMgr.GetInstance().CoffeeMachine_Off((int)currentPos);
+            if (cbButton != null)
+                cbButton(false);
+            cbButton = null;
         }
         Debug.Log("rigid : " + rigid.useGravity.ToString() + ", kinematic : " + rigid.isKinematic.ToString());
         if (this.currentPos.Equals(PorterPos.Machine_Left) || this.currentPos.Equals(PorterPos.Machine_Right))
@@ -708,6 +715,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
             this.objCoffee.SetActive(true);
             nGetCoffee = 1;
             nCurrentTouchedCnt = 0;
+            nCurrentCleanedCnt = 0;
             this.cleanState = PorterCleanState.Idle;
             bKnockBox = false;
         }

@@ -377,7 +377,7 @@ public class IceCup : ThrowObject_Renew
         {
             fCountCoffeeML++;
 
-            scaleCur.z = (fCountCoffeeML / 25.0f);
+            scaleCur.z = Mathf.Max(scaleCur.z, fCountCoffeeML / 25.0f);
 
             if (scaleCur.z >= 1.0f)
             {
