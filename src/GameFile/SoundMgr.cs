@@ -36,6 +36,7 @@ public class SoundMgr : MonoBehaviour
     float DELAY_TIME = 1.4f;
     AudioClip[] lstHealingClip;
     bool isFail = false;
+    Coroutine coSteaming;
 
     public bool isNextHealingBGM = false;
     public bool isHealingMode = false;
@@ -360,7 +361,6 @@ public class SoundMgr : MonoBehaviour
         }
     }
 
-    Coroutine coSteaming;
     public void StartSteaming(Pitcher pitcher, Steam_Lever_Button button) {
         coSteaming = StartCoroutine(Steaming(pitcher, button));
     }
