@@ -104,7 +104,7 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         if (!GetWater())
                         {
-                            thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).OnHint();
+                            thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).OnHint();
                             return;
                         }
 
@@ -118,7 +118,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         }
                         else
                         {
-                            thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).OnHint();
+                            thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).OnHint();
                         }
 
                         
@@ -190,9 +190,9 @@ public class MugCup_Renew : ThrowObject_Renew
             {
                 case 2:
                     {
-                        thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
+                        thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
                         thema.Hide_ArrayHint3();
-                        thema.GetHintObject((object)AmericanoHot_Info.MugCupFillEffect).FinishEvent();
+                        thema.GetHintObject(AmericanoHot_Info.MugCupFillEffect).FinishEvent();
 
                         thema.Hide_FillHint();
                     }
@@ -215,7 +215,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         else
                         {
                             thema.Hide_FillHint();
-                            thema.GetHintObject((object)CaramelM_Info.Fill_MugCup).FinishEvent();
+                            thema.GetHintObject(CaramelM_Info.Fill_MugCup).FinishEvent();
                         }
                     }
                     break;
@@ -239,7 +239,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         else
                         {
                             thema.Hide_FillHint();
-                            thema.GetHintObject((object)CafeMocha_Info.Fill_MugCup).FinishEvent();
+                            thema.GetHintObject(CafeMocha_Info.Fill_MugCup).FinishEvent();
                         }
                     }
                     break;
@@ -298,9 +298,9 @@ public class MugCup_Renew : ThrowObject_Renew
 
                     if (GameMgr.GetInstance().nCurThemaNo == 2)
                     {
-                        thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
+                        thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
                         HideEffect();
-                        thema.GetHintObject((object)AmericanoHot_Info.DispenserHot).OnHint();
+                        thema.GetHintObject(AmericanoHot_Info.DispenserHot).OnHint();
                     }
                 }
             }
@@ -491,8 +491,8 @@ public class MugCup_Renew : ThrowObject_Renew
                         {
                             case 2:
                                 thema.Hide_ArrayHint3();
-                                thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
-                                thema.GetHintObject((object)AmericanoHot_Info.DispenserHot).FinishEvent();
+                                thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
+                                thema.GetHintObject(AmericanoHot_Info.DispenserHot).FinishEvent();
                                 GameMgr.GetInstance().Result();
                                 break;
                             case 12:
@@ -570,7 +570,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         case 6:
                             OnHint();
                             thema.Hide_FillHint();
-                            thema.GetHintObject((object)CaramelM_Info.Fill_MugCup).FinishEvent();
+                            thema.GetHintObject(CaramelM_Info.Fill_MugCup).FinishEvent();
                             break;
                         case 2:
                             ((Americano_Hot)thema).HideAll();
@@ -579,7 +579,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         case 7:
                             OnHint();
                             thema.Hide_FillHint();
-                            thema.GetHintObject((object)CafeMocha_Info.Fill_MugCup).FinishEvent();
+                            thema.GetHintObject(CafeMocha_Info.Fill_MugCup).FinishEvent();
                             break;
 
                     }
@@ -650,8 +650,8 @@ public class MugCup_Renew : ThrowObject_Renew
             {
                 if (!GetWater() || GetCheckState(MugCup_State.OffHandle_Water))
                 {
-                    thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
-                    thema.GetHintObject((object)AmericanoHot_Info.DispenserHot).OnHint();
+                    thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).FinishEvent();
+                    thema.GetHintObject(AmericanoHot_Info.DispenserHot).OnHint();
                 }
                 else
                 {
@@ -677,7 +677,7 @@ public class MugCup_Renew : ThrowObject_Renew
                 
                 if (!GetWater() || GetCheckState(MugCup_State.OffHandle_Water))
                 {
-                    thema.GetHintObject((object)AmericanoHot_Info.DIspenserHotTrg).OnHint();
+                    thema.GetHintObject(AmericanoHot_Info.DIspenserHotTrg).OnHint();
                 }
             }
         }
