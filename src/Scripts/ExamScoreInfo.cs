@@ -116,7 +116,7 @@ public class ExamScoreInfo : MonoBehaviour
 
         texSum[0].text = nSum.ToString();
 
-        int nRound = (int)Mathf.RoundToInt(nSum * 3.125f);
+        int nRound = Mathf.RoundToInt(nSum * 3.125f);
         texSum[1].text = nRound.ToString();
         if (nRound < 70) return false;
         return true;
