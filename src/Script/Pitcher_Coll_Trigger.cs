@@ -58,7 +58,7 @@ public class Pitcher_Coll_Trigger : CustomTrigger_Event
 
         if (VRConfig.gamemode != 0)
         {
-            if (GameMgr.GetInstance().GetCheckState((PitcherState)(256 | 128)) && !GameMgr.GetInstance().GetCheckState(PitcherState.NozzleDensity) && GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On))
+            if (GameMgr.GetInstance().GetCheckState(PitcherState.Nozzle_Up | PitcherState.Test_LevelClean) && !GameMgr.GetInstance().GetCheckState(PitcherState.NozzleDensity) && GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On))
             {
                 GameMgr.GetInstance().FailSteaming();
             }
