@@ -20,7 +20,7 @@ public class PumpHandle_Renew : ThrowObject_Animation
         {
             if (VRConfig.gamemode == 2)
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 7)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaNumber.Mocha)
                 {
                     if (name.Contains("Choco"))
                     {
@@ -31,7 +31,7 @@ public class PumpHandle_Renew : ThrowObject_Animation
                         GameMgr.GetInstance().DiffSyrup();
                     }
                 }
-                else if (GameMgr.GetInstance().nCurThemaNo == 6)
+                else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaNumber.Latte_Macchiato)
                 {
                     if (name.Contains("Caramel"))
                     {
