@@ -89,10 +89,8 @@ public class HandEvent2 : MonoBehaviour
         //get cross product of the two vector
         Vector3 crossProduct = Vector3.Cross(vec1, vec2);
 
-        float radian2Angle = 57.29578f;
-
         //Use law of acos() to obtain the final angle
-        float angle = Mathf.Acos(Mathf.Clamp(dotProduct, -1f, 1f)) * radian2Angle;
+        float angle = Mathf.Acos(Mathf.Clamp(dotProduct, -1f, 1f)) * Mathf.Rad2Deg;
 
         if (crossProduct.z < 0)//If the third dimension of the cross
                                //product is negative, the demension of
