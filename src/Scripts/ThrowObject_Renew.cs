@@ -69,8 +69,8 @@ public class ThrowObject_Renew : MonoBehaviour
         }
         if(VRConfig.gamemode==2)
         {
-            ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-            if ((pickState & ee) != ee)
+            ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+            if ((pickState & themaInfo) != themaInfo)
             {
                 if(grabbable != null)
                     grabbable.enabled = false;
@@ -88,8 +88,8 @@ public class ThrowObject_Renew : MonoBehaviour
 
     public virtual bool ShowingObject()
     {
-        ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-        return (showState & ee) == ee;
+        ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+        return (showState & themaInfo) == themaInfo;
     }
 
     public void GetComponent()
@@ -221,8 +221,8 @@ public class ThrowObject_Renew : MonoBehaviour
     {
         if (VRConfig.gamemode == 2)
         {
-            ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-            return (pickState & ee) == ee;
+            ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+            return (pickState & themaInfo) == themaInfo;
         }
         return true;
     }
