@@ -188,12 +188,12 @@ public class OVRScreenFadeCustom : MonoBehaviour
 
     private void SetMaterialAlpha()
     {
-        var material = fadeColor;
-        material.a = currentAlpha;
-        isFading = material.a > 0;
+        var color = fadeColor;
+        color.a = currentAlpha;
+        isFading = color.a > 0;
         if (fadeMaterial != null)
         {
-            fadeMaterial.color = material;
+            fadeMaterial.color = color;
             fadeMaterial.renderQueue = renderQueue;
             fadeRenderer.material = fadeMaterial;
             fadeRenderer.enabled = isFading;
