@@ -4,7 +4,6 @@ public class RespawnZone : MonoBehaviour
 {
     private void OnTriggerEnter(Collider other)
     {
-        string tag = other.gameObject.tag;
         other.gameObject.SendMessage("Reposit", SendMessageOptions.DontRequireReceiver);
     }
 }
