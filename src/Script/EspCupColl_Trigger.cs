@@ -15,7 +15,7 @@ public class EspCupColl_Trigger : CustomTrigger_Event
         Destroy(obj);
 
         GameObject objParent = obj.GetComponent<SpillInfo>().objParent;
-        if (VRConfig.gamemode < 2)
+        if (VRConfig.gamemode < (int)Game_Mode.Silsip)
         {
             return;
         }

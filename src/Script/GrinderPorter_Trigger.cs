@@ -17,7 +17,7 @@ public class GrinderPorter_Trigger : CustomTrigger_Event
 
     public bool CheckThema()
     {
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             ThemaInfo_Bit themaInfo = ((ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo));
             return (triggerState & themaInfo) == themaInfo;

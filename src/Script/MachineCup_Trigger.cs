@@ -80,7 +80,7 @@ public class MachineCup_Trigger : MonoBehaviour
     private void SendMessage(GameObject obj, int nCupType)
     {
         Debug.Log("MachineCup_Trigger check gamemode : " + VRConfig.gamemode);
-        if (VRConfig.gamemode >= 2)
+        if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
         {
             if (obj.name.Contains("EspresoCup") || obj.name.Contains("EspresoShot"))
             {

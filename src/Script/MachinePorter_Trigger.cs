@@ -13,7 +13,7 @@ public class MachinePorter_Trigger : CustomTrigger_Event
 
     protected override void SendMessage(GameObject obj)
     {
-        if (VRConfig.gamemode > 2)
+        if (VRConfig.gamemode > (int)Game_Mode.Silsip)
         {
             if (currentPorterFilter != null)
             {
@@ -35,7 +35,7 @@ public class MachinePorter_Trigger : CustomTrigger_Event
 
     protected override void OutSendMessage(GameObject obj)
     {
-        if (VRConfig.gamemode > 2)
+        if (VRConfig.gamemode > (int)Game_Mode.Silsip)
         {
             if (currentPorterFilter != null)
             {

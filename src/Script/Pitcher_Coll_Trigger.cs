@@ -27,7 +27,7 @@ public class Pitcher_Coll_Trigger : CustomTrigger_Event
         nozzle.AddState(SteamNozzleState.InPitcher);
 
         GameMgr.GetInstance().AddState(PitcherState.Pitcher_in_Nozzle);
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             GameMgr.GetInstance().GetHintObject(ObjectInfo.Pitcher_Trigger_Effect).FinishEvent();
             GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DynamicEffect();
@@ -48,15 +48,15 @@ public class Pitcher_Coll_Trigger : CustomTrigger_Event
         pitcher.OutInNozzle();
 
         GameMgr.GetInstance().RemoveState(PitcherState.Pitcher_in_Nozzle);
-        if (VRConfig.gamemode >= 2)
+        if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
         {
-            if (VRConfig.gamemode == 2)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();
             }
         }
 
-        if (VRConfig.gamemode != 0)
+        if (VRConfig.gamemode != (int)Game_Mode.Study)
         {
             if (GameMgr.GetInstance().GetCheckState(PitcherState.Nozzle_Up | PitcherState.Test_LevelClean) && !GameMgr.GetInstance().GetCheckState(PitcherState.NozzleDensity) && GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On))
             {

@@ -15,7 +15,7 @@ public class Temper_Trigger : CustomTrigger_Event
     {
         if (!isTemping)
         {
-            if (VRConfig.gamemode >=2)
+            if (VRConfig.gamemode >=(int)Game_Mode.Silsip)
             {
                 int nTmp = porterFilter.Temping();
                 isTemping = true;
@@ -27,7 +27,7 @@ public class Temper_Trigger : CustomTrigger_Event
                     return;
                 }
             }
-            else if (VRConfig.gamemode == 1)
+            else if (VRConfig.gamemode == (int)Game_Mode.Help)
             {
                 porterFilter.Temping();
                 isTemping = true;

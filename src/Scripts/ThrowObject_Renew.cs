@@ -67,7 +67,7 @@ public class ThrowObject_Renew : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        if(VRConfig.gamemode==2)
+        if(VRConfig.gamemode==(int)Game_Mode.Silsip)
         {
             ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
             if ((pickState & themaInfo) != themaInfo)
@@ -219,7 +219,7 @@ public class ThrowObject_Renew : MonoBehaviour
 
     public bool CheckThema()
     {
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
             return (pickState & themaInfo) == themaInfo;

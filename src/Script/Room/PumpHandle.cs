@@ -18,7 +18,7 @@ public class PumpHandle_Renew : ThrowObject_Animation
 
         if (GetInCup() != null)
         {
-            if (VRConfig.gamemode == 2)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaNumber.Mocha)
                 {
