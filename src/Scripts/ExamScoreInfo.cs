@@ -112,7 +112,7 @@ public class ExamScoreInfo : MonoBehaviour
         }
 
         nSum += score[0].SetDraw(texEspresso);
-        nSum += (score[1] as Cap_ScoreInfo).SetDraw(texCappuccino);
+        nSum += score[1].SetDraw(texCappuccino);
 
         texSum[0].text = nSum.ToString();
 
