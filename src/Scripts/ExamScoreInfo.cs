@@ -112,11 +112,11 @@ public class ExamScoreInfo : MonoBehaviour
         }
 
         nSum += score[0].SetDraw(texEspresso);
-        nSum += (score[1] as Cap_ScoreInfo).SetDraw(texCappuccino);
+        nSum += score[1].SetDraw(texCappuccino);
 
         texSum[0].text = nSum.ToString();
 
-        int nRound = (int)Mathf.RoundToInt(nSum * 3.125f);
+        int nRound = Mathf.RoundToInt(nSum * 3.125f);
         texSum[1].text = nRound.ToString();
         if (nRound < 70) return false;
         return true;

@@ -67,10 +67,10 @@ public class ThrowObject_Renew : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        if(VRConfig.gamemode==2)
+        if(VRConfig.gamemode==(int)Game_Mode.Silsip)
         {
-            ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-            if ((pickState & ee) != ee)
+            ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+            if ((pickState & themaInfo) != themaInfo)
             {
                 if(grabbable != null)
                     grabbable.enabled = false;
@@ -88,8 +88,8 @@ public class ThrowObject_Renew : MonoBehaviour
 
     public virtual bool ShowingObject()
     {
-        ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-        return (showState & ee) == ee;
+        ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+        return (showState & themaInfo) == themaInfo;
     }
 
     public void GetComponent()
@@ -219,10 +219,10 @@ public class ThrowObject_Renew : MonoBehaviour
 
     public bool CheckThema()
     {
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
-            ThemaInfo_Bit ee = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
-            return (pickState & ee) == ee;
+            ThemaInfo_Bit themaInfo = (ThemaInfo_Bit)(1 << GameMgr.GetInstance().nCurThemaNo);
+            return (pickState & themaInfo) == themaInfo;
         }
         return true;
     }
