@@ -13,7 +13,7 @@ public class Room : MonoBehaviour
 
     private void Start()
     {
-        if (VRConfig.gamemode == 4)
+        if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             if (VRConfig.thematype == 2)
                 objGirlHat.SetActive(true);

@@ -61,7 +61,7 @@ public class PosManager : MonoBehaviour
             textGlobal[i].text = strGlobalText[VRConfig.nLanguage][i];
         }
 
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             textRecipeName.text = strGlobalText[VRConfig.nLanguage][8];
             float[] fPrice = { 4000.0f, 4.0f };

@@ -18,7 +18,7 @@ public class ResponseCheck : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (VRConfig.gamemode != 4)
+        if (VRConfig.gamemode != (int)Game_Mode.Game)
         {
             this.gameObject.SetActive(false);
         }

@@ -41,13 +41,13 @@ public class Bell : ThrowObject_Renew
             if (isProcessing)
                 return;
             isProcessing = true;
-            if (VRConfig.gamemode == 3)
+            if (VRConfig.gamemode == (int)Game_Mode.Exam)
             {
                 GameMgr.GetInstance().PlayEffect(SoundEffect.Bell);
                 Destroy(Instantiate(objParticle, tranChild), 0.5f);
                 tray.Delivery();
             }
-            else if (VRConfig.gamemode == 4)
+            else if (VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 GameMgr.GetInstance().PlayEffect(SoundEffect.Bell);
                 Destroy(Instantiate(objParticle, tranChild), 0.5f);

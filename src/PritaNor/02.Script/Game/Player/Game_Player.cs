@@ -268,7 +268,7 @@ public class Game_Player : MonoBehaviour
 
 	private void Init()
 	{
-		if(VRConfig.gamemode == 4)
+		if(VRConfig.gamemode == (int)Game_Mode.Game)
         {
 			objGameUI.SetActive(true);
 			string[] str = new string[] { "남은 시간 :", "경과 시간 :" };
