@@ -255,7 +255,7 @@ public class RankingManager : MonoBehaviour
 
             GameMgr.GetInstance().SpawnCook();
 
-            if (VRConfig.gametype == 0)
+            if (VRConfig.gametype == (int)ePlayMode.Normal)
                 GameMgr.GetInstance().GetPlayer().CurrentLimitTimer = 360.0f;
             else
                 GameMgr.GetInstance().GetPlayer().CurrentLimitTimer = 999.0f;

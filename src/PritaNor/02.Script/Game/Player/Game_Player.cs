@@ -245,7 +245,7 @@ public class Game_Player : MonoBehaviour
 		get { return curLimitTimer; }
 		set { 
 			curLimitTimer = value;
-			if (VRConfig.gametype == 0)
+			if (VRConfig.gametype == (int)ePlayMode.Normal)
 				txtTimer.text = GetTimer(curLimitTimer);
 		}
 	}
@@ -261,7 +261,7 @@ public class Game_Player : MonoBehaviour
 		set
 		{
 			curTimer = value;
-			if(VRConfig.gametype == 1)
+			if(VRConfig.gametype == (int)ePlayMode.Unlimit)
 				txtTimer.text = GetCurTimer(curTimer);
 		}
 	}
