@@ -59,7 +59,7 @@ public class CafeMocha : Espreso
         }
         else   // 아이템을 잡았을 경우,
         {
-            GetHintObject(AmericanoHot_Info.MugCupFillEffect).OnHint();
+            GetHintObject(CafeMocha_Info.MugCupFillEffect).OnHint();
         }
     }
 

@@ -59,7 +59,7 @@ public class CaramelM : Espreso
         }
         else   // 아이템을 잡았을 경우,
         {
-            GetHintObject(AmericanoHot_Info.MugCupFillEffect).OnHint();
+            GetHintObject(CaramelM_Info.MugCupFillEffect).OnHint();
         }
     }
 
