@@ -24,8 +24,7 @@ public class Hangju : ThrowObject_Wash
             }
             else
             {
-                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
-                ((Washing)thema).Show_RandomPick_Hint();
+                ((Washing)GameMgr.GetInstance().nCurThema).Show_RandomPick_Hint();
             }
         }
     }
@@ -41,8 +40,7 @@ public class Hangju : ThrowObject_Wash
             ShowEffect();
             if (true == GetBubble())
             {
-                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
-                ((Washing)thema).Hide_RandomPick_Hint();
+                ((Washing)GameMgr.GetInstance().nCurThema).Hide_RandomPick_Hint();
             }
             else
             {
