@@ -44,15 +44,11 @@ public class Serializer
 
         using (var ms = new MemoryStream(Convert.FromBase64String(xmlText)))
         {
-            T target;
-
             BinaryFormatter formatter = new BinaryFormatter();
 
             ms.Seek(0, SeekOrigin.Begin);
 
-            target = (T)formatter.Deserialize(ms);
-
-            return target;
+            return (T)formatter.Deserialize(ms);
         }
     }
 
