@@ -167,21 +167,21 @@ public class PosManager : MonoBehaviour
         {
             case 0:
                 {
-                    ThrowObject_Button cup = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnCap);
-                    ThrowObject_Button milk = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnCar);
-                    AddStudyOrder(cup);
-                    AddStudyOrder(milk);
-                    cup.OnHint();
-                    milk.OnHint();
+                    ThrowObject_Button cappu = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnCap);
+                    ThrowObject_Button caramel = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnCar);
+                    AddStudyOrder(cappu);
+                    AddStudyOrder(caramel);
+                    cappu.OnHint();
+                    caramel.OnHint();
 
                     orderType = 1;
                 }
                 break;
             case 1:
                 {
-                    ThrowObject_Button ameises = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnAmeIce);
-                    AddStudyOrder(ameises);
-                    ameises.OnHint();
+                    ThrowObject_Button ameIce = (ThrowObject_Button)GameMgr.GetInstance().GetHintObject(ObjectInfo.BtnAmeIce);
+                    AddStudyOrder(ameIce);
+                    ameIce.OnHint();
 
                     orderType = 0;
                 }
