@@ -35,7 +35,7 @@ public class Game_Player : MonoBehaviour
 
 	public List<OrderIcon> lstRemoveOrderIcon = new List<OrderIcon>();
 
-	private const int MAX_PLAYTIME = 60;
+	private const int SECONDS_PER_MINUTE = 60;
 	private float curLimitTimer = 300f;
 	private float curTimer;
 
@@ -229,15 +229,15 @@ public class Game_Player : MonoBehaviour
 
 	public string GetTimer(float time)
 	{
-		int minutes = (int)(curLimitTimer / MAX_PLAYTIME);
-		int seconds = (int)(curLimitTimer - minutes * MAX_PLAYTIME);
+		int minutes = (int)(curLimitTimer / SECONDS_PER_MINUTE);
+		int seconds = (int)(curLimitTimer - minutes * SECONDS_PER_MINUTE);
 		return string.Format("{0:00}:{1:00}", minutes, seconds);
 	}
 
     public string GetCurTimer(float time)
     {
-        int minutes = (int)(curTimer / MAX_PLAYTIME);
-        int seconds = (int)(curTimer - minutes * MAX_PLAYTIME);
+        int minutes = (int)(curTimer / SECONDS_PER_MINUTE);
+        int seconds = (int)(curTimer - minutes * SECONDS_PER_MINUTE);
         return string.Format("{0:00}:{1:00}", minutes, seconds);
     }
 
