@@ -21,8 +21,8 @@ public class IceCup : ThrowObject_Renew
 
     private bool    isFillCup;                      //
     #endregion
-    private Color   colorEspreso = new Color32((byte)178, (byte)178, (byte)178, (byte)168);
-    private Color   colorWaterEspreso = new Color32((byte)36, (byte)21, (byte)13, (byte)226);
+    private Color   colorEspreso = new Color32(178, 178, 178, 168);
+    private Color   colorWaterEspreso = new Color32(36, 21, 13, 226);
 
     private Vector3     vecFillIcePos = (Vector3.forward * 0.02f);
 
