@@ -184,11 +184,11 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
                     temp5.nBubbleCnt = 0;
                     temp6.AddState(SteamNozzleState.InPitcher);
 
-                    GameMgr.GetInstance().AddState((object)PitcherState.Pitcher_in_Nozzle);
+                    GameMgr.GetInstance().AddState(PitcherState.Pitcher_in_Nozzle);
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.Pitcher_Trigger_Effect).FinishEvent();
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DynamicEffect();
 
-                    if (GameMgr.GetInstance().GetCheckState((object)PitcherState.Lever_On))
+                    if (GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On))
                     {
                         temp6.Steaming(true);
                     }
@@ -203,12 +203,12 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
                     temp5.SetBubble(false);
                     temp5.OutInNozzle();
 
-                    GameMgr.GetInstance().RemoveState((object)PitcherState.Pitcher_in_Nozzle);
+                    GameMgr.GetInstance().RemoveState(PitcherState.Pitcher_in_Nozzle);
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();
 
-                    if (GameMgr.GetInstance().GetCheckState((object)(PitcherState.LessFOAM | PitcherState.TorrentState)))
+                    if (GameMgr.GetInstance().GetCheckState(PitcherState.LessFOAM | PitcherState.TorrentState))
                     {
-                        if (!GameMgr.GetInstance().GetCheckState((object)PitcherState.NozzleDensity) && GameMgr.GetInstance().GetCheckState((object)PitcherState.Lever_On))
+                        if (!GameMgr.GetInstance().GetCheckState(PitcherState.NozzleDensity) && GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On))
                             GameMgr.GetInstance().FailSteaming();
                     }
 
@@ -249,14 +249,14 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
             case 31:    // 탈거 후 포터필터 설거지
                 arrObj[0].GetComponent<PorterFilter_Renew>().EmptyCoffee();
 
-                GameMgr.GetInstance().nCurThema.GetHintObject((object)CleanUp_Info.KnockBox).FinishEvent();
-                GameMgr.GetInstance().nCurThema.GetHintObject((object)CleanUp_Info.Sponge_Porter).OnHint();
+                GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.KnockBox).FinishEvent();
+                GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.Sponge_Porter).OnHint();
                 break;
             case 32:    // 스펀지로 포터필터 청소하기
                 arrObj[0].GetComponent<PorterFilter_Renew>().CleanPorter();
 
-                GameMgr.GetInstance().nCurThema.GetHintObject((object)CleanUp_Info.Sponge_Porter).FinishEvent();
-                GameMgr.GetInstance().nCurThema.GetHintObject((object)CleanUp_Info.PorterFilter).OnHint();
+                GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.Sponge_Porter).FinishEvent();
+                GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.PorterFilter).OnHint();
                 break;
             case 33:    // 물로 입가심 트리거 했을 경우
                 arrObj[33].GetComponent<CleanTable_Trigger>().ServerToTrigger();

@@ -136,7 +136,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     protected override void AfterLerning()
     {
         GameMgr.GetInstance().LearningWord((int)UiTalkType.Step17);
-        GameMgr.GetInstance().nCurThema.GetHintObject((object)Learning_Info.HotWaterBtn).OnHint();
+        GameMgr.GetInstance().nCurThema.GetHintObject(Learning_Info.HotWaterBtn).OnHint();
     }
 
     public override void AttachEffect()
