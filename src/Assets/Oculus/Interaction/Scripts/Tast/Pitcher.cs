@@ -147,7 +147,7 @@ public class Pitcher : ThrowObject_Liquid {
                         else
                             pMgr.GetHintObject(ObjectInfo.Sponge).OnHint();
                     }
-                    else if (GetCheckState((PitcherState)160) == true && GetCheckState(PitcherState.Steaming) == false)
+                    else if (GetCheckState(PitcherState.Test_CheckLever | PitcherState.Test_LevelClean) == true && GetCheckState(PitcherState.Steaming) == false)
                     {
                         if (GetCheckState(PitcherState.Nozzle_Up) == false)
                             pMgr.GetHintObject(ObjectInfo.Espresso_pipeL).OnHint();
@@ -269,7 +269,7 @@ public class Pitcher : ThrowObject_Liquid {
                         }
                         else
                         {
-                            bHideNozzleHint = GetCheckState((PitcherState)160) == true && GetCheckState(PitcherState.Steaming) == false;
+                            bHideNozzleHint = GetCheckState(PitcherState.Test_CheckLever | PitcherState.Test_LevelClean) == true && GetCheckState(PitcherState.Steaming) == false;
                         }
                     }
                     else if (nThema >= 5 && nThema <= 7)
@@ -356,9 +356,9 @@ public class Pitcher : ThrowObject_Liquid {
 
             if (VRConfig.gamemode >= 2 && GameMgr.GetInstance().GetCheckState(PitcherState.Fill_Cup_Milk) == false)
             {
-                if (GameMgr.GetInstance().GetCheckState((PitcherState)8208) == true)
+                if (GameMgr.GetInstance().GetCheckState(PitcherState.CompleteFilledMilk | PitcherState.CompleteSteaming) == true)
                 {
-                    GameMgr.GetInstance().RemoveState((PitcherState)12304);
+                    GameMgr.GetInstance().RemoveState(PitcherState.CompleteFilledMilk | PitcherState.Steaming | PitcherState.CompleteSteaming);
 
                     if (VRConfig.gamemode == 2)
                         GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();
@@ -407,7 +407,7 @@ public class Pitcher : ThrowObject_Liquid {
                 {
                     Debug.Log("Nozzle_Up");
                 }
-                if (GetCheckState((PitcherState)1552)
+                if (GetCheckState(PitcherState.CompleteFilledMilk | PitcherState.Pitcher_in_Nozzle | PitcherState.Lever_On)
                     && GetCheckState(PitcherState.CompleteSteaming) == false)
                 {
                     int nCurThemaNo = GameMgr.GetInstance().nCurThemaNo;
