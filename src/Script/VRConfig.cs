@@ -6,7 +6,6 @@ public static class VRConfig
 {
     public static int thematype = 0;
     public static int gamemode = -1;
-    public const int MODE_ORDER = 2, MODE_TRAINING = 4;
     public static int sceneno = 0;
     public static string nickname = "Guest";
     public static string macaddr = string.Empty;

@@ -218,7 +218,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             ShowParticle();
             AddState(Cappuchino_State.GetCoffee);
 
-            if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
             }
@@ -270,7 +270,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
                 AddState(Cappuchino_State.GetCoffee);
                 machine.GetPorterFilter((MachineType)mType).AddState(PorterFilterState.FillEspreso);
 
-                if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
                 }
@@ -298,7 +298,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             objMilk.SetActive(true);
         }
 
-        if (VRConfig.gamemode != VRConfig.MODE_TRAINING && posEspreso.z < 0.005f) return;
+        if (VRConfig.gamemode != (int)Game_Mode.Game && posEspreso.z < 0.005f) return;
 
         if (value <= 0.7f)
         {
@@ -372,7 +372,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
             AddState(Cappuchino_State.GetCinamon);
 
-            if (VRConfig.gamemode >= 3)
+            if (VRConfig.gamemode >= (int)Game_Mode.Exam)
             {
                 nOrderNum = 3;
                 ShowParticle();
@@ -417,11 +417,11 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
     public override void Reposit()
     {
-        if (VRConfig.gamemode == VRConfig.MODE_ORDER || VRConfig.gamemode == 3)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip || VRConfig.gamemode == (int)Game_Mode.Exam)
         {
             base.Reposit();
         }
-        else if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+        else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             Object.Destroy(gameObject);
         }

@@ -93,12 +93,12 @@ public class EspresoCupFree_Renew : EspresoCup_Renew
                 Debug.Log("machine : " + (machine?.ToString()) + ", mtype : " + mType);
 
                 
-                if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
                 }
 
-                if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+                if (VRConfig.gamemode == (int)Game_Mode.Game)
                 {
                     nOrderNum = 0;
                 }
@@ -125,7 +125,7 @@ public class EspresoCupFree_Renew : EspresoCup_Renew
         Vector3 ret = objCoffee.transform.localScale;
         Vector3 origin = new Vector3(1.5f, 1.5f, ret.z);
 
-        if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+        if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             ret = Vector3.Lerp(ret, origin, 0.0155f);
         }
@@ -152,12 +152,12 @@ public class EspresoCupFree_Renew : EspresoCup_Renew
                 AddState(EspressoState.GetCoffee);
 
                 machine.GetPorterFilter((MachineType)mType).AddState(PorterFilterState.FillEspreso);
-                if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
                 }
 
-                if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+                if (VRConfig.gamemode == (int)Game_Mode.Game)
                 {
                     nOrderNum = 0;
                 }
@@ -168,11 +168,11 @@ public class EspresoCupFree_Renew : EspresoCup_Renew
 
     public override void Reposit()
     {
-        if (VRConfig.gamemode == VRConfig.MODE_ORDER || VRConfig.gamemode == 3)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip || VRConfig.gamemode == (int)Game_Mode.Exam)
         {
             base.Reposit();
         }
-        else if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+        else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             Debug.Log("Call Reposit");
             if (gameObject.tag.Equals("FoodProp"))
