@@ -22,7 +22,7 @@ public class CappuCup_Renew_Trigger : CustomTrigger_Event
 
         Debug.Log("VRConfig gamemode : " + VRConfig.gamemode);
 
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             return;
         }

@@ -13,7 +13,7 @@ public class CupColl_Trigger : CustomTrigger_Event
         GameObject parentObj = obj.GetComponent<SpillInfo>().objParent;
 
 
-        if (VRConfig.gamemode < 2)
+        if (VRConfig.gamemode < (int)Game_Mode.Silsip)
         {
             return;
         }

@@ -13,7 +13,7 @@ public class Danger_Trigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if(VRConfig.gamemode == 2)
+        if(VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             if(other.name.Contains("HandDangerPoint"))
             {

@@ -59,7 +59,7 @@ public class ObjectManager : MonoBehaviour        // 조작해야할 오브젝�
         GameObject obj = null;
         if (instance == null)
         {
-            if (VRConfig.gamemode >= 2)
+            if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
                 obj = GameObject.Find("Room");
             else
                 obj = GameObject.Find("AniRoom");

@@ -129,7 +129,7 @@ public class SteamNozzle : ThrowObject_Animation
         baseRender.material = arrMat[0];
         isClean = true;
 
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             AddState(SteamNozzleState.NozzleClean);
             GameMgr.GetInstance().AddState(PitcherState.Test_LevelClean);

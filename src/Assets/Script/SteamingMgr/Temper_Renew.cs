@@ -4,7 +4,7 @@ public class Temper_Renew : ThrowObject_Renew
 {
     public override void AttachEffect()
     {
-        if(VRConfig.gamemode != 2)
+        if(VRConfig.gamemode != (int)Game_Mode.Silsip)
         {
             return;
         }
@@ -21,7 +21,7 @@ public class Temper_Renew : ThrowObject_Renew
 
     public override void DetachEffect()
     {
-        if (VRConfig.gamemode != 2)
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip)
         {
             return;
         }

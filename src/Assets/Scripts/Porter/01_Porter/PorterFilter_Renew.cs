@@ -672,7 +672,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 this.objCoffee.SetActive(false);
                 this.objCoffee.transform.localScale = Vector3.one;
 
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.KnockBox).FinishEvent();
                     GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.Sponge_Porter).OnHint();
@@ -802,7 +802,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
             }
 
             cbButton = null;
-            if(VRConfig.gamemode == 4)
+            if(VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 if (realCoffeeValue != 0 && realCoffeeValue >= 25)
                 {
@@ -820,13 +820,13 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 {
                     if (!GetCheckState(PorterFilterState.CompleteMachine) && realCoffeeValue >= 25 && realCoffeeValue < 35)
                     {
-                        if (VRConfig.gamemode == 2)
+                        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                         {
                             GameMgr.GetInstance().GetHintObject(ObjectInfo.ManualEspresso).ShowSuccess();
                         }
-                        else if (VRConfig.gamemode >= 3)
+                        else if (VRConfig.gamemode >= (int)Game_Mode.Exam)
                         {
-                            if (VRConfig.gamemode == 3)
+                            if (VRConfig.gamemode == (int)Game_Mode.Exam)
                             {
                                 nPerfectGetCoffee[nExamStep]++;
                             }
@@ -846,7 +846,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                     AddState(PorterFilterState.CompleteMachine);
                 }
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     switch (gameMgr.nCurThemaNo)
                     {
@@ -889,7 +889,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 AddState(PorterFilterState.FillEspreso);
                 AddState(PorterFilterState.CompleteMachine);
                 machine.Fill_In_Cup((int)currentPos, 1f);
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr gameMgr = GameMgr.GetInstance();
                     ThemaMgr thm = gameMgr.nCurThema;

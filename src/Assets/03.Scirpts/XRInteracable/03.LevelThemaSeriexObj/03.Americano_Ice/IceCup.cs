@@ -273,13 +273,13 @@ public class IceCup : ThrowObject_Renew
         {
             AddState(IceCupState.FillWater);
      
-            if(VRConfig.gamemode == 4)
+            if(VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 nOrderNum = 2;
                 ShowParticle();
                 return;
             }
-            else if (VRConfig.gamemode == 2)
+            else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 ShowSuccess();
             }
@@ -403,13 +403,13 @@ public class IceCup : ThrowObject_Renew
 
             AddState(IceCupState.FillEspreso);
 
-            if (VRConfig.gamemode == 4)
+            if (VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 nOrderNum = 2;
                 ShowParticle();
                 return;
             }
-            else if (VRConfig.gamemode == 2)
+            else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 ShowSuccess();
             }
@@ -508,11 +508,11 @@ public class IceCup : ThrowObject_Renew
 
     public override void Reposit()
     {
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             base.Reposit();
         }
-        else if (VRConfig.gamemode == 4)
+        else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             Destroy(this.gameObject);
         }

@@ -20,7 +20,7 @@ public class Milk_Renew : ThrowObject_Liquid
 
     public override void AttachEffect()
     {
-        if (VRConfig.gamemode != 2) 
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip) 
             return;
 
         GameMgr.GetInstance().AddState(PitcherState.PickMilk);
@@ -39,7 +39,7 @@ public class Milk_Renew : ThrowObject_Liquid
 
     public override void DetachEffect()
     {
-        if (VRConfig.gamemode != 2) 
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip) 
             return;
 
         GameMgr.GetInstance().RemoveState(PitcherState.PickMilk);

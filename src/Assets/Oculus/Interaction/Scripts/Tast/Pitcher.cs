@@ -72,7 +72,7 @@ public class Pitcher : ThrowObject_Liquid {
     {
         GameMgr pMgr = GameMgr.GetInstance();
 
-        if (VRConfig.gamemode != 2)
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip)
             return;
         
         if (GetCheckState(PitcherState.CompleteSteaming))
@@ -137,7 +137,7 @@ public class Pitcher : ThrowObject_Liquid {
                 {
                     if (GetCheckState(PitcherState.Test_CheckLever) == false)
                     {
-                        if (VRConfig.gamemode == 2)
+                        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                             pMgr.GetHintObject(ObjectInfo.SteamLever).OnHint();
                     }
                     else if (GetCheckState(PitcherState.Test_LevelClean) == false)
@@ -348,19 +348,19 @@ public class Pitcher : ThrowObject_Liquid {
             isDensity = false;
             StopLiquidSound();
 
-            if (VRConfig.gamemode > 2)
+            if (VRConfig.gamemode > (int)Game_Mode.Silsip)
             {
                 RemoveState(PitcherState.CompleteFilledMilk);
                 RemoveState(PitcherState.NozzleDensity);
             }
 
-            if (VRConfig.gamemode >= 2 && GameMgr.GetInstance().GetCheckState(PitcherState.Fill_Cup_Milk) == false)
+            if (VRConfig.gamemode >= (int)Game_Mode.Silsip && GameMgr.GetInstance().GetCheckState(PitcherState.Fill_Cup_Milk) == false)
             {
                 if (GameMgr.GetInstance().GetCheckState(PitcherState.CompleteFilledMilk | PitcherState.CompleteSteaming) == true)
                 {
                     GameMgr.GetInstance().RemoveState(PitcherState.CompleteFilledMilk | PitcherState.Steaming | PitcherState.CompleteSteaming);
 
-                    if (VRConfig.gamemode == 2)
+                    if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                         GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();
 
                     utilProgress.InitData();
@@ -369,7 +369,7 @@ public class Pitcher : ThrowObject_Liquid {
                 {
                     GameMgr.GetInstance().RemoveState(PitcherState.CompleteFilledMilk);
 
-                    if (VRConfig.gamemode == 2)
+                    if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                         GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).DeDynamicEffect();
 
                     utilProgress.InitData();
@@ -389,7 +389,7 @@ public class Pitcher : ThrowObject_Liquid {
         do
         {
             yield return new WaitForSecondsRealtime(0.05f);
-            if (VRConfig.gamemode != 2 || !GetCheckState(PitcherState.NozzleDensity))
+            if (VRConfig.gamemode != (int)Game_Mode.Silsip || !GetCheckState(PitcherState.NozzleDensity))
             {
                 if (GetCheckState(PitcherState.CompleteFilledMilk))
                 {
@@ -492,7 +492,7 @@ public class Pitcher : ThrowObject_Liquid {
             {
                 render.material = arrMat[1];
                 isDensity = true;
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     if (!GetCheckScoreState(PitcherState.NozzleDensity))
                         ShowParticle();
@@ -534,7 +534,7 @@ public class Pitcher : ThrowObject_Liquid {
             if (isFill == false)
             {
                 isFill = true;
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     if (GetCheckScoreState(PitcherState.CompleteFilledMilk) == false)
                         ShowSuccess();
@@ -545,7 +545,7 @@ public class Pitcher : ThrowObject_Liquid {
                 AddState(PitcherState.CompleteFilledMilk);
                 HideEffect();
 
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.PitcherEffect).FinishEvent();
                 }
