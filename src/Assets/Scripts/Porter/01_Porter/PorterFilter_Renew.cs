@@ -27,7 +27,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     private bool isEarnComponent = false;
 
     private int nTempingCnt = 2;
-    private UnityEngine.Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
+    private Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
 
     private Vector3[] initCoffeePos = new Vector3[MAX_GET_COFFEE_CNT]
     {
@@ -614,8 +614,8 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public void MoveObject(Transform pos)
     {
         isReposit = false;
-        base.gameObject.transform.position = pos.position;
-        base.gameObject.transform.rotation = pos.rotation;
+        gameObject.transform.position = pos.position;
+        gameObject.transform.rotation = pos.rotation;
     }
 
     public void InGrinder(Transform pos)
@@ -742,7 +742,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     private bool GetReadyInMachine()
     {
         int index = (int)this.currentPos;
-        return GetInMachine() && (machine.IsGetReadyInMachine(index) != false && this.bClearTemping != false) && !isFillCup;
+        return GetInMachine() && machine.IsGetReadyInMachine(index) && this.bClearTemping && !isFillCup;
     }
 
     public bool GetClearTemping()
@@ -1059,8 +1059,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public bool GetCheckState(PorterCleanState flag)
     {
         Debug.Log("Here");
-        PorterCleanState checkState = flag;
-        return (this.cleanState & checkState) == checkState;
+        return (this.cleanState & flag) == flag;
     }
 
     public bool GetCheckState(object flag)
