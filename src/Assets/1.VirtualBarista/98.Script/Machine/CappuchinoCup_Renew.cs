@@ -242,28 +242,28 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
         Vector3 origin = new Vector3(1.2f, 1.2f, 1);
 
         Vector3 ret = objLiquid_Drink.transform.localScale;
-        Vector3 scale = objLiquid_Drink.transform.localPosition;
+        Vector3 posEspreso = objLiquid_Drink.transform.localPosition;
 
-        scale.z = value * 0.04f;
+        posEspreso.z = value * 0.04f;
 
         ret = Vector3.Lerp(ret, origin, 0.04f);
 
         objLiquid_Drink.transform.localScale = ret;
 
-        if (scale.z >= 0.02f)
+        if (posEspreso.z >= 0.02f)
         {
-            scale.z = 0.02f;
+            posEspreso.z = 0.02f;
         }
 
-        objLiquid_Drink.transform.localPosition = scale;
-        if(scale.z >= 0.005f)
+        objLiquid_Drink.transform.localPosition = posEspreso;
+        if(posEspreso.z >= 0.005f)
         {
             if(!GetCoffee())
             {
                 SetCoffee(true);
             }
 
-            if (scale.z >= 0.02f && !isFillCoffee) 
+            if (posEspreso.z >= 0.02f && !isFillCoffee) 
             {
                 isFillCoffee = true;
                 ShowParticle();
