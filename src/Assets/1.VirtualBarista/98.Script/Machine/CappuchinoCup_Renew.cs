@@ -218,7 +218,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             ShowParticle();
             AddState(Cappuchino_State.GetCoffee);
 
-            if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
             }
@@ -242,35 +242,35 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
         Vector3 origin = new Vector3(1.2f, 1.2f, 1);
 
         Vector3 ret = objLiquid_Drink.transform.localScale;
-        Vector3 scale = objLiquid_Drink.transform.localPosition;
+        Vector3 posEspreso = objLiquid_Drink.transform.localPosition;
 
-        scale.z = value * 0.04f;
+        posEspreso.z = value * 0.04f;
 
         ret = Vector3.Lerp(ret, origin, 0.04f);
 
         objLiquid_Drink.transform.localScale = ret;
 
-        if (scale.z >= 0.02f)
+        if (posEspreso.z >= 0.02f)
         {
-            scale.z = 0.02f;
+            posEspreso.z = 0.02f;
         }
 
-        objLiquid_Drink.transform.localPosition = scale;
-        if(scale.z >= 0.005f)
+        objLiquid_Drink.transform.localPosition = posEspreso;
+        if(posEspreso.z >= 0.005f)
         {
             if(!GetCoffee())
             {
                 SetCoffee(true);
             }
 
-            if (scale.z >= 0.02f && !isFillCoffee) 
+            if (posEspreso.z >= 0.02f && !isFillCoffee) 
             {
                 isFillCoffee = true;
                 ShowParticle();
                 AddState(Cappuchino_State.GetCoffee);
                 machine.GetPorterFilter((MachineType)mType).AddState(PorterFilterState.FillEspreso);
 
-                if (VRConfig.gamemode == VRConfig.MODE_ORDER)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().GetHintObject(ObjectInfo.PorterFilter).DynamicEffect();
                 }
@@ -298,7 +298,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             objMilk.SetActive(true);
         }
 
-        if (VRConfig.gamemode != VRConfig.MODE_TRAINING && posEspreso.z < 0.005f) return;
+        if (VRConfig.gamemode != (int)Game_Mode.Game && posEspreso.z < 0.005f) return;
 
         if (value <= 0.7f)
         {
@@ -372,7 +372,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
             AddState(Cappuchino_State.GetCinamon);
 
-            if (VRConfig.gamemode >= 3)
+            if (VRConfig.gamemode >= (int)Game_Mode.Exam)
             {
                 nOrderNum = 3;
                 ShowParticle();
@@ -417,11 +417,11 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
     public override void Reposit()
     {
-        if (VRConfig.gamemode == VRConfig.MODE_ORDER || VRConfig.gamemode == 3)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip || VRConfig.gamemode == (int)Game_Mode.Exam)
         {
             base.Reposit();
         }
-        else if (VRConfig.gamemode == VRConfig.MODE_TRAINING)
+        else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             Object.Destroy(gameObject);
         }

@@ -27,7 +27,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     private bool isEarnComponent = false;
 
     private int nTempingCnt = 2;
-    private UnityEngine.Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
+    private Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
 
     private Vector3[] initCoffeePos = new Vector3[MAX_GET_COFFEE_CNT]
     {
@@ -136,7 +136,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     protected override void AfterLerning()
     {
         GameMgr.GetInstance().LearningWord((int)UiTalkType.Step17);
-        GameMgr.GetInstance().nCurThema.GetHintObject((object)Learning_Info.HotWaterBtn).OnHint();
+        GameMgr.GetInstance().nCurThema.GetHintObject(Learning_Info.HotWaterBtn).OnHint();
     }
 
     public override void AttachEffect()
@@ -614,8 +614,8 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public void MoveObject(Transform pos)
     {
         isReposit = false;
-        base.gameObject.transform.position = pos.position;
-        base.gameObject.transform.rotation = pos.rotation;
+        gameObject.transform.position = pos.position;
+        gameObject.transform.rotation = pos.rotation;
     }
 
     public void InGrinder(Transform pos)
@@ -672,7 +672,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 this.objCoffee.SetActive(false);
                 this.objCoffee.transform.localScale = Vector3.one;
 
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.KnockBox).FinishEvent();
                     GameMgr.GetInstance().nCurThema.GetHintObject(CleanUp_Info.Sponge_Porter).OnHint();
@@ -742,7 +742,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     private bool GetReadyInMachine()
     {
         int index = (int)this.currentPos;
-        return GetInMachine() && (machine.IsGetReadyInMachine(index) != false && this.bClearTemping != false) && !isFillCup;
+        return GetInMachine() && machine.IsGetReadyInMachine(index) && this.bClearTemping && !isFillCup;
     }
 
     public bool GetClearTemping()
@@ -802,7 +802,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
             }
 
             cbButton = null;
-            if(VRConfig.gamemode == 4)
+            if(VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 if (realCoffeeValue != 0 && realCoffeeValue >= 25)
                 {
@@ -820,13 +820,13 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 {
                     if (!GetCheckState(PorterFilterState.CompleteMachine) && realCoffeeValue >= 25 && realCoffeeValue < 35)
                     {
-                        if (VRConfig.gamemode == 2)
+                        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                         {
                             GameMgr.GetInstance().GetHintObject(ObjectInfo.ManualEspresso).ShowSuccess();
                         }
-                        else if (VRConfig.gamemode >= 3)
+                        else if (VRConfig.gamemode >= (int)Game_Mode.Exam)
                         {
-                            if (VRConfig.gamemode == 3)
+                            if (VRConfig.gamemode == (int)Game_Mode.Exam)
                             {
                                 nPerfectGetCoffee[nExamStep]++;
                             }
@@ -846,7 +846,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                     AddState(PorterFilterState.CompleteMachine);
                 }
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     switch (gameMgr.nCurThemaNo)
                     {
@@ -889,7 +889,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 AddState(PorterFilterState.FillEspreso);
                 AddState(PorterFilterState.CompleteMachine);
                 machine.Fill_In_Cup((int)currentPos, 1f);
-                if (VRConfig.gamemode == 2)
+                if (VRConfig.gamemode == (int)Game_Mode.Silsip)
                 {
                     GameMgr gameMgr = GameMgr.GetInstance();
                     ThemaMgr thm = gameMgr.nCurThema;
@@ -1059,8 +1059,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public bool GetCheckState(PorterCleanState flag)
     {
         Debug.Log("Here");
-        PorterCleanState checkState = flag;
-        return (this.cleanState & checkState) == checkState;
+        return (this.cleanState & flag) == flag;
     }
 
     public bool GetCheckState(object flag)

@@ -21,8 +21,8 @@ public class IceCup : ThrowObject_Renew
 
     private bool    isFillCup;                      //
     #endregion
-    private Color   colorEspreso = new Color32((byte)178, (byte)178, (byte)178, (byte)168);
-    private Color   colorWaterEspreso = new Color32((byte)36, (byte)21, (byte)13, (byte)226);
+    private Color   colorEspreso = new Color32(178, 178, 178, 168);
+    private Color   colorWaterEspreso = new Color32(36, 21, 13, 226);
 
     private Vector3     vecFillIcePos = (Vector3.forward * 0.02f);
 
@@ -273,13 +273,13 @@ public class IceCup : ThrowObject_Renew
         {
             AddState(IceCupState.FillWater);
      
-            if(VRConfig.gamemode == 4)
+            if(VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 nOrderNum = 2;
                 ShowParticle();
                 return;
             }
-            else if (VRConfig.gamemode == 2)
+            else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 ShowSuccess();
             }
@@ -403,13 +403,13 @@ public class IceCup : ThrowObject_Renew
 
             AddState(IceCupState.FillEspreso);
 
-            if (VRConfig.gamemode == 4)
+            if (VRConfig.gamemode == (int)Game_Mode.Game)
             {
                 nOrderNum = 2;
                 ShowParticle();
                 return;
             }
-            else if (VRConfig.gamemode == 2)
+            else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 ShowSuccess();
             }
@@ -508,11 +508,11 @@ public class IceCup : ThrowObject_Renew
 
     public override void Reposit()
     {
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             base.Reposit();
         }
-        else if (VRConfig.gamemode == 4)
+        else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
             Destroy(this.gameObject);
         }
