@@ -906,6 +906,6 @@ public class SoundMgr : MonoBehaviour
 
     public void Exit_HealingMode() {
         isHealingMode = false;
-        PlayBGM((Sound_BGM)(int)VRConfig.thematype);
+        PlayBGM((Sound_BGM)VRConfig.thematype);
     }
 }
