@@ -423,12 +423,12 @@ public class SoundMgr : MonoBehaviour
     {
         if (type == 0)
         {
-            coffeeMachine_L.clip = lstEffectClip[11];
+            coffeeMachine_L.clip = lstEffectClip[(int)SoundEffect.EspresoMachine];
             coffeeMachine_L.loop = true;
             coffeeMachine_L.Play();
         }
         else {
-            coffeeMachine_R.clip = lstEffectClip[11];
+            coffeeMachine_R.clip = lstEffectClip[(int)SoundEffect.EspresoMachine];
             coffeeMachine_R.loop = true;
             coffeeMachine_R.Play();
         }
@@ -576,7 +576,7 @@ public class SoundMgr : MonoBehaviour
         GameMgr.GetInstance().nCurStepNo = currentStep;
         CancelInvoke("NextPlay");
         CancelInvoke("SendState");
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if (currentStep == 1 || currentStep == 4)
             {
@@ -584,7 +584,7 @@ public class SoundMgr : MonoBehaviour
                 return;
             }
         }
-        else if (GameMgr.GetInstance().nCurThemaNo == 1)
+        else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Espresso)
         {
             if (currentStep == 1)
             {
