@@ -367,7 +367,7 @@ public class GameMgr : MonoBehaviour
     public void BugTest()
     {
         nCurThemaNo = 1;
-        VRConfig.gamemode = 0;
+        VRConfig.gamemode = (int)Game_Mode.Study;
 
         StartThema();
         LoadSound();
@@ -764,7 +764,7 @@ public class GameMgr : MonoBehaviour
     #endregion
     public void Init_Food_ingredients()
     {
-        if (VRConfig.gamemode == 0) return;
+        if (VRConfig.gamemode == (int)Game_Mode.Study) return;
 
         Room room = GameObject.Find("Room").GetComponent<Room>();
 
@@ -819,7 +819,7 @@ public class GameMgr : MonoBehaviour
 
     IEnumerator StartFreeStudy()
     {
-        VRConfig.gamemode = 2;
+        VRConfig.gamemode = (int)Game_Mode.Silsip;
 
         nCurStepNo = 1;
 
@@ -855,7 +855,7 @@ public class GameMgr : MonoBehaviour
 
         OVRScreenFadeCustom.instance.FadeIn(() => {
 
-            if (VRConfig.gamemode == 2)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 CallStudyFree();                
             }
@@ -913,7 +913,7 @@ public class GameMgr : MonoBehaviour
         result.ShowResult(rank);
 
         #region Renew: 2023.07.17 최종 시연으로 이동
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             OVRScreenFadeCustom.instance.FadeOut(() =>
             {
                 CheatThema();
@@ -967,7 +967,7 @@ public class GameMgr : MonoBehaviour
 
         soundMgr.LoadEffect();
 
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             ShowScreen();
 
@@ -1030,7 +1030,7 @@ public class GameMgr : MonoBehaviour
 
         nResult_Success++;
 
-        if (VRConfig.gamemode != 2)
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip)
         {
             isEventExplain = true;
 
@@ -1266,7 +1266,7 @@ public class GameMgr : MonoBehaviour
             if (!sInfo.Equals("none") && !obj.name.Contains(sInfo))
             { // fail sound
 
-                if(VRConfig.gamemode == 2 && VRConfig.isServer)
+                if(VRConfig.gamemode == (int)Game_Mode.Silsip && VRConfig.isServer)
                 {
                     return;
                 }
@@ -1517,7 +1517,7 @@ public class GameMgr : MonoBehaviour
 
         SpawnCook();
 
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             Invoke("StartStudy", 2f);
         else
             Invoke("StartThema", 4f);
@@ -1591,11 +1591,11 @@ public class GameMgr : MonoBehaviour
 
                 StopAllCoroutines();
 
-                if (VRConfig.gamemode >= 2)
+                if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
                 {
                     Debug.Log("stop coroutine");
                     txtTimer.text = string.Empty;
-                    VRConfig.gamemode = 0;
+                    VRConfig.gamemode = (int)Game_Mode.Study;
                 }
 
                 soundMgr.Main_AllStop();
@@ -1624,12 +1624,12 @@ public class GameMgr : MonoBehaviour
         if (objexam != null) Destroy(objexam);
         if (obj != null) Destroy(obj);
 
-        if (VRConfig.gamemode >= 2)
+        if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
         {
             Debug.Log("stop coroutine");
             StopAllCoroutines();
             txtTimer.text = string.Empty;
-            VRConfig.gamemode = 0;
+            VRConfig.gamemode = (int)Game_Mode.Study;
         }
 
         soundMgr.Main_AllStop();
@@ -1754,7 +1754,7 @@ public class GameMgr : MonoBehaviour
     #region 다시보기
     public void ShowReplay()
     {
-        VRConfig.gamemode = 2;
+        VRConfig.gamemode = (int)Game_Mode.Silsip;
         VRConfig.isShowReplay = true;
 
         if (objShowScreen.activeSelf)
@@ -1780,7 +1780,7 @@ public class GameMgr : MonoBehaviour
         {
             isReplay = true;
 
-            VRConfig.gamemode = 0;
+            VRConfig.gamemode = (int)Game_Mode.Study;
             VRConfig.isShowReplay = false;
 
             ControlMgr.GetInstance().HideControl();
@@ -1840,7 +1840,7 @@ public class GameMgr : MonoBehaviour
         Can_PlayEffect2 = false;
 
         #region [Thema] 테마 (샌드위치) 및 공통 관리 오브젝트 생성
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Ani_Room"));
 
@@ -1850,7 +1850,7 @@ public class GameMgr : MonoBehaviour
             aniRoom = obj.GetComponent<AniRoom>();
             objManager = obj.GetComponent<ObjectManager>();
         }
-        else if (VRConfig.gamemode == 2)
+        else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Room"));
 
@@ -1858,7 +1858,7 @@ public class GameMgr : MonoBehaviour
 
             objManager = obj.GetComponent<ObjectManager>();
         }
-        else if (VRConfig.gamemode == 3)
+        else if (VRConfig.gamemode == (int)Game_Mode.Exam)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Exam_Room"));
 
@@ -1881,7 +1881,7 @@ public class GameMgr : MonoBehaviour
         #endregion
         Invoke("Set_Can_PlayEffect2", 2f);
 
-        if (VRConfig.gamemode == 4)
+        if (VRConfig.gamemode == (int)Game_Mode.Game)
             prefabGuest = Resources.LoadAll<GameObject>("Guest/" + ((Thema)VRConfig.thematype).ToString());
     }
 
@@ -1916,8 +1916,8 @@ public class GameMgr : MonoBehaviour
     {
         switch (VRConfig.gamemode)
         {
-            case 0: txtScreen.text = strStudyMsg[VRConfig.nLanguage][0]; objShowScreen.SetActive(true); break;
-            case 2: txtScreen.text = strStudyMsg[VRConfig.nLanguage][1]; objShowScreen.SetActive(true); break;
+            case (int)Game_Mode.Study: txtScreen.text = strStudyMsg[VRConfig.nLanguage][0]; objShowScreen.SetActive(true); break;
+            case (int)Game_Mode.Silsip: txtScreen.text = strStudyMsg[VRConfig.nLanguage][1]; objShowScreen.SetActive(true); break;
         }
     }
 
