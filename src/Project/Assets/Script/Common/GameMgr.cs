@@ -256,7 +256,7 @@ public class GameMgr : MonoBehaviour
 
         soundMgr.PlayFreeSound(1);
 
-        if (nCurThemaNo == 10)
+        if (nCurThemaNo == (int)ThemaInfo.Order)
         {
             PosManager posmanager = objManager.GetPosManager();
             int ordernum = posmanager.GetOrderNum();
@@ -366,7 +366,7 @@ public class GameMgr : MonoBehaviour
 
     public void BugTest()
     {
-        nCurThemaNo = 1;
+        nCurThemaNo = (int)ThemaInfo.Espresso;
         VRConfig.gamemode = (int)Game_Mode.Study;
 
         StartThema();
@@ -848,7 +848,7 @@ public class GameMgr : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        if(nCurThemaNo == 10)
+        if(nCurThemaNo == (int)ThemaInfo.Order)
         {
             objManager.GetPosManager().RandomOrder(objManager);
         }
@@ -1230,7 +1230,7 @@ public class GameMgr : MonoBehaviour
 
         Debug.Log("CheckPickup");
 
-        if (nCurThemaNo == 1)
+        if (nCurThemaNo == (int)ThemaInfo.Espresso)
         {
             switch (nCurStepNo)
             {
@@ -1286,7 +1286,7 @@ public class GameMgr : MonoBehaviour
     {
         string sInfo = string.Empty;
 
-        if (nCurThemaNo == 1)
+        if (nCurThemaNo == (int)ThemaInfo.Espresso)
         {
             switch (nCurStepNo)
             {
@@ -1306,12 +1306,12 @@ public class GameMgr : MonoBehaviour
     #region ShowHint()
     public void ShowHint()
     {
-        switch (nCurThemaNo)
+        switch ((ThemaInfo)nCurThemaNo)
         {
-            case 4: nCurThema.GetHintObject(Steaming_Info.MilkBox).OnHint(); break;
-            case 9: GetHintObject(ObjectInfo.SinkHandle).OnHint(); break;
-            case 10: objManager.GetPosManager().ShowHint(); break;
-            case 0: LearningWord(9); nCurThema.GetHintObject(Learning_Info.Warmer).OnHint(); break;
+            case ThemaInfo.Steaming: nCurThema.GetHintObject(Steaming_Info.MilkBox).OnHint(); break;
+            case ThemaInfo.WashingDishes: GetHintObject(ObjectInfo.SinkHandle).OnHint(); break;
+            case ThemaInfo.Order: objManager.GetPosManager().ShowHint(); break;
+            case ThemaInfo.Learning: LearningWord(9); nCurThema.GetHintObject(Learning_Info.Warmer).OnHint(); break;
             default: GetHintObject(ObjectInfo.PorterFilter).OnHint(); break;
         }
     }
