@@ -494,7 +494,7 @@ public class UI_TouchEvent : MonoBehaviour
         arrDoor[0].SetActive(true);
         arrDoor[1].SetActive(false);
 
-        if (VRConfig.thematype == 2)
+        if (VRConfig.thematype == (int)Thema.Winter)
         {
             RenderSettings.fog = false;
             GameMgr.GetInstance().SetPostProcess(SceneState.Main);
@@ -506,7 +506,7 @@ public class UI_TouchEvent : MonoBehaviour
         }
         else
         {
-            if (VRConfig.thematype == 1)
+            if (VRConfig.thematype == (int)Thema.Beach)
             {
                 GameMgr.GetInstance().SetPostProcess(SceneState.Island);
                 RenderSettings.fog = true;
@@ -561,7 +561,7 @@ public class UI_TouchEvent : MonoBehaviour
         arrSnow[0].SetActive(true);
         arrSnow[1].SetActive(false);
 
-        if (VRConfig.thematype == 2)
+        if (VRConfig.thematype == (int)Thema.Winter)
         {
             GameMgr.GetInstance().SetPostProcess(SceneState.Main);
             RenderSettings.fog = false;
@@ -574,7 +574,7 @@ public class UI_TouchEvent : MonoBehaviour
         }
         else
         {
-            if (VRConfig.thematype == 1)
+            if (VRConfig.thematype == (int)Thema.Beach)
             {
                 GameMgr.GetInstance().SetPostProcess(SceneState.Island);
                 RenderSettings.fog = true;
@@ -720,7 +720,7 @@ public class UI_TouchEvent : MonoBehaviour
         RenderSettings.skybox = matSkybox[VRConfig.thematype];
 
 
-        if (VRConfig.thematype == 2)
+        if (VRConfig.thematype == (int)Thema.Winter)
         {
             GameMgr.GetInstance().SetPostProcess(SceneState.Main);
             RenderSettings.fog = false;
@@ -732,7 +732,7 @@ public class UI_TouchEvent : MonoBehaviour
         }
         else
         {
-            if (VRConfig.thematype == 1)
+            if (VRConfig.thematype == (int)Thema.Beach)
             {
                 GameMgr.GetInstance().SetPostProcess(SceneState.Island);
                 RenderSettings.fog = true;

@@ -410,13 +410,13 @@ public class GameMgr : MonoBehaviour
     IEnumerator GameTimer() {
         Debug.Log("call GameTimer");
 
-        if (VRConfig.gametype == 0)
+        if (VRConfig.gametype == (int)ePlayMode.Normal)
         {
             switch (VRConfig.thematype)
             {
-                case 0: player.CurrentLimitTimer = 300f; break;
-                case 1: player.CurrentLimitTimer = 360f; break;
-                case 2: player.CurrentLimitTimer = 420f; break;
+                case (int)Thema.City: player.CurrentLimitTimer = 300f; break;
+                case (int)Thema.Beach: player.CurrentLimitTimer = 360f; break;
+                case (int)Thema.Winter: player.CurrentLimitTimer = 420f; break;
             }
         }
         else
@@ -458,7 +458,7 @@ public class GameMgr : MonoBehaviour
 
         player.CurrentTimer = 0f;
 
-        if (VRConfig.gametype == 0)
+        if (VRConfig.gametype == (int)ePlayMode.Normal)
             player.CurrentLimitTimer = 300f;
         else
             player.CurrentLimitTimer = 999f;
@@ -628,7 +628,7 @@ public class GameMgr : MonoBehaviour
             #region [Timer] Count
             player.CurrentTimer += 1f * Time.deltaTime;
 
-            if (VRConfig.gametype == 0)
+            if (VRConfig.gametype == (int)ePlayMode.Normal)
                 player.CurrentLimitTimer -= 1f * Time.deltaTime;
             #endregion
             yield return new WaitForFixedUpdate();
