@@ -332,7 +332,7 @@ public class UI_TouchEvent : MonoBehaviour
 
         GameMgr.GetInstance().StopBgm();
         
-        BtnEvent(10);
+        BtnEvent((int)ButtonInfo.Game);
     }
 
     /// <summary>
