@@ -7,7 +7,7 @@ public class InMenuActiveState : MonoBehaviour, IActiveState
     {
         get
         {
-            return GameMgr.GetInstance().Active_MenuUI || Lorvetix.UISystemR.Instance.bActivePopup || VRConfig.gamemode == 5;
+            return GameMgr.GetInstance().Active_MenuUI || Lorvetix.UISystemR.Instance.bActivePopup || VRConfig.gamemode == (int)Game_Mode.Healing;
         }
     }
 }

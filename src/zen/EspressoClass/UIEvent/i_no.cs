@@ -23,7 +23,7 @@ public class i_no : ThrowObject_Learning
 
     public override void AttachEffect()
     {
-        if (VRConfig.gamemode == 2 && GameMgr.GetInstance().nCurThemaNo == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip && GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             base.AttachEffect();
 

@@ -27,7 +27,7 @@ public class i_returnMenu : ThrowObject_Learning
    
     public override void AttachEffect()
     {
-        if (VRConfig.gamemode == 2 && GameMgr.GetInstance().nCurThemaNo == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip && GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             base.AttachEffect();
 
