@@ -897,7 +897,7 @@ public class GameMgr : MonoBehaviour
 
         int nSuccessCnt = nThemaScoreCnt[nCurThemaNo];
 
-        nGameScore = (int)(((nResult_Success * 1.0f) / (nSuccessCnt * 1.0f)) * 1.0f * 100f);
+        nGameScore = (int)(((nResult_Success * 1.0f) / (nSuccessCnt * 1.0f)) * 100f);
         nResult_Success = 0;
 
         if (nGameScore >= 90 && nGameScore <= 100)
