@@ -217,10 +217,10 @@ public class GameMgr : MonoBehaviour
     #region Timer: 실습/시험 타이머
     public string GetTimer(float time)
     {
-        int mint = (int)(time / 60f);
-        int secd = (int)(time - mint * 60);
+        int minute = (int)(time / 60f);
+        int second = (int)(time - minute * 60);
 
-        return string.Format("{0:00}:{1:00}", mint, secd);
+        return string.Format("{0:00}:{1:00}", minute, second);
     }
 
     public float CurrentLimitTimer
