@@ -217,10 +217,10 @@ public class GameMgr : MonoBehaviour
     #region Timer: 실습/시험 타이머
     public string GetTimer(float time)
     {
-        int mint = (int)(time / 60f);
-        int secd = (int)(time - mint * 60);
+        int minute = (int)(time / 60f);
+        int second = (int)(time - minute * 60);
 
-        return string.Format("{0:00}:{1:00}", mint, secd);
+        return string.Format("{0:00}:{1:00}", minute, second);
     }
 
     public float CurrentLimitTimer
@@ -256,7 +256,7 @@ public class GameMgr : MonoBehaviour
 
         soundMgr.PlayFreeSound(1);
 
-        if (nCurThemaNo == 10)
+        if (nCurThemaNo == (int)ThemaInfo.Order)
         {
             PosManager posmanager = objManager.GetPosManager();
             int ordernum = posmanager.GetOrderNum();
@@ -366,8 +366,8 @@ public class GameMgr : MonoBehaviour
 
     public void BugTest()
     {
-        nCurThemaNo = 1;
-        VRConfig.gamemode = 0;
+        nCurThemaNo = (int)ThemaInfo.Espresso;
+        VRConfig.gamemode = (int)Game_Mode.Study;
 
         StartThema();
         LoadSound();
@@ -410,13 +410,13 @@ public class GameMgr : MonoBehaviour
     IEnumerator GameTimer() {
         Debug.Log("call GameTimer");
 
-        if (VRConfig.gametype == 0)
+        if (VRConfig.gametype == (int)ePlayMode.Normal)
         {
             switch (VRConfig.thematype)
             {
-                case 0: player.CurrentLimitTimer = 300f; break;
-                case 1: player.CurrentLimitTimer = 360f; break;
-                case 2: player.CurrentLimitTimer = 420f; break;
+                case (int)Thema.City: player.CurrentLimitTimer = 300f; break;
+                case (int)Thema.Beach: player.CurrentLimitTimer = 360f; break;
+                case (int)Thema.Winter: player.CurrentLimitTimer = 420f; break;
             }
         }
         else
@@ -458,7 +458,7 @@ public class GameMgr : MonoBehaviour
 
         player.CurrentTimer = 0f;
 
-        if (VRConfig.gametype == 0)
+        if (VRConfig.gametype == (int)ePlayMode.Normal)
             player.CurrentLimitTimer = 300f;
         else
             player.CurrentLimitTimer = 999f;
@@ -628,7 +628,7 @@ public class GameMgr : MonoBehaviour
             #region [Timer] Count
             player.CurrentTimer += 1f * Time.deltaTime;
 
-            if (VRConfig.gametype == 0)
+            if (VRConfig.gametype == (int)ePlayMode.Normal)
                 player.CurrentLimitTimer -= 1f * Time.deltaTime;
             #endregion
             yield return new WaitForFixedUpdate();
@@ -764,7 +764,7 @@ public class GameMgr : MonoBehaviour
     #endregion
     public void Init_Food_ingredients()
     {
-        if (VRConfig.gamemode == 0) return;
+        if (VRConfig.gamemode == (int)Game_Mode.Study) return;
 
         Room room = GameObject.Find("Room").GetComponent<Room>();
 
@@ -819,7 +819,7 @@ public class GameMgr : MonoBehaviour
 
     IEnumerator StartFreeStudy()
     {
-        VRConfig.gamemode = 2;
+        VRConfig.gamemode = (int)Game_Mode.Silsip;
 
         nCurStepNo = 1;
 
@@ -848,14 +848,14 @@ public class GameMgr : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        if(nCurThemaNo == 10)
+        if(nCurThemaNo == (int)ThemaInfo.Order)
         {
             objManager.GetPosManager().RandomOrder(objManager);
         }
 
         OVRScreenFadeCustom.instance.FadeIn(() => {
 
-            if (VRConfig.gamemode == 2)
+            if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             {
                 CallStudyFree();                
             }
@@ -897,7 +897,7 @@ public class GameMgr : MonoBehaviour
 
         int nSuccessCnt = nThemaScoreCnt[nCurThemaNo];
 
-        nGameScore = (int)(((nResult_Success * 1.0f) / (nSuccessCnt * 1.0f)) * 1.0f * 100f);
+        nGameScore = (int)(((nResult_Success * 1.0f) / (nSuccessCnt * 1.0f)) * 100f);
         nResult_Success = 0;
 
         if (nGameScore >= 90 && nGameScore <= 100)
@@ -913,7 +913,7 @@ public class GameMgr : MonoBehaviour
         result.ShowResult(rank);
 
         #region Renew: 2023.07.17 최종 시연으로 이동
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             OVRScreenFadeCustom.instance.FadeOut(() =>
             {
                 CheatThema();
@@ -967,7 +967,7 @@ public class GameMgr : MonoBehaviour
 
         soundMgr.LoadEffect();
 
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             ShowScreen();
 
@@ -1030,7 +1030,7 @@ public class GameMgr : MonoBehaviour
 
         nResult_Success++;
 
-        if (VRConfig.gamemode != 2)
+        if (VRConfig.gamemode != (int)Game_Mode.Silsip)
         {
             isEventExplain = true;
 
@@ -1230,7 +1230,7 @@ public class GameMgr : MonoBehaviour
 
         Debug.Log("CheckPickup");
 
-        if (nCurThemaNo == 1)
+        if (nCurThemaNo == (int)ThemaInfo.Espresso)
         {
             switch (nCurStepNo)
             {
@@ -1266,7 +1266,7 @@ public class GameMgr : MonoBehaviour
             if (!sInfo.Equals("none") && !obj.name.Contains(sInfo))
             { // fail sound
 
-                if(VRConfig.gamemode == 2 && VRConfig.isServer)
+                if(VRConfig.gamemode == (int)Game_Mode.Silsip && VRConfig.isServer)
                 {
                     return;
                 }
@@ -1286,7 +1286,7 @@ public class GameMgr : MonoBehaviour
     {
         string sInfo = string.Empty;
 
-        if (nCurThemaNo == 1)
+        if (nCurThemaNo == (int)ThemaInfo.Espresso)
         {
             switch (nCurStepNo)
             {
@@ -1306,12 +1306,12 @@ public class GameMgr : MonoBehaviour
     #region ShowHint()
     public void ShowHint()
     {
-        switch (nCurThemaNo)
+        switch ((ThemaInfo)nCurThemaNo)
         {
-            case 4: nCurThema.GetHintObject(Steaming_Info.MilkBox).OnHint(); break;
-            case 9: GetHintObject(ObjectInfo.SinkHandle).OnHint(); break;
-            case 10: objManager.GetPosManager().ShowHint(); break;
-            case 0: LearningWord(9); nCurThema.GetHintObject(Learning_Info.Warmer).OnHint(); break;
+            case ThemaInfo.Steaming: nCurThema.GetHintObject(Steaming_Info.MilkBox).OnHint(); break;
+            case ThemaInfo.WashingDishes: GetHintObject(ObjectInfo.SinkHandle).OnHint(); break;
+            case ThemaInfo.Order: objManager.GetPosManager().ShowHint(); break;
+            case ThemaInfo.Learning: LearningWord(9); nCurThema.GetHintObject(Learning_Info.Warmer).OnHint(); break;
             default: GetHintObject(ObjectInfo.PorterFilter).OnHint(); break;
         }
     }
@@ -1517,7 +1517,7 @@ public class GameMgr : MonoBehaviour
 
         SpawnCook();
 
-        if (VRConfig.gamemode == 2)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip)
             Invoke("StartStudy", 2f);
         else
             Invoke("StartThema", 4f);
@@ -1591,11 +1591,11 @@ public class GameMgr : MonoBehaviour
 
                 StopAllCoroutines();
 
-                if (VRConfig.gamemode >= 2)
+                if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
                 {
                     Debug.Log("stop coroutine");
                     txtTimer.text = string.Empty;
-                    VRConfig.gamemode = 0;
+                    VRConfig.gamemode = (int)Game_Mode.Study;
                 }
 
                 soundMgr.Main_AllStop();
@@ -1624,12 +1624,12 @@ public class GameMgr : MonoBehaviour
         if (objexam != null) Destroy(objexam);
         if (obj != null) Destroy(obj);
 
-        if (VRConfig.gamemode >= 2)
+        if (VRConfig.gamemode >= (int)Game_Mode.Silsip)
         {
             Debug.Log("stop coroutine");
             StopAllCoroutines();
             txtTimer.text = string.Empty;
-            VRConfig.gamemode = 0;
+            VRConfig.gamemode = (int)Game_Mode.Study;
         }
 
         soundMgr.Main_AllStop();
@@ -1754,7 +1754,7 @@ public class GameMgr : MonoBehaviour
     #region 다시보기
     public void ShowReplay()
     {
-        VRConfig.gamemode = 2;
+        VRConfig.gamemode = (int)Game_Mode.Silsip;
         VRConfig.isShowReplay = true;
 
         if (objShowScreen.activeSelf)
@@ -1780,7 +1780,7 @@ public class GameMgr : MonoBehaviour
         {
             isReplay = true;
 
-            VRConfig.gamemode = 0;
+            VRConfig.gamemode = (int)Game_Mode.Study;
             VRConfig.isShowReplay = false;
 
             ControlMgr.GetInstance().HideControl();
@@ -1840,7 +1840,7 @@ public class GameMgr : MonoBehaviour
         Can_PlayEffect2 = false;
 
         #region [Thema] 테마 (샌드위치) 및 공통 관리 오브젝트 생성
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Study)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Ani_Room"));
 
@@ -1850,7 +1850,7 @@ public class GameMgr : MonoBehaviour
             aniRoom = obj.GetComponent<AniRoom>();
             objManager = obj.GetComponent<ObjectManager>();
         }
-        else if (VRConfig.gamemode == 2)
+        else if (VRConfig.gamemode == (int)Game_Mode.Silsip)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Room"));
 
@@ -1858,7 +1858,7 @@ public class GameMgr : MonoBehaviour
 
             objManager = obj.GetComponent<ObjectManager>();
         }
-        else if (VRConfig.gamemode == 3)
+        else if (VRConfig.gamemode == (int)Game_Mode.Exam)
         {
             GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Thema/Exam_Room"));
 
@@ -1881,7 +1881,7 @@ public class GameMgr : MonoBehaviour
         #endregion
         Invoke("Set_Can_PlayEffect2", 2f);
 
-        if (VRConfig.gamemode == 4)
+        if (VRConfig.gamemode == (int)Game_Mode.Game)
             prefabGuest = Resources.LoadAll<GameObject>("Guest/" + ((Thema)VRConfig.thematype).ToString());
     }
 
@@ -1916,8 +1916,8 @@ public class GameMgr : MonoBehaviour
     {
         switch (VRConfig.gamemode)
         {
-            case 0: txtScreen.text = strStudyMsg[VRConfig.nLanguage][0]; objShowScreen.SetActive(true); break;
-            case 2: txtScreen.text = strStudyMsg[VRConfig.nLanguage][1]; objShowScreen.SetActive(true); break;
+            case (int)Game_Mode.Study: txtScreen.text = strStudyMsg[VRConfig.nLanguage][0]; objShowScreen.SetActive(true); break;
+            case (int)Game_Mode.Silsip: txtScreen.text = strStudyMsg[VRConfig.nLanguage][1]; objShowScreen.SetActive(true); break;
         }
     }
 
