@@ -12,7 +12,7 @@ public enum ThemaInfo
     CleanUp = 8,
     WashingDishes = 9,
     Order = 10,
-    THEMA_POS = 10,  // Order 와 같은 값 (KitchenMgr)
+    THEMA_POS = 10,  // Order 와 같은 값 (ThemaMgr)
     ShotEx1 = 11,
     ShotEx2 = 12,
     MakeCoffee = 13,
