@@ -77,7 +77,7 @@ public class ThrowObject_Espreso : ThrowObject_Liquid
 
                 HideEffect();
 
-                ThemaMgr qbj = mgr.nCurThema;
+                ThemaMgr thema = mgr.nCurThema;
                 int themaNo = mgr.nCurThemaNo;
                 if((themaNo >=1 && themaNo <= 3) || (themaNo >= 5 && themaNo <= 7))
                 {
@@ -92,8 +92,8 @@ public class ThrowObject_Espreso : ThrowObject_Liquid
                         }
                         else
                         {
-                            qbj.Hide_ArrayHint2();
-                            qbj.Show_ArrayHint_Renew();
+                            thema.Hide_ArrayHint2();
+                            thema.Show_ArrayHint_Renew();
                         }
                     }
                 }

@@ -483,7 +483,6 @@ public class IceCup : ThrowObject_Renew
     // 스테이트가 존재하는가 확인
     public bool GetCheckState(object flag)
     {
-        string type = flag.GetType().ToString();
         IceCupState nFlag = (IceCupState)flag;
         return (icecupState & nFlag) == nFlag;
     }

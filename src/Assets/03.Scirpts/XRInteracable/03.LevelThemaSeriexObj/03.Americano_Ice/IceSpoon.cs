@@ -129,7 +129,6 @@ public class IceSpoon : ThrowObject_Liquid
     #region 상태처리
     public bool GetCheckState(object flag)
     {
-        string type = flag.GetType().ToString();
         IceSpoonState nFlag = (IceSpoonState)flag;
         return (iceSpoonState & nFlag) == nFlag;
     }
