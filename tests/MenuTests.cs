@@ -128,7 +128,7 @@ namespace VirtualBarista.Tests
 
             // 다시 시작: 처음 값의 VRConfig, 같은 PlayerPrefs 파일로 씬을 새로 불러온다
             Host.Reset();
-            typeof(VRConfig).TypeInitializer.Invoke(null, null);
+            ResetConfig();
             MenuScene.Load();
             Assert.Equal(1, VRConfig.playmode);
             Assert.Equal(1, VRConfig.gametype);
