@@ -235,22 +235,22 @@ public class RankingManager : MonoBehaviour
             GameObject objFreeRoom = GameObject.Find("Free_Room");
             if (objRoom != null)
             {
-                UnityEngine.Object.Destroy(objRoom);
+                Destroy(objRoom);
             }
 
             if (objAniRoom != null)
             {
-                UnityEngine.Object.Destroy(objAniRoom);
+                Destroy(objAniRoom);
             }
 
             if (objExamRoom != null)
             {
-                UnityEngine.Object.Destroy(objExamRoom);
+                Destroy(objExamRoom);
             }
 
             if (objFreeRoom != null)
             {
-                UnityEngine.Object.Destroy(objFreeRoom);
+                Destroy(objFreeRoom);
             }
 
             GameMgr.GetInstance().SpawnCook();
