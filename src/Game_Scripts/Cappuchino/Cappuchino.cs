@@ -39,13 +39,13 @@ public class Cappuchino : Espreso  // 에스프세하와 다른거라면, 우유
     public void ShowCup()
     {
         // 반복문 돌려서 Get 밀크가 참인 경우, 오브젝트를 찾아서 이펙트 보여주기.
-        for(int i = 0; i < base.objArrCups.Length; i++)
+        for(int i = 0; i < objArrCups.Length; i++)
         {
             if (objArrCups[i] == null)
                 continue;
             if (((CappuchinoCup_Renew)objArrCups[i]).GetCheckState(Cappuchino_State.GetMilk))
             {
-                base.objArrCups[i].OnHint();
+                objArrCups[i].OnHint();
                 break;
             }
         }
