@@ -129,7 +129,7 @@ public class RankingManager : MonoBehaviour
         int nMin = (int)(val / 60.0f);
         int nSec = (int)(val) - (nMin * 60);
         myData.time = string.Format("{0:00}:{1:00}", nMin, nSec);
-        myData.regtime = System.DateTime.Now.ToString("yyyy.MM.dd HH:mm");
+        myData.regtime = DateTime.Now.ToString("yyyy.MM.dd HH:mm");
 
 
 
