@@ -15,7 +15,7 @@ public class Room : MonoBehaviour
     {
         if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
-            if (VRConfig.thematype == 2)
+            if (VRConfig.thematype == (int)Thema.Winter)
                 objGirlHat.SetActive(true);
         }
     }

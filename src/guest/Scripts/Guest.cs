@@ -474,7 +474,7 @@ public class Guest : MonoBehaviour
         {
             i = 0;
         }
-        if(VRConfig.thematype == 0 && i == 2) // 오버라이딩
+        if(VRConfig.thematype == (int)Thema.City && i == 2) // 오버라이딩
         {
             i = 3;
         }
