@@ -377,7 +377,7 @@ public class Game_Player : MonoBehaviour
 		else
 		{
 			Debug.Log("Delivery_Food Check");
-			bool empty = false;
+			bool isDelivered = false;
 			foreach (OrderIcon curOrder in lstOrder)
 			{
 				throw_obj = GetTrayObject(idx.ToString(), curOrder.OrderNum);
@@ -385,7 +385,7 @@ public class Game_Player : MonoBehaviour
 				{
 					lstRemoveOrderIcon.Add(curOrder);
 					StartCoroutine(Waiting_Delivery(curOrder.ChairNum, throw_obj, 0.5f));
-					empty = true;
+					isDelivered = true;
 				}
 				idx++;
 			}
@@ -417,7 +417,7 @@ public class Game_Player : MonoBehaviour
 				}
 			}
 
-			if (!empty)
+			if (!isDelivered)
 			{
 				GameMgr.GetInstance().PlayOntShotSound(SoundEffect.OrderFail);
 				GameMgr.GetInstance().GetPlayer().CurrentLife--;
