@@ -510,8 +510,7 @@ public class Guest : MonoBehaviour
     private void DrawRecipe()
     {
         nLevel = GameMgr.GetInstance().GetLevel();
-        Material mat = Instantiate(matRecipe);
-        imgRecipe.material = mat;
+        imgRecipe.material = Instantiate(matRecipe);
 
 
         nFoodNum = GetFoodNum(nLevel);

@@ -15,8 +15,7 @@ public class GuestTimer : MonoBehaviour
 
     void Start()
     {
-        Material mat = imgFill.material;
-        imgFill.material = Instantiate(mat);
+        imgFill.material = Instantiate(imgFill.material);
     }
 
     public void SetText(float value, float limitTime)

@@ -93,8 +93,7 @@ public class Game_Player : MonoBehaviour
 		{
 			for (int order = lstRemoveOrder.Count - 1; order >= 0; order--)
 			{
-				string str = lstRemoveOrder[order];
-				RemoveOrder(str);
+				RemoveOrder(lstRemoveOrder[order]);
 			}
 			lstRemoveOrder.Clear();
 		}
