@@ -255,7 +255,7 @@ public class Guest : MonoBehaviour
             {
 
                 nWaitingCount -= 1.0f * Time.deltaTime;
-                float fValue  = 1.0f - (enduranceTime[nLevel] - nWaitingCount) * 1.0f / enduranceTime[nLevel];
+                float fValue  = 1.0f - (enduranceTime[nLevel] - nWaitingCount) / enduranceTime[nLevel];
 
                 gst.SetText(fValue, WaitingTime);
                 if (orderIcon != null)
