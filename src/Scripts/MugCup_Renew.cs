@@ -130,15 +130,15 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         if (GetCheckState(MugCup_State.MixSpoon | MugCup_State.PumpCaramel | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Caramel)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Caramel).OnHint();
                         }
                         else if (GetCheckState(MugCup_State.PumpCaramel | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.BarSpoon)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.BarSpoon).OnHint();
                         }
                         else if (GetCheckState(MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Pump_Caramel_Trigger)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Pump_Caramel_Trigger).OnHint();
                         }
                         else
                         {
@@ -153,15 +153,15 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         if (GetCheckState(MugCup_State.MixSpoon | MugCup_State.PumpChoco | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Choco)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Choco).OnHint();
                         }
                         else if (GetCheckState(MugCup_State.PumpChoco | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.BarSpoon)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.BarSpoon).OnHint();
                         }
                         else if (GetCheckState(MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Pump_Choco_Trigger)).OnHint();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Pump_Choco_Trigger).OnHint();
                         }
                         else
                         {
@@ -202,15 +202,15 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         if (GetCheckState(MugCup_State.MixSpoon | MugCup_State.PumpCaramel | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Caramel)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Caramel).FinishEvent();
                         }
                         else if (GetCheckState(MugCup_State.PumpCaramel | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.BarSpoon)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.BarSpoon).FinishEvent();
                         }
                         else if (GetCheckState(MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Pump_Caramel_Trigger)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Pump_Caramel_Trigger).FinishEvent();
                         }
                         else
                         {
@@ -226,15 +226,15 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         if (GetCheckState(MugCup_State.MixSpoon | MugCup_State.PumpChoco | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Choco)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Choco).FinishEvent();
                         }
                         else if (GetCheckState(MugCup_State.PumpChoco | MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.BarSpoon)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.BarSpoon).FinishEvent();
                         }
                         else if (GetCheckState(MugCup_State.GetCoffee))
                         {
-                            GameMgr.GetInstance().GetHintObject((ObjectInfo.Pump_Choco_Trigger)).FinishEvent();
+                            GameMgr.GetInstance().GetHintObject(ObjectInfo.Pump_Choco_Trigger).FinishEvent();
                         }
                         else
                         {
@@ -348,8 +348,8 @@ public class MugCup_Renew : ThrowObject_Renew
                     if (VRConfig.gamemode == (int)Gamemode.MachinePractice)
                     {
                         FinishEvent();
-                        GameMgr.GetInstance().GetHintObject((ObjectInfo.EspresoCup_Left)).FinishEvent();
-                        GameMgr.GetInstance().GetHintObject((ObjectInfo.EspresoCup_Right)).FinishEvent();
+                        GameMgr.GetInstance().GetHintObject(ObjectInfo.EspresoCup_Left).FinishEvent();
+                        GameMgr.GetInstance().GetHintObject(ObjectInfo.EspresoCup_Right).FinishEvent();
 
                         GameMgr.GetInstance().Result();
                     }
@@ -391,15 +391,15 @@ public class MugCup_Renew : ThrowObject_Renew
         switch (instance.nCurThemaNo)
         {
             case 6:
-                instance.GetHintObject((ObjectInfo.Pump_Caramel)).FinishEvent();
+                instance.GetHintObject(ObjectInfo.Pump_Caramel).FinishEvent();
 
-                instance.GetHintObject((ObjectInfo.Pump_Caramel_Trigger)).FinishEvent();
+                instance.GetHintObject(ObjectInfo.Pump_Caramel_Trigger).FinishEvent();
                 break;
             
             case 7:
-                instance.GetHintObject((ObjectInfo.Pump_Choco)).FinishEvent();
+                instance.GetHintObject(ObjectInfo.Pump_Choco).FinishEvent();
 
-                instance.GetHintObject((ObjectInfo.Pump_Choco_Trigger)).FinishEvent();
+                instance.GetHintObject(ObjectInfo.Pump_Choco_Trigger).FinishEvent();
                 break;
         }
 
@@ -754,8 +754,8 @@ public class MugCup_Renew : ThrowObject_Renew
             AddState(MugCup_State.GetMilk);
             if (VRConfig.gamemode == (int)Gamemode.MachinePractice)
             {
-                GameMgr.GetInstance().GetHintObject((ObjectInfo.SteamPitcher)).FinishEvent();
-                GameMgr.GetInstance().GetHintObject((ObjectInfo.Cup_Hot_FillEffect)).FinishEvent();
+                GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).FinishEvent();
+                GameMgr.GetInstance().GetHintObject(ObjectInfo.Cup_Hot_FillEffect).FinishEvent();
 
                 OnHint();
 
@@ -807,8 +807,8 @@ public class MugCup_Renew : ThrowObject_Renew
                         {
                             FinishEvent();
 
-                            instance.GetHintObject((ObjectInfo.BarSpoon)).FinishEvent();
-                            instance.GetHintObject((ObjectInfo.MilkBox)).OnHint();
+                            instance.GetHintObject(ObjectInfo.BarSpoon).FinishEvent();
+                            instance.GetHintObject(ObjectInfo.MilkBox).OnHint();
 
                         }
                         break;
@@ -817,8 +817,8 @@ public class MugCup_Renew : ThrowObject_Renew
                         {
                             FinishEvent();
 
-                            instance.GetHintObject((ObjectInfo.BarSpoon)).FinishEvent();
-                            instance.GetHintObject((ObjectInfo.MilkBox)).OnHint();
+                            instance.GetHintObject(ObjectInfo.BarSpoon).FinishEvent();
+                            instance.GetHintObject(ObjectInfo.MilkBox).OnHint();
                         }
                         break;
                 }
@@ -879,7 +879,7 @@ public class MugCup_Renew : ThrowObject_Renew
                         GameMgr.GetInstance().Result();
                         FinishEvent();
 
-                        GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Caramel)).FinishEvent();
+                        GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Caramel).FinishEvent();
                     }
                     else if (VRConfig.gamemode == (int)Gamemode.OrderPractice)
                     {
@@ -941,7 +941,7 @@ public class MugCup_Renew : ThrowObject_Renew
                     {
                         GameMgr.GetInstance().Result();
                         FinishEvent();
-                        GameMgr.GetInstance().GetHintObject((ObjectInfo.Dredge_Choco)).FinishEvent();
+                        GameMgr.GetInstance().GetHintObject(ObjectInfo.Dredge_Choco).FinishEvent();
 
                     }
                     else if (VRConfig.gamemode == (int)Gamemode.OrderPractice)
