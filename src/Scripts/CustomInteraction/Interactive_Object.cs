@@ -15,42 +15,42 @@ public class Interactive_Object : PointableUnityEventWrapper
     {
         base.OnEnable();
         SetHighlightsFalse();
-        if (base.WhenHover != null)
+        if (WhenHover != null)
         {
-            base.WhenHover.AddListener(OnHoverEvent);
+            WhenHover.AddListener(OnHoverEvent);
         }
-        if (base.WhenUnhover != null)
+        if (WhenUnhover != null)
         {
-            base.WhenUnhover.AddListener(OnUnhoverEvent);
+            WhenUnhover.AddListener(OnUnhoverEvent);
         }
-        if (base.WhenSelect != null)
+        if (WhenSelect != null)
         {
-            base.WhenSelect.AddListener(OnSelectEvent);
+            WhenSelect.AddListener(OnSelectEvent);
         }
-        if (base.WhenUnselect != null)
+        if (WhenUnselect != null)
         {
-            base.WhenUnselect.AddListener(OnUnselectEvent);
+            WhenUnselect.AddListener(OnUnselectEvent);
         }
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        if (base.WhenHover != null)
+        if (WhenHover != null)
         {
-            base.WhenHover.RemoveListener(OnHoverEvent);
+            WhenHover.RemoveListener(OnHoverEvent);
         }
-        if (base.WhenUnhover != null)
+        if (WhenUnhover != null)
         {
-            base.WhenUnhover.RemoveListener(OnUnhoverEvent);
+            WhenUnhover.RemoveListener(OnUnhoverEvent);
         }
-        if (base.WhenSelect != null)
+        if (WhenSelect != null)
         {
-            base.WhenSelect.RemoveListener(OnSelectEvent);
+            WhenSelect.RemoveListener(OnSelectEvent);
         }
-        if (base.WhenUnselect != null)
+        if (WhenUnselect != null)
         {
-            base.WhenUnselect.RemoveListener(OnUnselectEvent);
+            WhenUnselect.RemoveListener(OnUnselectEvent);
         }
     }
 
