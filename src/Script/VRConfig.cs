@@ -84,7 +84,7 @@ public static class VRConfig
     public static void Save()
     {
         string tmp = MiniJSON.Json.Serialize(dicStat);
-        tmp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(tmp));
+        tmp = System.Convert.ToBase64String(Encoding.UTF8.GetBytes(tmp));
         PlayerPrefs.SetString("User_Statis", tmp);
     }
 }

@@ -116,8 +116,8 @@ public class ThrowObject_Liquid : ThrowObject_Renew
                     }
                     effect.SetActive(true);
                     Rigidbody rigidbody = effect.GetComponent<Rigidbody>();
-                    effect.transform.position = originalPosition + UnityEngine.Random.insideUnitSphere * 0.01f;
-                    rigidbody.AddForce(new Vector3(UnityEngine.Random.value - 0.5f, UnityEngine.Random.value * 0.1f - 0.2f, UnityEngine.Random.value - 0.5f));
+                    effect.transform.position = originalPosition + Random.insideUnitSphere * 0.01f;
+                    rigidbody.AddForce(new Vector3(Random.value - 0.5f, Random.value * 0.1f - 0.2f, Random.value - 0.5f));
 
                     StartCoroutine(DestroySpill(effect));
                 }

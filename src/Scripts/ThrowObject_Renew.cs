@@ -32,7 +32,7 @@ public class ThrowObject_Renew : MonoBehaviour
 
     protected Rigidbody rigid;
     protected Interactive_Permission permission;
-    protected Oculus.Interaction.HandGrab.HandGrabInteractor curHand = null;
+    protected HandGrabInteractor curHand = null;
 
     public int nOrderNum = -1;//카페 연습모드에서 순서를 지정
 
