@@ -20,8 +20,6 @@ public class EspCupColl_Trigger : CustomTrigger_Event
             return;
         }
 
-        float percent = nLiquidCount / (MAX_COLL_COUNT * 1f);
-
         if (objGoal.name == "EspresoSpill" && !cup.GetCheckState(EspressoState.GetCoffee))
         {
             cup.FillEspreso_Parent(objParent);
