@@ -26,11 +26,11 @@ public class UIElement_Oculus_Toggle : UIElement_Oculus
         }
         else if (gameObject.name.Equals("BtnSix"))
         {
-            isSelect = (VRConfig.gametype == 0);
+            isSelect = (VRConfig.gametype == (int)ePlayMode.Normal);
         }
         else if (gameObject.name.Equals("BtnUnlimit"))
         {
-            isSelect = (VRConfig.gametype == 1);
+            isSelect = (VRConfig.gametype == (int)ePlayMode.Unlimit);
         }
 
         for (int i = 0; i < imgState.Length; i++)
@@ -52,11 +52,11 @@ public class UIElement_Oculus_Toggle : UIElement_Oculus
         }
         else if (gameObject.name.Equals("BtnSix"))
         {
-            VRConfig.gametype = 0;
+            VRConfig.gametype = (int)ePlayMode.Normal;
         }
         else if (gameObject.name.Equals("BtnUnlimit"))
         {
-            VRConfig.gametype = 1;
+            VRConfig.gametype = (int)ePlayMode.Unlimit;
         }
 
         PlayerPrefs.SetInt("playmode", VRConfig.playmode);
