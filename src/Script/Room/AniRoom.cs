@@ -132,7 +132,7 @@ public class AniRoom : MonoBehaviour
                 float fValue = 0;
                 if (fCurTimer < (MAX_COMPLETE_TIMER + 0.1f))
                 {
-                    fValue = (fCurTimer / MAX_COMPLETE_TIMER) * 1f;
+                    fValue = fCurTimer / MAX_COMPLETE_TIMER;
 
                     utilProgress.SetData(fValue, curTimer);
                 }
@@ -143,7 +143,7 @@ public class AniRoom : MonoBehaviour
                     utilProgress.InitData();
                 }
 
-                fValue = (fCurTimer / MAX_TIMER) * 1f;
+                fValue = fCurTimer / MAX_TIMER;
             }
         }
     }
