@@ -669,21 +669,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
@@ -768,21 +768,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
@@ -842,21 +842,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
