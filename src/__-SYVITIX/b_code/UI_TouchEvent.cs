@@ -106,7 +106,7 @@ public class UI_TouchEvent : MonoBehaviour
         }
 
         // 시연 ON/OFF (설정의 실습 방식 토글이 저장)
-        VRConfig.silsipmode = Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo);
+        VRConfig.silsipmode = SaveData.GetOption(Setting.Demo);
 
         if (PlayerPrefs.HasKey(VRConfig.nickname + "_score"))
         {
@@ -408,7 +408,7 @@ public class UI_TouchEvent : MonoBehaviour
     /// </summary>
     void OnStudy()
     {
-        if ((VRConfig.playmode == 0) && (Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo)) == false)
+        if ((VRConfig.playmode == 0) && (SaveData.GetOption(Setting.Demo)) == false)
         {
             VRConfig.gamemode = (int)Game_Mode.Help;
         }
@@ -454,7 +454,7 @@ public class UI_TouchEvent : MonoBehaviour
             arrThemas[VRConfig.thematype].SetActive(true);
             objGame.SetActive(false);
 
-            if ((VRConfig.playmode == 0) && (Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo)) == false)
+            if ((VRConfig.playmode == 0) && (SaveData.GetOption(Setting.Demo)) == false)
             {
                 GameMgr.GetInstance().StartStudy();
                 return;
