@@ -874,7 +874,7 @@ public class UI_TouchEvent : MonoBehaviour
 
         arrThemas[VRConfig.thematype].SetActive(true);
 
-        GameMgr.GetInstance().nCurThemaNo = 12;
+        GameMgr.GetInstance().nCurThemaNo = (int)ThemaInfo.ShotEx2;
         GameMgr.GetInstance().SpawnCook();
 
         objGame.SetActive(true);      // 게임 대기 상태 UI
