@@ -1949,8 +1949,8 @@ public class GameMgr : MonoBehaviour
         }
         else
         {
-            Pitcher pf = (Pitcher)GetHintObject(ObjectInfo.SteamPitcher);
-            return pf.GetCheckState(flag);
+            Pitcher pitcher = (Pitcher)GetHintObject(ObjectInfo.SteamPitcher);
+            return pitcher.GetCheckState(flag);
         }
 
     }
