@@ -395,9 +395,7 @@ public class GameMgr : MonoBehaviour
 
                 player.bGetCoin = true;
 
-                int data = queueCoin.Dequeue();
-
-                player.EarnCoin(data);
+                player.EarnCoin(queueCoin.Dequeue());
             }
             yield return new WaitForSeconds(1f);
         } while (isResult == false);
@@ -616,9 +614,7 @@ public class GameMgr : MonoBehaviour
             {
                 for (int i = 0; i < player.lstRemoveOrderIcon.Count; i++)
                 {
-                    OrderIcon r = player.lstRemoveOrderIcon[i];
-
-                    player.RemoveOrder(r);
+                    player.RemoveOrder(player.lstRemoveOrderIcon[i]);
                 }
 
                 player.lstRemoveOrderIcon.Clear();
