@@ -106,7 +106,7 @@ public class UI_TouchEvent : MonoBehaviour
         }
 
         // 시연 ON/OFF (설정의 실습 방식 토글이 저장)
-        VRConfig.silsipmode = Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo);
+        VRConfig.silsipmode = SaveData.GetOption(Setting.Demo);
 
         if (PlayerPrefs.HasKey(VRConfig.nickname + "_score"))
         {
@@ -408,7 +408,7 @@ public class UI_TouchEvent : MonoBehaviour
     /// </summary>
     void OnStudy()
     {
-        if ((VRConfig.playmode == 0) && (Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo)) == false)
+        if ((VRConfig.playmode == 0) && (SaveData.GetOption(Setting.Demo)) == false)
         {
             VRConfig.gamemode = (int)Game_Mode.Help;
         }
@@ -454,7 +454,7 @@ public class UI_TouchEvent : MonoBehaviour
             arrThemas[VRConfig.thematype].SetActive(true);
             objGame.SetActive(false);
 
-            if ((VRConfig.playmode == 0) && (Lorvetix.SaveData.GetOption(Lorvetix.Setting.Demo)) == false)
+            if ((VRConfig.playmode == 0) && (SaveData.GetOption(Setting.Demo)) == false)
             {
                 GameMgr.GetInstance().StartStudy();
                 return;
@@ -669,21 +669,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
@@ -768,21 +768,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
@@ -842,21 +842,21 @@ public class UI_TouchEvent : MonoBehaviour
 
         if (Room != null)
         {
-            Object.Destroy(Room);
+            Destroy(Room);
         }
 
         if (Ani_Room != null)
         {
-            Object.Destroy(Ani_Room);
+            Destroy(Ani_Room);
         }
 
         if (Exam_Room != null)
         {
-            Object.Destroy(Exam_Room);
+            Destroy(Exam_Room);
         }
         if (Free_Room != null)
         {
-            Object.Destroy(Free_Room);
+            Destroy(Free_Room);
         }
 
         for (int i = 0; i < arrThemas.Length; i++)
@@ -874,7 +874,7 @@ public class UI_TouchEvent : MonoBehaviour
 
         arrThemas[VRConfig.thematype].SetActive(true);
 
-        GameMgr.GetInstance().nCurThemaNo = 12;
+        GameMgr.GetInstance().nCurThemaNo = (int)ThemaInfo.ShotEx2;
         GameMgr.GetInstance().SpawnCook();
 
         objGame.SetActive(true);      // 게임 대기 상태 UI
