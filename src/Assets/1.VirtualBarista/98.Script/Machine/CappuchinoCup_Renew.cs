@@ -423,7 +423,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
         }
         else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 

@@ -179,7 +179,7 @@ public class EspresoCupFree_Renew : EspresoCup_Renew
             {
                 return;
             }
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }
