@@ -19,7 +19,7 @@ public class Danger_Trigger : MonoBehaviour
             {
                 if(lever.GetHeatedNozzle())
                 {
-                    GameObject objPar = GameObject.Instantiate(objMinusParticle, tranParent, false);
+                    GameObject objPar = Instantiate(objMinusParticle, tranParent, false);
                     objPar.SetActive(true);
                 }
             }
