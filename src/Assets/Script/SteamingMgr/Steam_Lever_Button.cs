@@ -101,8 +101,6 @@ public class Steam_Lever_Button : ThrowObject_Button
             bHeatedNozzle = true;
         }
 
-        var themaMgr = GameMgr.GetInstance().nCurThema;
-
         if (GameMgr.GetInstance().GetCheckState(PitcherState.Lever_On) == false)
         {
             GameMgr.GetInstance().AddState(PitcherState.Lever_On);

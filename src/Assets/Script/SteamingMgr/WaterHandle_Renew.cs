@@ -55,8 +55,6 @@ public class WaterHandle_Renew : ThrowObject_Animation
 
             if (objInCup != null)
             {
-                ThemaMgr nCurThema = GameMgr.GetInstance().nCurThema;
-
                 int nCurIndex = GameMgr.GetInstance().nCurThemaNo;
 
                 switch (nCurIndex)
