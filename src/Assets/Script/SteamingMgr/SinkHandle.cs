@@ -42,7 +42,7 @@ public class SinkHandle : ThrowObject_Animation
     {
         if (bActiveEvent)
         {
-            ((Washing)GameMgr.GetInstance().nCurThema).All_HintClear();
+            GameMgr.GetInstance().nCurThema.All_HintClear();
             OnHint();
         }
     }

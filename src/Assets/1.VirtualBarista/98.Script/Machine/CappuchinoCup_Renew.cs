@@ -338,7 +338,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
             if (GameMgr.GetInstance().nCurThemaNo == 5 && bActiveEvent)
             {
-                Cappuchino thema = (GameMgr.GetInstance().nCurThema as Cappuchino);
+                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
 
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).FinishEvent();
                 
