@@ -47,7 +47,7 @@ public class SteamNozzle : ThrowObject_Animation
 
     public override void OnHint()
     {
-        if(GameMgr.GetInstance().nCurThemaNo == 0)
+        if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             ShowGuide();
         }
@@ -72,7 +72,7 @@ public class SteamNozzle : ThrowObject_Animation
     {
         isAttach = false;
 
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if (GetCurrentGuide())
             {

@@ -55,7 +55,7 @@ public class Steam_Lever_Button : ThrowObject_Button
 
     public override void OnHint()
     {
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             ShowGuide();
         }
@@ -80,7 +80,7 @@ public class Steam_Lever_Button : ThrowObject_Button
     {
         isAttach = false;
 
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if (GetCurrentGuide())
             {

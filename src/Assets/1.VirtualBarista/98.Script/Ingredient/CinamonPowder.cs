@@ -29,7 +29,7 @@ public class CinamonPowder : ThrowObject_Liquid
         {
             HideEffect();
 
-            if (GameMgr.GetInstance().nCurThemaNo == 5)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
             {
                 (thema as Cappuchino).ShowCup();
             }
@@ -44,7 +44,7 @@ public class CinamonPowder : ThrowObject_Liquid
 
             ThemaMgr thema = GameMgr.GetInstance().nCurThema;
 
-            if (GameMgr.GetInstance().nCurThemaNo == 5)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
             {
                 thema.Hide_ArrayHint();
             }

@@ -60,7 +60,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
                 if (GetCoffee())
                 {
-                    if (GameMgr.GetInstance().nCurThemaNo == 5)
+                    if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                     {
                         if (!GetCheckState(Cappuchino_State.GetMilk))
                         {
@@ -88,7 +88,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
                 }
                 else
                 {
-                    if (GameMgr.GetInstance().nCurThemaNo == 5)
+                    if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                     {
                         thema.Hide_ArrayHint();
                         if (inMachine)
@@ -128,7 +128,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
             if (GetCoffee())
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 5)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                 {
                     if (!GetCheckState(Cappuchino_State.GetMilk))
                     {
@@ -150,7 +150,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             }
             else
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 5)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                 {
                     thema.Hide_ArrayHint2();
                     thema.Show_ArrayHint();
@@ -336,7 +336,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             ShowSuccess();
             AddState(Cappuchino_State.GetMilk);
 
-            if (GameMgr.GetInstance().nCurThemaNo == 5 && bActiveEvent)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino && bActiveEvent)
             {
                 ThemaMgr thema = GameMgr.GetInstance().nCurThema;
 

@@ -94,14 +94,14 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     protected override void DynamicInfo()
     {
-        if (GameMgr.GetInstance().nCurThemaNo == 8)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
         {
             objCoffee.transform.localScale  = initTempingPos[0];
             objCoffee.transform.localPosition = initCoffeePos[1];
             objCoffee.SetActive(true);
             bClearTemping = true;
         }
-        else if (GameMgr.GetInstance().nCurThemaNo == 0)
+        else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             grabbable.MaxGrabPoints = 0;
         }
@@ -115,7 +115,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public override void OnHint()
     {
         base.OnHint();
-        if(GameMgr.GetInstance().nCurThemaNo == 0)
+        if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             ShowGuide();
             return;
@@ -141,7 +141,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     public override void AttachEffect()
     { 
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if (GetCurrentGuide())
             {
@@ -215,7 +215,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                             {
                                 gameMgr.GetHintObject(ObjectInfo.ManualEspresso).OnHint();
                             }
-                            else if(nCurTheme == 5)
+                            else if(nCurTheme == (int)ThemaInfo.Cappuccino)
                             {
                                 CappuchinoCup_Renew cappuchino_Left = (CappuchinoCup_Renew)gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Left);
                                 CappuchinoCup_Renew cappuchino_Right = (CappuchinoCup_Renew)gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Right);
@@ -363,7 +363,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                             if (!GetCheckState(PorterFilterState.PickPorterFilter))
                             {
                                 gameMgr.GetHintObject(ObjectInfo.GroupHead_Left).FinishEvent();
-                                if (nCurTheme == 5)
+                                if (nCurTheme == (int)ThemaInfo.Cappuccino)
                                 {
                                     gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Left).FinishEvent();
                                     gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Right).FinishEvent();
@@ -560,7 +560,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 GlueComponent();
             }
             grabbable.enabled = true;
-            if (GameMgr.GetInstance().nCurThemaNo == 8)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 if (!GetCheckState(PorterFilterState.InMachine) && GetCheckState(PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee))
                 {
@@ -593,7 +593,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
             }
 
             ThemaMgr tm = GameMgr.GetInstance().nCurThema;
-            if (GameMgr.GetInstance().nCurThemaNo == 8)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 tm.GetHintObject(CleanUp_Info.GroupHead_Left).FinishEvent();
                 if (GetCheckState(PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee))
@@ -996,7 +996,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         {
             if(!GetCheckScoreState(PorterFilterState.Seperate))
             {
-                if (GameMgr.GetInstance().nCurThemaNo != 8) ShowSuccess();
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.CleanUp) ShowSuccess();
                 else ShowParticle();
             }
             AddState(PorterFilterState.Seperate);
@@ -1009,7 +1009,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         else
         {
             ShowParticle();
-            if(GameMgr.GetInstance().nCurThemaNo == 8)
+            if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 HideEffect();
                 DynamicEffect();

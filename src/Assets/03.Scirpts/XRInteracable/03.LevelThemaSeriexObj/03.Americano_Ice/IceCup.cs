@@ -88,7 +88,7 @@ public class IceCup : ThrowObject_Renew
       
             if (GetCheckState(IceCupState.FillIce_Cup | IceCupState.InMachine))
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 3) //아이스 아메리카노
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice) //아이스 아메리카노
                 {
                     if(((Americano_Ice)cTheam).CheckAttachEspreso())
                     {
@@ -140,7 +140,7 @@ public class IceCup : ThrowObject_Renew
         {
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
 
-            if (GameMgr.GetInstance().nCurThemaNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice)
             {
                 if(GetCheckState(IceCupState.FillIce_Cup))
                 { 
@@ -286,7 +286,7 @@ public class IceCup : ThrowObject_Renew
 
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
   
-            if (GameMgr.GetInstance().nCurThemaNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice)
             {
                 cTheam.GetHintObject(AmericanoIce_Info.DispenserIceTrg).FinishEvent();
                 FinishEvent();
@@ -306,7 +306,7 @@ public class IceCup : ThrowObject_Renew
             AddState(IceCupState.FillWater);
             ShowSuccess();
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
-            if (GameMgr.GetInstance().nCurThemaNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice)
             {
                 cTheam.GetHintObject(AmericanoIce_Info.DispenserIceTrg).FinishEvent();
                 FinishEvent();
@@ -417,7 +417,7 @@ public class IceCup : ThrowObject_Renew
             FinishEvent();
 
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
-            if (GameMgr.GetInstance().nCurThemaNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice)
             {
 
                 cTheam.Finish_ArrayHint();
@@ -459,7 +459,7 @@ public class IceCup : ThrowObject_Renew
             AddState(IceCupState.FillIce_Cup);
         
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
-            if (GameMgr.GetInstance().nCurThemaNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice)
             {
                 OnHint();
                 cTheam.GetHintObject(AmericanoIce_Info.IceSpoon).FinishEvent();

@@ -28,7 +28,7 @@ public class IceSpoon : ThrowObject_Liquid
 
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
 
-            if (GameMgr.GetInstance().nCurThemaNo == 3) //아이스 아메리카노
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice) //아이스 아메리카노
             {
                 if(GetCheckState(IceSpoonState.GetIce))
                 {
@@ -65,7 +65,7 @@ public class IceSpoon : ThrowObject_Liquid
 
             ThemaMgr cTheam = GameMgr.GetInstance().nCurThema;
 
-            if (GameMgr.GetInstance().nCurThemaNo == 3) //아이스 아메리카노
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Americano_Ice) //아이스 아메리카노
             {
                 GameMgr.GetInstance().nCurThema.GetHintObject(AmericanoIce_Info.IceMachine).FinishEvent();
                 GameMgr.GetInstance().nCurThema.GetHintObject(AmericanoIce_Info.Cup_Ice).FinishEvent();

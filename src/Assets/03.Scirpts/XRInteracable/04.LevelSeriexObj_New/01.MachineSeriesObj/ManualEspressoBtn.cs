@@ -16,7 +16,7 @@ public class ManualEspressoBtn : ThrowObject_Renew
 
     public override void OnHint()
     {
-        if(GameMgr.GetInstance().nCurThemaNo == 0)
+        if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             ShowGuide();
         }
@@ -38,7 +38,7 @@ public class ManualEspressoBtn : ThrowObject_Renew
     public override void AttachEffect()
     {
 
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if(GetCurrentGuide())
             {

@@ -24,7 +24,7 @@ public class PowerSwitch : ThrowObject_Learning
     public override void AttachEffect()
     {
         Debug.Log("VRConfig.gamemode: " + VRConfig.gamemode);
-        if (VRConfig.gamemode == (int)Game_Mode.Silsip && GameMgr.GetInstance().nCurThemaNo == 0)
+        if (VRConfig.gamemode == (int)Game_Mode.Silsip && GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             
             base.AttachEffect();
