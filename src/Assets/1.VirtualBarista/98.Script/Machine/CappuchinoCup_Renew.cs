@@ -188,11 +188,6 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
         Vector3 scaleCoffee = objLiquid_Drink.transform.localScale;
         Vector3 retCoffee = new Vector3(1.2f, 1.2f, 1);
 
-        Vector3 originPos = posEspreso;
-        originPos.z = 0.02f;
-        float origin = Vector3.Distance(posEspreso, originPos);
-        float originRatio = 1f / (MAX_FILL_COUNT * 1f) / origin;
-
         float dist = Vector3.Distance(scaleCoffee, retCoffee);
         float ratio = 1f / (MAX_FILL_COUNT * 1f) / dist;
 
