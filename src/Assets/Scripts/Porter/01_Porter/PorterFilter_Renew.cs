@@ -26,7 +26,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     private bool isEarnComponent = false;
 
-    private int nTempingCnt = 2;
+    private int nTempingCnt = MAX_TEMPING_CNT;
     private Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
 
     private Vector3[] initCoffeePos = new Vector3[MAX_GET_COFFEE_CNT]
@@ -35,7 +35,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         new Vector3(0f,0f,0.028f)
     };
 
-    private Vector3[] initTempingPos = new Vector3[2]
+    private Vector3[] initTempingPos = new Vector3[MAX_TEMPING_CNT]
     {
         new Vector3(1.0f,1.0f,0.01f),
         new Vector3(1.0f,1.0f,0.5f)
