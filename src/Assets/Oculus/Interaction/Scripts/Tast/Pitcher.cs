@@ -91,15 +91,15 @@ public class Pitcher : ThrowObject_Liquid {
 
             switch (pMgr.nCurThemaNo)
             {
-                case 5:
+                case (int)ThemaInfo.Cappuccino:
                     pMgr.nCurThema.Show_FillHint();
                     break;
 
-                case 7:
+                case (int)ThemaInfo.CafeMocha:
                     pMgr.nCurThema.GetHintObject(CafeMocha_Info.Fill_MugCup).OnHint();
                     break;
 
-                case 6:
+                case (int)ThemaInfo.CaramelMacchiato:
                     pMgr.nCurThema.GetHintObject(CaramelM_Info.Fill_MugCup).OnHint();
                     break;
             }
@@ -113,7 +113,7 @@ public class Pitcher : ThrowObject_Liquid {
                 if (nThema == (int)ThemaInfo.Steaming)
                     bNozzleHint = GetCheckState(PitcherState.Test_CheckLever) && GetCheckState(PitcherState.Test_LevelClean);
                 else
-                    bNozzleHint = nThema >= 5 && nThema <= 7;
+                    bNozzleHint = nThema >= (int)ThemaInfo.Cappuccino && nThema <= (int)ThemaInfo.CafeMocha;
 
                 if (bNozzleHint)
                 {
@@ -155,7 +155,7 @@ public class Pitcher : ThrowObject_Liquid {
                             OnHint();
                     }
                 }
-                else if (nThema >= 5 && nThema <= 7)
+                else if (nThema >= (int)ThemaInfo.Cappuccino && nThema <= (int)ThemaInfo.CafeMocha)
                 {
                     OnHint();
                 }
@@ -203,15 +203,15 @@ public class Pitcher : ThrowObject_Liquid {
                 {
                     switch (pMgr.nCurThemaNo)
                     {
-                        case 5:
+                        case (int)ThemaInfo.Cappuccino:
                             pMgr.nCurThema.Hide_FillHint();
                             break;
 
-                        case 7:
+                        case (int)ThemaInfo.CafeMocha:
                             pMgr.nCurThema.GetHintObject(CafeMocha_Info.Fill_MugCup).FinishEvent();
                             break;
 
-                        case 6:
+                        case (int)ThemaInfo.CaramelMacchiato:
                             pMgr.nCurThema.GetHintObject(CaramelM_Info.Fill_MugCup).FinishEvent();
                             break;
                     }
@@ -226,7 +226,7 @@ public class Pitcher : ThrowObject_Liquid {
                     if (nThema == (int)ThemaInfo.Steaming)
                         bNozzleHint = GetCheckState(PitcherState.Test_CheckLever) && GetCheckState(PitcherState.Test_LevelClean);
                     else
-                        bNozzleHint = nThema >= 5 && nThema <= 7;
+                        bNozzleHint = nThema >= (int)ThemaInfo.Cappuccino && nThema <= (int)ThemaInfo.CafeMocha;
 
                     if (bNozzleHint)
                     {
@@ -272,7 +272,7 @@ public class Pitcher : ThrowObject_Liquid {
                             bHideNozzleHint = GetCheckState(PitcherState.Test_CheckLever | PitcherState.Test_LevelClean) == true && GetCheckState(PitcherState.Steaming) == false;
                         }
                     }
-                    else if (nThema >= 5 && nThema <= 7)
+                    else if (nThema >= (int)ThemaInfo.Cappuccino && nThema <= (int)ThemaInfo.CafeMocha)
                     {
                         bHideNozzleHint = GetCheckState(PitcherState.Steaming) == false;
                     }
@@ -413,10 +413,10 @@ public class Pitcher : ThrowObject_Liquid {
                     int nCurThemaNo = GameMgr.GetInstance().nCurThemaNo;
                     switch (nCurThemaNo)
                     {
-                        case 4:
-                        case 5:
-                        case 6:
-                        case 7:
+                        case (int)ThemaInfo.Steaming:
+                        case (int)ThemaInfo.Cappuccino:
+                        case (int)ThemaInfo.CaramelMacchiato:
+                        case (int)ThemaInfo.CafeMocha:
                             if (GetCheckState(PitcherState.Steaming) == false)
                             {
                                 if (GetCheckScoreState(PitcherState.Steaming) == false)
