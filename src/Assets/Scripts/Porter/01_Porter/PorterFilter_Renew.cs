@@ -196,12 +196,12 @@ public class PorterFilter_Renew : ThrowObject_Animation
         int nCurTheme = gameMgr.nCurThemaNo;
         switch(nCurTheme)
         {
-            case 1:
-            case 2:
-            case 3:
-            case 5:
-            case 6:
-            case 7:
+            case (int)ThemaInfo.Espresso:
+            case (int)ThemaInfo.Americano_Hot:
+            case (int)ThemaInfo.Americano_Ice:
+            case (int)ThemaInfo.Cappuccino:
+            case (int)ThemaInfo.CaramelMacchiato:
+            case (int)ThemaInfo.CafeMocha:
                 {
                     if (GetCheckState(PorterFilterState.CompleteMachine))
                     {
@@ -290,11 +290,11 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                 }
                 break;
-            case 4:
+            case (int)ThemaInfo.Steaming:
                 {
                 }
                 break;
-            case 8:
+            case (int)ThemaInfo.CleanUp:
                 {
                     PorterCleanState initState = PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee;
                     if(GetCheckState(initState))
@@ -345,12 +345,12 @@ public class PorterFilter_Renew : ThrowObject_Animation
         int nCurTheme = gameMgr.nCurThemaNo;
         switch (nCurTheme)
         {
-            case 1:
-            case 2:
-            case 3:
-            case 5:
-            case 6:
-            case 7:
+            case (int)ThemaInfo.Espresso:
+            case (int)ThemaInfo.Americano_Hot:
+            case (int)ThemaInfo.Americano_Ice:
+            case (int)ThemaInfo.Cappuccino:
+            case (int)ThemaInfo.CaramelMacchiato:
+            case (int)ThemaInfo.CafeMocha:
                 {
                     if (GetCheckState(PorterFilterState.CompleteMachine))
                     {
@@ -455,11 +455,11 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                 }
                 break;
-            case 4:
+            case (int)ThemaInfo.Steaming:
                 {
                 }
                 break;
-            case 8:
+            case (int)ThemaInfo.CleanUp:
                 {
                     ShowEffect();
                     PorterCleanState initState = PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee;
@@ -850,19 +850,19 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 {
                     switch (gameMgr.nCurThemaNo)
                     {
-                        case 1:
+                        case (int)ThemaInfo.Espresso:
                             {
                                 GameMgr.GetInstance().Result();
                             }
                             break;
-                        case 2:
-                        case 6:
-                        case 7:
+                        case (int)ThemaInfo.Americano_Hot:
+                        case (int)ThemaInfo.CaramelMacchiato:
+                        case (int)ThemaInfo.CafeMocha:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.Cup_Hot).OnHint();
                             }
                             break;
-                        case 3:
+                        case (int)ThemaInfo.Americano_Ice:
                             {
                                 IceCup ice = (IceCup)thm.GetHintObject(AmericanoIce_Info.Cup_Ice);
                                 if (ice.GetCheckState(IceCupState.FillIce_Cup))
@@ -875,7 +875,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)ThemaInfo.Cappuccino:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.MilkBox).OnHint();
                             }
@@ -895,19 +895,19 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     ThemaMgr thm = gameMgr.nCurThema;
                     switch (gameMgr.nCurThemaNo)
                     {
-                        case 1:
+                        case (int)ThemaInfo.Espresso:
                             {
                                 GameMgr.GetInstance().Result();
                             }
                             break;
-                        case 2:
-                        case 6:
-                        case 7:
+                        case (int)ThemaInfo.Americano_Hot:
+                        case (int)ThemaInfo.CaramelMacchiato:
+                        case (int)ThemaInfo.CafeMocha:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.Cup_Hot).OnHint();
                             }
                             break;
-                        case 3:
+                        case (int)ThemaInfo.Americano_Ice:
                             {
                                 IceCup ice = (IceCup)thm.GetHintObject(AmericanoIce_Info.Cup_Ice);
                                 if (ice.GetCheckState(IceCupState.FillIce_Cup))
@@ -920,7 +920,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)ThemaInfo.Cappuccino:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.MilkBox).OnHint();
                             }
