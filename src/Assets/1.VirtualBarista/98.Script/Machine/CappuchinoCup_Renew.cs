@@ -60,7 +60,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
                 if (GetCoffee())
                 {
-                    if (GameMgr.GetInstance().nCurThemaNo == 5)
+                    if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                     {
                         if (!GetCheckState(Cappuchino_State.GetMilk))
                         {
@@ -88,7 +88,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
                 }
                 else
                 {
-                    if (GameMgr.GetInstance().nCurThemaNo == 5)
+                    if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                     {
                         thema.Hide_ArrayHint();
                         if (inMachine)
@@ -128,7 +128,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
             if (GetCoffee())
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 5)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                 {
                     if (!GetCheckState(Cappuchino_State.GetMilk))
                     {
@@ -150,7 +150,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             }
             else
             {
-                if (GameMgr.GetInstance().nCurThemaNo == 5)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino)
                 {
                     thema.Hide_ArrayHint2();
                     thema.Show_ArrayHint();
@@ -187,11 +187,6 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
         Vector3 scaleCoffee = objLiquid_Drink.transform.localScale;
         Vector3 retCoffee = new Vector3(1.2f, 1.2f, 1);
-
-        Vector3 originPos = posEspreso;
-        originPos.z = 0.02f;
-        float origin = Vector3.Distance(posEspreso, originPos);
-        float originRatio = 1f / (MAX_FILL_COUNT * 1f) / origin;
 
         float dist = Vector3.Distance(scaleCoffee, retCoffee);
         float ratio = 1f / (MAX_FILL_COUNT * 1f) / dist;
@@ -336,9 +331,9 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
             ShowSuccess();
             AddState(Cappuchino_State.GetMilk);
 
-            if (GameMgr.GetInstance().nCurThemaNo == 5 && bActiveEvent)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cappuccino && bActiveEvent)
             {
-                Cappuchino thema = (GameMgr.GetInstance().nCurThema as Cappuchino);
+                ThemaMgr thema = GameMgr.GetInstance().nCurThema;
 
                 GameMgr.GetInstance().GetHintObject(ObjectInfo.SteamPitcher).FinishEvent();
                 
@@ -423,7 +418,7 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
         }
         else if (VRConfig.gamemode == (int)Game_Mode.Game)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 

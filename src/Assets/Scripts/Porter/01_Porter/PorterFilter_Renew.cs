@@ -26,7 +26,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     private bool isEarnComponent = false;
 
-    private int nTempingCnt = 2;
+    private int nTempingCnt = MAX_TEMPING_CNT;
     private Vector3 clearCoffeePos = new Vector3(0f, 0f, 0.02643692f);
 
     private Vector3[] initCoffeePos = new Vector3[MAX_GET_COFFEE_CNT]
@@ -35,7 +35,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         new Vector3(0f,0f,0.028f)
     };
 
-    private Vector3[] initTempingPos = new Vector3[2]
+    private Vector3[] initTempingPos = new Vector3[MAX_TEMPING_CNT]
     {
         new Vector3(1.0f,1.0f,0.01f),
         new Vector3(1.0f,1.0f,0.5f)
@@ -94,14 +94,14 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     protected override void DynamicInfo()
     {
-        if (GameMgr.GetInstance().nCurThemaNo == 8)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
         {
             objCoffee.transform.localScale  = initTempingPos[0];
             objCoffee.transform.localPosition = initCoffeePos[1];
             objCoffee.SetActive(true);
             bClearTemping = true;
         }
-        else if (GameMgr.GetInstance().nCurThemaNo == 0)
+        else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             grabbable.MaxGrabPoints = 0;
         }
@@ -115,7 +115,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
     public override void OnHint()
     {
         base.OnHint();
-        if(GameMgr.GetInstance().nCurThemaNo == 0)
+        if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             ShowGuide();
             return;
@@ -141,7 +141,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
 
     public override void AttachEffect()
     { 
-        if (GameMgr.GetInstance().nCurThemaNo == 0)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Learning)
         {
             if (GetCurrentGuide())
             {
@@ -196,12 +196,12 @@ public class PorterFilter_Renew : ThrowObject_Animation
         int nCurTheme = gameMgr.nCurThemaNo;
         switch(nCurTheme)
         {
-            case 1:
-            case 2:
-            case 3:
-            case 5:
-            case 6:
-            case 7:
+            case (int)ThemaInfo.Espresso:
+            case (int)ThemaInfo.Americano_Hot:
+            case (int)ThemaInfo.Americano_Ice:
+            case (int)ThemaInfo.Cappuccino:
+            case (int)ThemaInfo.CaramelMacchiato:
+            case (int)ThemaInfo.CafeMocha:
                 {
                     if (GetCheckState(PorterFilterState.CompleteMachine))
                     {
@@ -215,7 +215,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                             {
                                 gameMgr.GetHintObject(ObjectInfo.ManualEspresso).OnHint();
                             }
-                            else if(nCurTheme == 5)
+                            else if(nCurTheme == (int)ThemaInfo.Cappuccino)
                             {
                                 CappuchinoCup_Renew cappuchino_Left = (CappuchinoCup_Renew)gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Left);
                                 CappuchinoCup_Renew cappuchino_Right = (CappuchinoCup_Renew)gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Right);
@@ -290,11 +290,11 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                 }
                 break;
-            case 4:
+            case (int)ThemaInfo.Steaming:
                 {
                 }
                 break;
-            case 8:
+            case (int)ThemaInfo.CleanUp:
                 {
                     PorterCleanState initState = PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee;
                     if(GetCheckState(initState))
@@ -345,12 +345,12 @@ public class PorterFilter_Renew : ThrowObject_Animation
         int nCurTheme = gameMgr.nCurThemaNo;
         switch (nCurTheme)
         {
-            case 1:
-            case 2:
-            case 3:
-            case 5:
-            case 6:
-            case 7:
+            case (int)ThemaInfo.Espresso:
+            case (int)ThemaInfo.Americano_Hot:
+            case (int)ThemaInfo.Americano_Ice:
+            case (int)ThemaInfo.Cappuccino:
+            case (int)ThemaInfo.CaramelMacchiato:
+            case (int)ThemaInfo.CafeMocha:
                 {
                     if (GetCheckState(PorterFilterState.CompleteMachine))
                     {
@@ -363,7 +363,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                             if (!GetCheckState(PorterFilterState.PickPorterFilter))
                             {
                                 gameMgr.GetHintObject(ObjectInfo.GroupHead_Left).FinishEvent();
-                                if (nCurTheme == 5)
+                                if (nCurTheme == (int)ThemaInfo.Cappuccino)
                                 {
                                     gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Left).FinishEvent();
                                     gameMgr.GetHintObject(ObjectInfo.CappuchinoCup_Right).FinishEvent();
@@ -455,11 +455,11 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     }
                 }
                 break;
-            case 4:
+            case (int)ThemaInfo.Steaming:
                 {
                 }
                 break;
-            case 8:
+            case (int)ThemaInfo.CleanUp:
                 {
                     ShowEffect();
                     PorterCleanState initState = PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee;
@@ -560,7 +560,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 GlueComponent();
             }
             grabbable.enabled = true;
-            if (GameMgr.GetInstance().nCurThemaNo == 8)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 if (!GetCheckState(PorterFilterState.InMachine) && GetCheckState(PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee))
                 {
@@ -593,7 +593,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
             }
 
             ThemaMgr tm = GameMgr.GetInstance().nCurThema;
-            if (GameMgr.GetInstance().nCurThemaNo == 8)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 tm.GetHintObject(CleanUp_Info.GroupHead_Left).FinishEvent();
                 if (GetCheckState(PorterCleanState.CleanPorter | PorterCleanState.ThrowCoffee))
@@ -850,19 +850,19 @@ public class PorterFilter_Renew : ThrowObject_Animation
                 {
                     switch (gameMgr.nCurThemaNo)
                     {
-                        case 1:
+                        case (int)ThemaInfo.Espresso:
                             {
                                 GameMgr.GetInstance().Result();
                             }
                             break;
-                        case 2:
-                        case 6:
-                        case 7:
+                        case (int)ThemaInfo.Americano_Hot:
+                        case (int)ThemaInfo.CaramelMacchiato:
+                        case (int)ThemaInfo.CafeMocha:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.Cup_Hot).OnHint();
                             }
                             break;
-                        case 3:
+                        case (int)ThemaInfo.Americano_Ice:
                             {
                                 IceCup ice = (IceCup)thm.GetHintObject(AmericanoIce_Info.Cup_Ice);
                                 if (ice.GetCheckState(IceCupState.FillIce_Cup))
@@ -875,7 +875,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)ThemaInfo.Cappuccino:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.MilkBox).OnHint();
                             }
@@ -895,19 +895,19 @@ public class PorterFilter_Renew : ThrowObject_Animation
                     ThemaMgr thm = gameMgr.nCurThema;
                     switch (gameMgr.nCurThemaNo)
                     {
-                        case 1:
+                        case (int)ThemaInfo.Espresso:
                             {
                                 GameMgr.GetInstance().Result();
                             }
                             break;
-                        case 2:
-                        case 6:
-                        case 7:
+                        case (int)ThemaInfo.Americano_Hot:
+                        case (int)ThemaInfo.CaramelMacchiato:
+                        case (int)ThemaInfo.CafeMocha:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.Cup_Hot).OnHint();
                             }
                             break;
-                        case 3:
+                        case (int)ThemaInfo.Americano_Ice:
                             {
                                 IceCup ice = (IceCup)thm.GetHintObject(AmericanoIce_Info.Cup_Ice);
                                 if (ice.GetCheckState(IceCupState.FillIce_Cup))
@@ -920,7 +920,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)ThemaInfo.Cappuccino:
                             {
                                 gameMgr.GetHintObject(ObjectInfo.MilkBox).OnHint();
                             }
@@ -996,7 +996,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         {
             if(!GetCheckScoreState(PorterFilterState.Seperate))
             {
-                if (GameMgr.GetInstance().nCurThemaNo != 8) ShowSuccess();
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.CleanUp) ShowSuccess();
                 else ShowParticle();
             }
             AddState(PorterFilterState.Seperate);
@@ -1009,7 +1009,7 @@ public class PorterFilter_Renew : ThrowObject_Animation
         else
         {
             ShowParticle();
-            if(GameMgr.GetInstance().nCurThemaNo == 8)
+            if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.CleanUp)
             {
                 HideEffect();
                 DynamicEffect();
