@@ -17,7 +17,7 @@ namespace VirtualBarista.Tests
             GameObject left = Part("CappuchinoCup_Left"), right = Part("CappuchinoCup_Right");
             var cups = new[] { left.GetComponent<CappuchinoCup_Renew>(), right.GetComponent<CappuchinoCup_Renew>() };
 
-            Barista.MakeShots(left.name, right.name);
+            Barista.MakeShots(left.name, right.name, 40);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee)));
 
             // 우유를 스팀하고 컵을 머신에서 꺼내 우유 스테이션에 놓는다
@@ -44,6 +44,9 @@ namespace VirtualBarista.Tests
             Grab(shaker);
             PourInto(shaker, right.name, 0.8f);
             PourInto(shaker, left.name, 1f);
+            Assert.True(ResultShown);   // 첫 컵의 시나몬이 끝나면 결과가 나온다
+            Assert.Equal(100, mgr.nGameScore);
+            Assert.Equal("Star5", GameObject.Find("GameResult").GetComponent<Animation>().clip.name);
             PourInto(shaker, right.name, 0.4f);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee | Cappuchino_State.GetMilk | Cappuchino_State.GetCinamon)));
             Assert.True(ResultShown);

@@ -283,7 +283,6 @@ public class CappuchinoCup_Renew : ThrowObject_Espreso {
 
     public void FillMilk(float value)
     {
-        if (GetCheckState(Cappuchino_State.GetMilk)) return;
         Vector3 posEspreso = objLiquid_Drink.transform.localPosition;
         Vector3 ret = objMilk.transform.localScale;
         Color retColor = renderEspreso.material.GetColor("_Color");
