@@ -46,7 +46,7 @@ namespace VirtualBarista.Tests
             PourInto(shaker, left.name, 1f);
             Assert.True(ResultShown);   // 첫 컵의 시나몬이 끝나면 결과가 나온다
             Assert.Equal(100, mgr.nGameScore);
-            Assert.Equal("Star5", GameObject.Find("GameResult").GetComponent<Animation>().clip.name);
+            Assert.Equal("Star5", Stars());
             PourInto(shaker, right.name, 0.4f);
             Assert.All(cups, c => Assert.True(c.GetCheckState(Cappuchino_State.GetCoffee | Cappuchino_State.GetMilk | Cappuchino_State.GetCinamon)));
             Assert.True(ResultShown);

@@ -7,8 +7,6 @@ namespace VirtualBarista.Tests
 {
     public class EspressoTests : GameTest
     {
-        static string Stars() { return GameObject.Find("GameResult").GetComponent<Animation>().clip.name; }
-
         [Fact]
         public void EspressoShot()
         {

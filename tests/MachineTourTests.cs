@@ -34,7 +34,7 @@ namespace VirtualBarista.Tests
 
             // 마지막 전원 스위치: 결과 10/10 → 100점, 별 다섯
             Assert.Equal(100, mgr.nGameScore);
-            Assert.Equal("Star5", GameObject.Find("GameResult").GetComponent<Animation>().clip.name);
+            Assert.Equal("Star5", Stars());
             Assert.Equal(0, mgr.nResult_Failed);
             Assert.Empty(Host.Exceptions);
         }

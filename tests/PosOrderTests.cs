@@ -64,7 +64,7 @@ namespace VirtualBarista.Tests
 
             Touch("Room/Pos/Btn_Card");
             Assert.True(GameObject.Find("Room/Pos/Popup"));
-            Assert.Equal("Star5", GameObject.Find("GameResult").GetComponent<Animation>().clip.name);
+            Assert.Equal("Star5", Stars());
             Host.Run(1.5f);
             Assert.Null(GameObject.Find("Room"));
             Assert.Empty(Host.Exceptions);

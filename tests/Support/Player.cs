@@ -51,6 +51,7 @@ namespace VirtualBarista.Tests
         }
 
         public static bool ResultShown { get { return GameObject.Find("GameResult").GetComponent<GameResult>().GetActivity(); } }
+        public static string Stars() { return GameObject.Find("GameResult").GetComponent<Animation>().clip.name; }
         public static string LastHeard { get { return Host.OneShots[Host.OneShots.Count - 1].name; } }
 
         // 물건을 다른 물건(트리거) 자리로 옮기고 한 프레임 보낸다
